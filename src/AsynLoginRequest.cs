@@ -1,0 +1,338 @@
+using ProjectS;
+using ProjectS.Game;
+using Swift;
+using Swift.Lib;
+using Swift.Rpc;
+using System;
+using UnityEngine;
+
+public class AsynLoginRequest
+{
+	public delegate void EndAsynLoginRequest(AsynLoginRequest request);
+
+	private int loginTimerId;
+
+	private const int LoginTimeDelay = 10;
+
+	public const int PROCESSING = 1;
+
+	public const int FAILED = 2;
+
+	public const int SUCC = 3;
+
+	public const int WAIT_STARTUP = 0;
+
+	public const int WAIT_CONNECT_LS = 1;
+
+	public const int WAIT_LOAD_ROLE_RESULT = 2;
+
+	public const int WAIT_LOGIN_LS_RESULT = 3;
+
+	public const int WAIT_CONNECT_GS = 4;
+
+	public const int WAIT_LOGIN_GS_RESULT = 5;
+
+	public const int WAIT_CREATE_PLAYER = 6;
+
+	public const int WAIT_CHOOSE_PLAYER = 7;
+
+	public static Action onLoginAsynEvent = null;
+
+	public static Action onEndLoginEvent;
+
+	public string Account
+	{
+		get;
+		private set;
+	}
+
+	public string LSIp
+	{
+		get;
+		private set;
+	}
+
+	public int LSPort
+	{
+		get;
+		private set;
+	}
+
+	public string NickName
+	{
+		get;
+		private set;
+	}
+
+	public string Ticket
+	{
+		get;
+		private set;
+	}
+
+	public string Guid
+	{
+		get;
+		private set;
+	}
+
+	public int LoginResult
+	{
+		get;
+		private set;
+	}
+
+	public int CurErrType
+	{
+		get;
+		private set;
+	}
+
+	public string CurErrDesc
+	{
+		get;
+		private set;
+	}
+
+	public Dbase CurErrResponse
+	{
+		get;
+		private set;
+	}
+
+	public int CurState
+	{
+		get;
+		private set;
+	}
+
+	private EndAsynLoginRequest Callback
+	{
+		get;
+		set;
+	}
+
+	public RpcClient CurClient
+	{
+		get;
+		private set;
+	}
+
+	public AsynLoginRequest(string account, string lsIp, int lsPort, string nickname, EndAsynLoginRequest callback)
+	{
+		Account = account;
+		LSIp = lsIp;
+		LSPort = lsPort;
+		NickName = nickname;
+		CurState = 0;
+		LoginResult = 1;
+		Callback = callback;
+	}
+
+	private void EndRequestWhenFail(int errType, string errDesc, Dbase response)
+	{
+		MessageDispatcher.UnregisterCallback(1005, OnBeKicked);
+
+		if (CurClient != null)
+		{
+			CurClient.OnConectionLost -= _OnConnectionLost;
+			CurClient.Dispose();
+			CurClient = null;
+		}
+
+		LoginResult = 2;
+		CurErrType = errType;
+		CurErrDesc = errDesc;
+		CurErrResponse = response;
+
+		LogManager.Instance.Debug(errDesc);
+		if (Callback != null)
+		{
+			Callback(this);
+			Callback = null;
+		}
+		if (onEndLoginEvent != null)
+			onEndLoginEvent();
+	}
+
+	private void EndRequestWhenSucc()
+	{
+		MessageDispatcher.UnregisterCallback(1005, OnBeKicked);
+
+		CurClient.OnConectionLost -= _OnConnectionLost;
+		LoginResult = 3;
+		CurErrDesc = string.Empty;
+		CurErrResponse = null;
+
+		if (Callback != null)
+		{
+			Callback(this);
+			Callback = null;
+		}
+		if (onEndLoginEvent != null)
+			onEndLoginEvent();
+	}
+
+	public void Start()
+	{
+		CurClient = new RpcClient();
+		CurClient.OnConectionLost += _OnConnectionLost;
+		MessageDispatcher.RegisterCallback(1005, OnBeKicked);
+		CurState = 1;
+		CurClient.TryToConnect(LSIp, LSPort, delegate(bool succ, RpcConnection conn, string errDesc)
+		{
+			if (CurState != 1)
+			{
+				return;
+			}
+			if (LoginResult != 1)
+			{
+				return;
+			}
+			if (succ)
+			{
+				TryToLoginLS();
+			}
+			else
+			{
+				EndRequestWhenFail(2, "Login Fail", null);
+			}
+		});
+	}
+
+	private void TryToLoginLS()
+	{
+		LogHelper.Log("begin TryToLoginLS");
+		Dbase dbase = new Dbase();
+		dbase.Add("account", Account);
+		dbase.Add("channel", Global.Chanel);
+		dbase.Add("deviceId", SystemInfo.deviceUniqueIdentifier);
+		dbase.Add("OS", SystemInfo.operatingSystem);
+		dbase.Add("DevModel", SystemInfo.deviceModel);
+		dbase.Add("Ver", 205);
+		dbase.Add("ltoken", Player.Instance.LTToken);
+		dbase.Add("client", Game.Statistics.MibelorSDKHelper.GetSDKInfo());
+
+		CurState = 3;
+
+		LogManager.Instance.Debug("start login loginserver...");
+		NetworkBehaviour.Instance.SendAsyn(this.CurClient, 1000, dbase, ReplyLoginLS, LoginTimeDelay * 1000);
+
+	}
+
+
+	private void ReplyLoginLS(Dbase response)
+	{
+		if (CurState != 3)
+		{
+			return;
+		}
+		if (LoginResult != 1)
+		{
+			return;
+		}
+		int num = response.QueryInt("errType");
+		if (num != 0)
+		{
+			string errDesc = response.QueryString("errDesc");
+			EndRequestWhenFail(num, errDesc, response);
+			return;
+		}
+		Account = response.QueryString("account");
+		string text = response.QueryString("ip");
+		int num2 = response.QueryInt("port");
+		string logincookie = response.QueryString("logincookie");
+		string seed = response.QueryString("seed");
+		Ticket = response.QueryString("tkt");
+		Dbase wallow = response.QueryDbase("wlw");
+		LogManager.Instance.Debug("disconnect login server");
+		CurClient.OnConectionLost -= _OnConnectionLost;
+		CurClient.Dispose();
+		CurClient = new RpcClient();
+		CurClient.OnConectionLost += _OnConnectionLost;
+		CurState = 4;
+		LogManager.Instance.Debug("start connect game server {0}:{1}", new object[2]
+		{
+			text,
+			num2
+		});
+
+		CurClient.TryToConnect(text, num2, delegate(bool succ, RpcConnection conn, string errDesc)
+		{
+			if (CurState != 4)
+			{
+				return;
+			}
+			if (LoginResult != 1)
+			{
+				return;
+			}
+			if (succ)
+			{
+				CurClient.SetMaxRecvPktLen(16384);
+				TryToAuthLogin(logincookie, seed, wallow);
+			}
+			else
+			{
+				EndRequestWhenFail(2, "连接GS失败", null);
+			}
+		});
+	}
+
+	private void TryToAuthLogin(string logincookie, string seed, Dbase Dbwallow = null)
+	{
+		Dbase dbase = new Dbase();
+		dbase.Add("distId", Global.DistId);
+		dbase.Add("logincookie", logincookie);
+		dbase.Add("seed", seed);
+		dbase.Add("account", Account);
+		dbase.Add("channel", Global.Chanel);
+		dbase.Add("OS", SystemInfo.operatingSystem);
+		dbase.Add("DevModel", SystemInfo.deviceModel);
+		dbase.Add("deviceId", SystemInfo.deviceUniqueIdentifier);
+		dbase.Add("name", NickName);
+		dbase.Add("client", Game.Statistics.MibelorSDKHelper.GetSDKInfo());
+		dbase.Add("wlw", Dbwallow);
+		CurState = 5;
+		LogManager.Instance.Debug("start login game server {0}:{1}", new object[0]);
+		NetworkBehaviour.Instance.SendAsyn(CurClient, 1002, dbase, ReplyLoginGs, LoginTimeDelay * 1000);
+	}
+
+	private void ReplyLoginGs(Dbase response)
+	{
+		if (CurState != 5)
+		{
+			return;
+		}
+		if (LoginResult != 1)
+		{
+			return;
+		}
+		int num = response.QueryInt("errType");
+		if (num != 0)
+		{
+			string errDesc = response.QueryString("errDesc");
+			EndRequestWhenFail(num, errDesc, response);
+			return;
+		}
+
+		long timeZone = response.QueryLong("timeZone");
+		GameTime.Instance.SetServerTime(timeZone.ToString());
+
+		PlayerMgr.Instance.CreatePlayerData(response);
+		Guid = response.QueryString("guid");
+		EndRequestWhenSucc();
+	}
+
+	private void _OnConnectionLost()
+	{
+		EndRequestWhenFail(2, "连接丢失", null);
+	}
+
+	private void OnBeKicked(ushort msgId, Dbase args)
+	{
+		LogManager.Instance.Info("登陆失败");
+	}
+
+
+}

@@ -1,0 +1,4 @@
+using System.Net.Sockets;
+namespace Base.Tool
+{
+}

@@ -1,0 +1,14 @@
+namespace DraroTia.Battle {
+public class SkillGp1049 : BattleSkill {
+
+    public SkillGp1049(int sid) : base(sid) { }
+	
+	protected override void RunSkill(BattleHeroData me, BattleHeroData enemy, IBattle Ibat) {
+		
+		int damage = DamageCalc(me, enemy);
+		
+		Ibat.SkillDamage(enemy, info.damage_type, damage, info.ignore_dodge == 0);
+	}
+
+}
+}

@@ -1,0 +1,22 @@
+namespace DraroTia.Battle {
+public class SkillGp1095 : BattleSkill {
+
+    private int count = 0;
+
+    public SkillGp1095(int sid) : base(sid) { }
+
+	protected override void RunSkill(BattleHeroData me, BattleHeroData enemy, IBattle Ibat) {
+
+        count += 1;
+        int damage = 0;
+        if (count % 2 > 0) {
+            damage = DamageCalc(me, enemy, ignore_defense: 0);
+        } else {
+            damage = DamageCalc(me, enemy, times: 300, ignore_defense: 1);
+        }
+
+        Ibat.SkillDamage(enemy, info.damage_type, damage, info.ignore_dodge == 0);
+    }
+
+}
+}

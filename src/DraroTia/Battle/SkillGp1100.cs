@@ -1,0 +1,36 @@
+using System;
+
+namespace DraroTia.Battle {
+public class SkillGp1100 : BattleSkill {
+
+    private int ratio;
+
+    public SkillGp1100(int sid) : base(sid) { }
+
+	protected override void RunSkill(BattleHeroData me, BattleHeroData enemy, IBattle Ibat) {
+
+        SetParams();
+
+        if (enemy.skillcost_1 >= 500) {
+            int energyDrain = (int)Math.Round(enemy.energy * this.ratio / 100f);
+            Ibat.LoseEnergy(enemy, energyDrain, default(BATTLE_ENERGY_TYPE));
+            Ibat.EarnEnergy(me, energyDrain, default(BATTLE_ENERGY_TYPE));
+        }
+        
+        int damage = DamageCalc(me, enemy);
+        
+        Ibat.SkillDamage(enemy, info.damage_type, damage, info.ignore_dodge == 0);
+     }
+    
+    private void SetParams() {
+        
+        switch (info.grade) {
+
+        case 3:
+            this.ratio = 17;
+            break;
+        }
+    }
+
+}
+}

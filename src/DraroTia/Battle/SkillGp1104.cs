@@ -1,0 +1,22 @@
+namespace DraroTia.Battle {
+public class SkillGp1104 : BattleSkill {
+
+    public SkillGp1104(int sid) : base(sid) { }
+
+	protected override void RunSkill(BattleHeroData me, BattleHeroData enemy, IBattle Ibat) {
+
+        int times = 2;
+
+        int damage = 0;
+
+        int signle = DamageCalc(me, enemy, addDamage: 0, times: 100);
+        damage = signle * (times - 1);
+
+        signle = DamageCalc(me, enemy, times: 150);
+        damage += signle;
+
+        Ibat.SkillDamage(enemy, info.damage_type, damage, false);
+    }
+
+}
+}

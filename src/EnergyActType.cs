@@ -1,0 +1,10 @@
+/*
+ * Only one energy action code exists, valued 1, for energy changes.
+ */
+using AScript;
+using UnityEngine;
+
+public class EnergyActType
+{
+    public const int ChangeEnergy = 1;
+}

@@ -1,0 +1,4 @@
+using ICSharpCode.SharpZipLib.Core;
+namespace ICSharpCode.SharpZipLib.Zip
+{
+}

@@ -1,0 +1,5 @@
+using Swift.Lib;
+using Base.Network;
+namespace Net_Message
+{
+}

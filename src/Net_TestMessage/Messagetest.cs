@@ -1,0 +1,8 @@
+using Game.Config;
+using ProtoBuf;
+using Swift.Lib;
+using ILRuntime.Runtime;
+using ILRuntime.CLR.Method;
+namespace Net_TestMessage
+{
+}

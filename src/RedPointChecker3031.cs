@@ -1,0 +1,23 @@
+using UnityEngine;
+using DraroTia;
+using Swift.Lib;
+using DraroTia.Business;
+using Game.Config;
+
+public class RedPointChecker3031 : RedPointChecker
+{
+    public RedPointChecker3031(int rpid) : base(rpid)
+    {
+
+    }
+
+    public override bool DoCheck(Dbase db)
+    {
+        RedPointChecker checker = mgr.GetChecker(30311);
+        if (checker != null)
+        {
+            return checker.DoCheck(db);
+        }
+        return false;
+    }
+}

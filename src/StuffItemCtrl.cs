@@ -1,0 +1,221 @@
+using UnityEngine;
+using System;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class StuffItemCtrl : MonoBehaviour
+{
+    #region ctrls
+    Image imgHead;
+    Button btnFrame;
+    GameObject goCount;
+    GameObject goStars;
+    GameObject goItemLight;
+    GameObject goItemDark;
+    Text txtCount;
+
+    GameObject goEnhance;
+    Text txtLevel;
+
+    GameObject goRank;
+    Text txtRank;
+
+    Image imgSelected;
+    Image imgRedPoint;
+
+    #endregion
+
+    int id;
+    string token;
+    bool canShowCount;
+    bool canShowStars;
+    bool canShowRank;
+
+    public Action<StuffItemCtrl> OnClickEvent;
+
+    public int stuffID
+    {
+        get { return id; }
+    }
+    public string stuffToken
+    {
+        get { return token; }
+    }
+    public bool IsSelected
+    {
+        get { return imgSelected == null ? false : imgSelected.gameObject.activeSelf; }
+    }
+
+    void Awake()
+    {
+        var pair = GetComponent<UICtrlPair>();
+        imgHead = pair.GetCtrlComponent<Image>("head");
+        btnFrame = pair.GetCtrlComponent<Button>("frame");
+        btnFrame.onClick.AddListener(OnBtnFrameClick);
+        goCount = pair.GetCtrl("count");
+        txtCount = goCount.transform.Find("Text").GetComponent<Text>();
+        goStars = pair.GetCtrl("stars");
+        goItemLight = pair.GetCtrl("itemlight");
+        goItemDark = pair.GetCtrl("itemdark");
+        imgSelected = pair.GetCtrlComponent<Image>("select");
+        if ((object)imgSelected != null)
+        {
+            imgSelected.gameObject.SetActive(false);
+        }
+        imgRedPoint = pair.GetCtrlComponent<Image>("red");
+        if ((object)imgRedPoint != null)
+        {
+            imgRedPoint.gameObject.SetActive(false);
+        }
+        goEnhance = pair.GetCtrl("enhance");
+        txtLevel = pair.GetCtrlComponent<Text>("level");
+        goRank = pair.GetCtrl("goRank");
+        if (goRank != null)
+        {
+            txtRank = goRank.GetComponentInChildren<Text>();
+        }
+    }
+
+    #region unity
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+    #endregion
+
+    #region set
+    public void SetRaycastTarget(bool enable)
+    {
+        btnFrame.image.raycastTarget = enable;
+    }
+
+    public void SetData_Ins(string ins_token, Action<StuffItemCtrl> clickevent, bool showCount, bool showStars, bool showRank = false)
+    {
+        token = ins_token;
+        OnClickEvent = clickevent;
+        canShowCount = showCount;
+        canShowStars = showStars;
+        canShowRank = showRank;
+        ShowInfo_Ins();
+    }
+
+    public void RefreshData()
+    {
+        ShowInfo_Ins();
+    }
+
+    public void SetSelect(bool val)
+    {
+        if (imgSelected != null)
+        {
+            imgSelected.gameObject.SetActive(val);
+        }
+    }
+
+    public void SetRedPoint(bool val)
+    {
+        if (imgRedPoint != null)
+        {
+            imgRedPoint.gameObject.SetActive(val);
+        }
+    }
+    #endregion
+
+    void ShowInfo_Ins()
+    {
+        var staff = PlayerMgr.Instance.Player.StuffMgr.Query(token) as DraroTia.Stuff;
+        if (staff == null)
+        {
+            return;
+        }
+        id = staff.id;
+
+        imgHead.sprite = IconMgr.GetItem(staff.stInfo.icon.ToString());
+        btnFrame.image.sprite = IconMgr.GetComFrame(staff.stInfo.rank.ToString());
+
+        if (canShowCount && staff.Count > 1)
+        {
+            goCount.SetActive(true);
+            txtCount.text = staff.Count.ToString();
+        }
+        else
+        {
+            goCount.SetActive(false);
+        }
+        if (canShowStars && staff.Level > 0)
+        {
+            goEnhance.SetActive(true);
+            txtLevel.text = staff.Level.ToString();
+        }
+        else
+        {
+            goEnhance.SetActive(false);
+        }
+
+        if (goRank != null && canShowRank && staff.stInfo.level_id > 0)
+        {
+            goRank.SetActive(true);
+            txtRank.text = string.Format(LanguageMgr.Instance.GetText("todo", "{0}阶"), staff.stInfo.level_id);
+        }
+        else if ((object)goRank != null)
+        {
+            goRank.SetActive(false);
+        }
+    }
+
+    public void SetData_Tmp(int tmp_id, int count, Action<StuffItemCtrl> clickevent, bool showRank = false)
+    {
+        token = string.Empty;
+        id = tmp_id;
+        OnClickEvent = clickevent;
+        canShowRank = showRank;
+        ShowInfo_Tmp(count);
+    }
+
+    void ShowInfo_Tmp(int count)
+    {
+        var staff = Game.Config.ConfigMgr.Instance.GetItemInfo(id);
+        if (staff == null)
+        {
+            throw new Exception(string.Format(LanguageMgr.Instance.GetText("STUFFITEMCTRL_147", "找不到物品配置信息{0}"), id));
+        }
+        imgHead.sprite = IconMgr.GetItem(staff.icon.ToString());
+        btnFrame.image.sprite = IconMgr.GetComFrame(staff.rank.ToString());
+
+        if (count > 1)
+        {
+            txtCount.text = count.ToString();
+            goCount.SetActive(true);
+        }
+        else
+        {
+            goCount.SetActive(false);
+        }
+
+        goEnhance.SetActive(false);
+
+        if (goRank != null && canShowRank && staff.level_id > 0)
+        {
+            goRank.SetActive(true);
+            txtRank.text = string.Format(LanguageMgr.Instance.GetText("todo", "{0}阶"), staff.level_id);
+        }
+        else if ((object)goRank != null)
+        {
+            goRank.SetActive(false);
+        }
+    }
+
+    void OnBtnFrameClick()
+    {
+        if (OnClickEvent == null)
+        {
+            return;
+        }
+        OnClickEvent(this);
+    }
+}

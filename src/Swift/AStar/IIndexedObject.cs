@@ -1,0 +1,11 @@
+namespace Swift.AStar
+{
+    public interface IIndexedObject
+    {
+        int Index
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Swift.AStar
+{
+    public interface IPathNode<TUserContext>
+    {
+        bool IsWalkable(TUserContext inContext);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Swift
+{
+    public interface IFrameDrived
+    {
+        void OnTimeElapsed(int te);
+    }
+}

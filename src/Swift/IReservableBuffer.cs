@@ -1,0 +1,8 @@
+namespace Swift
+{
+    public interface IReservableBuffer
+    {
+        int Reserve(int cnt);
+        void Unreserve(int id, byte[] src);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace TalteBex
+{
+    public class Md5InvalidException : Exception
+    {
+        public Md5InvalidException() { }
+    }
+}
