@@ -1,13 +1,8 @@
-using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using Game;
 using Game.Config;
 using DraroTia.Business;
 using DraroTia;
-using DraroTia.ServerData;
 using Swift;
-using Swift.Slua;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using ProjectS;
 using ProjectS.Game;
 using Swift;
 using Swift.Lib;
-using Swift.Rpc;
 using System;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Game.Config;
-using Game.UI;
 using DraroTia.Business;
 using DraroTia;
 using UnityEngine;

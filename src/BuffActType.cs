@@ -3,8 +3,6 @@
  */
 using UnityEngine.UI;
 using UnityEngine;
-using DG.Tweening;
-using scm32;
 
 public class BuffActType
 {

@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public class ComposeStarCtrl : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using System;
 using Game.Config;
-using Game.UI;
-using Game.UI.Star;
 using DraroTia.Business;
 using DraroTia;
 using Swift.Server;

@@ -7,7 +7,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Game.Config;
-using Game.Data;
 
 public class DlgJianghu : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Game.UI;
-using Game.UI.Lottery;
 using Swift;
 
 public class DlgMenpai : MonoBehaviour {

@@ -1,5 +1,4 @@
 using Game.Config;
-using Ixvera;
 using DraroTia;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 /*
  * Only one energy action code exists, valued 1, for energy changes.
  */
-using AScript;
 using UnityEngine;
 
 public class EnergyActType

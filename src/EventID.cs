@@ -2,9 +2,6 @@
  * Holds string constants used as event keys, each equal to its field name, so senders and
  * listeners match on one spelling.
  */
-using Cfg;
-using Common.Base;
-using Framework;
 using UnityEngine;
 
 public class EventID

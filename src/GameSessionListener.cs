@@ -1,5 +1,3 @@
-using ProjectS.Game.Server;
-using ExtraRecord.ExtraResponse;
 
 public class GameSessionListener
 {

@@ -6,7 +6,6 @@
  */
 using Swift;
 using Swift.Lib;
-using Swift.VM;
 
 public static class GlobalConst {
     public const int Ver = 205;

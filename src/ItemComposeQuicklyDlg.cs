@@ -4,7 +4,6 @@ using DraroTia;
 using Swift;
 using Swift.Lib;
 using Swift.Server;
-using SwiftSocket;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

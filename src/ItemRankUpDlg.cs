@@ -1,13 +1,9 @@
-using Cross;
 using Game.Config;
-using Game.Init;
 using DraroTia.Business;
 using DraroTia;
 using Swift;
 using Swift.Lib;
-using Swift.Module;
 using Swift.Server;
-using SwiftSocket;
 using System;
 using System.Collections;
 using System.Collections.Generic;

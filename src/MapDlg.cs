@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using DG.Tweening;
 using Game.Config;
 using DraroTia;
 using DraroTia.Business;

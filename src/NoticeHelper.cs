@@ -3,7 +3,6 @@ using UnityEngine;
 using System.IO;
 using Swift;
 using Swift.Lib;
-using Game.UI;
 
 /// <summary>
 /// 公告处理

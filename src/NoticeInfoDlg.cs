@@ -6,7 +6,6 @@ using Swift;
 using Swift.Lib;
 using Swift.Server;
 using DraroTia;
-using UnityEngine.Serialization;
 using Game.Config;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Data;
-using Mono.Data.SqliteClient;
 using UnityEngine;
 
 public class SQLiteMgr

@@ -12,7 +12,6 @@ using System.IO;
 using UnityEngine;
 using ZXing;
 using ZXing.QrCode;
-using YQFramework;
 
 public class ShareScreenShotUtil : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Game.Config;
-using SG;
 
 /// <summary>
 /// 技能层级

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Game.Config;
-using SG;
 using Swift;
 using Swift.Lib;
 using Swift.Server;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Game.Config;
-using SG;
 using Swift.Lib;
 using Swift.Server;
-using Ixvera;
 using DraroTia;
 using System.Collections.Generic;
 using UnityEngine.UI;

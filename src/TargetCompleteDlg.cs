@@ -1,17 +1,11 @@
-using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using Game;
 using Game.Config;
 using DraroTia.Business;
 using DraroTia;
-using DraroTia.Local;
-using DraroTia.ServerData;
 using Newtonsoft.Json;
 using Swift;
 using Swift.Lib;
 using Swift.Server;
-using Swift.Slua;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,15 +14,11 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 #if SLUA_SUPPORT
-using SLua;
-using LuaInterface;
 using UObject = UnityEngine.Object;
 using Hashtable = System.Collections.Hashtable;
 #else
-using Swift.CLR;
 #endif
 
-using Swift.Lib.Global;
 
 
 public class TargetCompleteDlg : MonoBehaviour

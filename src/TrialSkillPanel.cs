@@ -3,7 +3,6 @@ using DraroTia.Battle;
 using DraroTia;
 using DraroTia.Business;
 using Swift;
-using Swift.Client;
 using Swift.Lib;
 using Swift.Server;
 using System;

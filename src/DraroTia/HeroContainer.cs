@@ -1,4 +1,3 @@
-using DraroTia.Net.NProtoType;
 using Swift;
 using Swift.Lib;
 

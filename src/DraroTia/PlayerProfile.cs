@@ -1,6 +1,5 @@
 using Swift.Lib;
 using Swift;
-using Ixvera;
 using System;
 using System.Collections.Generic;
 using Game.Config;

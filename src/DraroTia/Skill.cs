@@ -1,5 +1,4 @@
 using System;
-using DraroTia.Net.NProtoType;
 using Swift;
 using Game.Config;
 using Swift.Lib;

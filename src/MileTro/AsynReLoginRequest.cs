@@ -1,8 +1,6 @@
-using Log;
 using ProjectS.Game;
 using Swift;
 using Swift.Lib;
-using Swift.Rpc;
 using System;
 using UnityEngine;
 

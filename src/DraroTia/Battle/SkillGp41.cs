@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logic.Protocol;
 namespace DraroTia.Battle
 {
 public class SkillGp41 : BattleSkill {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Swift;
-using Logic.Protocol;
 
 namespace DraroTia.Battle
 {

@@ -3,7 +3,6 @@ using DraroTia.Battle;
 using System.Collections.Generic;
 using DraroTia;
 using Game.Config;
-using Game.Config.Common;
 using Swift.Lib;
 using System;
 using Swift;

@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using ILRuntime.Runtime.Debugger.Protocol;
 using ILRuntime.Runtime.Intepreter;
 using ILRuntime.CLR.TypeSystem;
-using ILRuntime.CLR.Utils;
 using ILRuntime.Runtime.Stack;
 using ILRuntime.Runtime.Debugger;
 namespace ILRuntime.Runtime.Debugger

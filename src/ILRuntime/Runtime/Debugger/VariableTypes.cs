@@ -5,7 +5,6 @@
 using System;
 using ILRuntime.Runtime.Stack;
 using ILRuntime.CLR.TypeSystem;
-using ILRuntime.CLR.Utils;
 namespace ILRuntime.Runtime.Debugger
 {
 	public enum VariableTypes

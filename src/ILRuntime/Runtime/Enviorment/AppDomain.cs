@@ -5,7 +5,6 @@
  */
 using ILRuntime.CLR.Method;
 using ILRuntime.CLR.TypeSystem;
-using ILRuntime.Runtime.Generated;
 using ILRuntime.Runtime.Intepreter;
 using System;
 namespace ILRuntime.Runtime.Enviorment

@@ -4,7 +4,6 @@
  * adapter or a native Delegate.
  */
 using ILRuntime.CLR.Method;
-using ILRuntime.CLR.Utils;
 using ILRuntime.Runtime.Intepreter.OpCodes;
 using ILRuntime.Runtime.Stack;
 using System;
