@@ -59,6 +59,19 @@ public class DlgHelper
     }
 
     /// <summary>
+    /// 锁住按钮，不能点击
+    /// </summary>
+    public static void LockBtn(Button btn)
+    {
+        btn.interactable = false;
+    }
+
+    public static void UnlockBtn(Button btn)
+    {
+        btn.interactable = true;
+    }
+
+    /// <summary>
     /// 改变颜色
     /// </summary>
     /// <param name="obj"></param>

@@ -81,7 +81,7 @@ public class DlgHeroInfo : MonoBehaviour {
 
     // 显示信息
     void ShowInfo(bool showPropChange = false) {
-        Hero hero = PlayerMgr.Instance.Player.HeroMgr.Query(token);
+        Hero hero = (Hero)PlayerMgr.Instance.Player.HeroMgr.Query(token);
         if (hero == null) {
             throw new Exception(string.Format(LanguageMgr.Instance.GetText("DLGHEROINFO_93", "找不到英雄数据{0}"), token));
         }
@@ -275,7 +275,7 @@ public class DlgHeroInfo : MonoBehaviour {
     }
 
     void OnExpChanged(object oldval, object newval) {
-        Hero hero = PlayerMgr.Instance.Player.HeroMgr.Query(token);
+        Hero hero = (Hero)PlayerMgr.Instance.Player.HeroMgr.Query(token);
         if (hero == null) {
             throw new Exception(string.Format(LanguageMgr.Instance.GetText("DLGHEROINFO_311", "找不到英雄数据{0}"), token));
         }
@@ -284,7 +284,7 @@ public class DlgHeroInfo : MonoBehaviour {
     }
 
     void OnqxChanged(object oldval, object newval) {
-        Hero hero = PlayerMgr.Instance.Player.HeroMgr.Query(token);
+        Hero hero = (Hero)PlayerMgr.Instance.Player.HeroMgr.Query(token);
         if (hero == null) {
             throw new Exception(string.Format(LanguageMgr.Instance.GetText("DLGHEROINFO_320", "找不到英雄数据{0}"), token));
         }

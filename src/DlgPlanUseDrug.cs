@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Swift.Lib;
+using Swift.Server;
 using DraroTia;
 using Game.Config;
 using DraroTia.Business;

@@ -49,7 +49,7 @@ public class EventSystemManager
 		}
 	}
 
-	public void Execute(string eventId, Dbase db)
+	public void Execute(string eventId, Dbase db = null)
 	{
 		List<EventListener> list = null;
 		if (listeners.TryGetValue(eventId, out list))

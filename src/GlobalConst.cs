@@ -42,6 +42,61 @@ public static class GlobalConst {
 
     public const int GemRefreshCost = 3204;
 
+    /// <summary>
+    /// Item types (ItemInfo.type). The Slot kinds of idle output mirror BonusType.AFK_*.
+    /// </summary>
+    public enum StuffType
+    {
+        CoinSlot = 31,
+        GemSlot = 32,
+        HomeCoinSlot = 33,
+        GongfaPointSlot = 34,
+        EquipSlot = 100,
+    }
+
+    /// <summary>
+    /// Bonus kinds of idle output, as BonusType numbers them.
+    /// </summary>
+    public enum StuffId
+    {
+        Gem = 1,
+        Money = 3,
+        Energy = 8,
+        GongfaPoint = 12,
+    }
+
+    /// <summary>
+    /// State of a map cell or section as the map shows it; a higher state spreads one lower to the
+    /// cells it unlocks.
+    /// </summary>
+    public enum CellState
+    {
+        Inactive = 0,
+        Conquering = 1,
+        Conquered = 2,
+        Passed = 3,
+    }
+
+    /// <summary>
+    /// A map section's value in the profile's Sections (0 when absent).
+    /// </summary>
+    public enum MapSectionState
+    {
+        Inactive = 0,
+        Complete = 1,
+        Active = 2,
+    }
+
+    public enum OnOffState
+    {
+        On = 1,
+    }
+
+    public enum SkillRank
+    {
+        r0 = 0,
+    }
+
     // NOTE : 修改配置要通知远程，否则可能出问题
     public static int FrozenFlag = 0;
     /// <summary>

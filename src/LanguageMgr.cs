@@ -16,15 +16,15 @@ public class LanguageMgr
     }
 
     /// <summary>
-    /// 获取多语言字符串，如果找不到，返回默认值
+    /// 获取多语言字符串，如果找不到，返回默认值（没有默认值时返回key）
     /// </summary>
-    public string GetText(string key, string oldText)
+    public string GetText(string key, string oldText = null)
     {
         key = key.Trim(new[] { '\n', '\r', ' ' });
         LanguageInfo info = Game.Config.ConfigMgr.Instance.GetLanguageInfo(key);
         if (info == null)
         {
-            return oldText;
+            return oldText ?? key;
         }
 
         string content = info.content;

@@ -4,6 +4,38 @@ using Game.Config;
 using DraroTia;
 using DraroTia.Business;
 
+/// <summary>
+/// 红点检测器：默认检查 sub_id 里的子红点，有一个亮即亮
+/// </summary>
+public class RedPointChecker
+{
+    public RedPointInfo info;
+    public IRedPointMgr mgr;
+
+    protected PlayerData player
+    {
+        get { return PlayerMgr.Instance.Player; }
+    }
+
+    public RedPointChecker(int rpid)
+    {
+        info = ConfigMgr.Instance.GetRedPointInfo(rpid);
+    }
+
+    public virtual bool DoCheck(Dbase db)
+    {
+        foreach (int id in ConfigHelper.SplitToIntList(info.sub_id))
+        {
+            RedPointChecker checker = mgr.GetChecker(id);
+            if (checker != null && checker.DoCheck(db))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+}
+
 public class RedPointChecker501 : RedPointChecker
 {
     public RedPointChecker501(int rpid):base(rpid)

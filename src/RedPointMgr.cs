@@ -111,7 +111,7 @@ public class RedPointMgr : IRedPointMgr
         }
     }
 
-    public bool Perform(int id, Dbase db)
+    public bool Perform(int id, Dbase db = null)
     {
         try
         {
@@ -131,7 +131,7 @@ public class RedPointMgr : IRedPointMgr
         }
     }
 
-    public bool Perform(string prefabName, Dbase db)
+    public bool Perform(string prefabName, Dbase db = null)
     {
         bool result = false;
         foreach (var kv in dicCheckList)

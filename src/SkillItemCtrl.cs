@@ -79,7 +79,7 @@ public class SkillItemCtrl : MonoBehaviour
         }
     }
 
-    public void SetData_Tmp(int tmp_id, int level, Action<int> clickevent)
+    public void SetData_Tmp(int tmp_id, int level, Action<int> clickevent = null)
     {
         CurMode = 2;
         gid = tmp_id;

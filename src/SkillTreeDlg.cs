@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Swift;
+using Swift.Lib;
 using DraroTia;
 using Game.Config;
 

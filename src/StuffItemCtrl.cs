@@ -40,6 +40,7 @@ public class StuffItemCtrl : MonoBehaviour
     {
         get { return token; }
     }
+    public int level { get; private set; }
     public bool IsSelected
     {
         get { return imgSelected == null ? false : imgSelected.gameObject.activeSelf; }
@@ -93,7 +94,7 @@ public class StuffItemCtrl : MonoBehaviour
         btnFrame.image.raycastTarget = enable;
     }
 
-    public void SetData_Ins(string ins_token, Action<StuffItemCtrl> clickevent, bool showCount, bool showStars, bool showRank = false)
+    public void SetData_Ins(string ins_token, Action<StuffItemCtrl> clickevent = null, bool showCount = false, bool showStars = true, bool showRank = false)
     {
         token = ins_token;
         OnClickEvent = clickevent;
@@ -167,10 +168,11 @@ public class StuffItemCtrl : MonoBehaviour
         }
     }
 
-    public void SetData_Tmp(int tmp_id, int count, Action<StuffItemCtrl> clickevent, bool showRank = false)
+    public void SetData_Tmp(int tmp_id, int count = 1, Action<StuffItemCtrl> clickevent = null, bool showRank = false, int level = 0)
     {
         token = string.Empty;
         id = tmp_id;
+        this.level = level;
         OnClickEvent = clickevent;
         canShowRank = showRank;
         ShowInfo_Tmp(count);
@@ -196,7 +198,8 @@ public class StuffItemCtrl : MonoBehaviour
             goCount.SetActive(false);
         }
 
-        goEnhance.SetActive(false);
+        goEnhance.SetActive(level > 0);
+        txtLevel.text = level.ToString();
 
         if (goRank != null && canShowRank && staff.level_id > 0)
         {

@@ -13,6 +13,7 @@ using DraroTia.Business;
 public class SystemUnlockMgr
 {
     private Dictionary<int, Action> dicUnlock;
+    private const string KnownKey = "funcKnown";
 
     public static SystemUnlockMgr Instance = new SystemUnlockMgr();
 
@@ -53,6 +54,40 @@ public class SystemUnlockMgr
         {
             if (OnUnlock != null) OnUnlock();
         }
+    }
+
+    /// <summary>
+    /// 玩家是否已看过该功能（看过后不再显示箭头）
+    /// </summary>
+    public bool CheckKnown(int id)
+    {
+        return RedPointHelper.Instance.CheckKnown(KnownKey + id);
+    }
+
+    public void SetKnown(int id)
+    {
+        RedPointHelper.Instance.SetKnown(KnownKey + id);
+    }
+
+    /// <summary>
+    /// 重新执行功能的解锁委托，按是否已看过刷新箭头
+    /// </summary>
+    public void ShowFuncArrow(int id)
+    {
+        Action onUnlock;
+        if (dicUnlock.TryGetValue(id, out onUnlock) && onUnlock != null)
+        {
+            onUnlock();
+        }
+    }
+
+    /// <summary>
+    /// 功能未解锁时的提示
+    /// </summary>
+    public string GetFuncTip(int id)
+    {
+        SystemUnlockInfo info = ConfigMgr.Instance.GetSystemUnlockInfo(id);
+        return info == null ? string.Empty : info.desc;
     }
 
     /// <summary>

@@ -22,16 +22,17 @@ public class TipDlg : UnityEngine.MonoBehaviour
             (UnityEngine.EventSystems.PointerEventData d) => { gameObject.SetActive(false); });
     }
 
-    public void SetData(string title, string content, Transform tarTrans = null)
+    /// <param name="dir">1 显示在目标下方，2 显示在目标上方</param>
+    public void SetData(string title, string content, Transform tarTrans = null, int dir = 1)
     {
         titleTxt.gameObject.SetActive(!string.IsNullOrEmpty(title));
         titleTxt.text = title;
         contentTxt.text = content;
 
-        SetPosition(tarTrans);
+        SetPosition(tarTrans, dir);
     }
 
-    void SetPosition(Transform tarTrans)
+    void SetPosition(Transform tarTrans, int dir)
     {
         if (null == tarTrans)
         {
@@ -41,7 +42,7 @@ public class TipDlg : UnityEngine.MonoBehaviour
 
         var tarRT = tarTrans.GetComponent<RectTransform>();
         var worldX = tarRT.position.x;
-        var worldY = (tarRT.position.y - tarRT.rect.height / 2);
+        var worldY = dir == 2 ? (tarRT.position.y + tarRT.rect.height / 2) : (tarRT.position.y - tarRT.rect.height / 2);
         rt.position = new Vector3(worldX, worldY, 0);
         AdjustPos(rt);
     }

@@ -3,11 +3,16 @@
  * and converts to and from JSON through JsonText. It is more forgiving than Dictionary: the
  * indexer returns null for a missing key, Add overwrites instead of throwing on a duplicate, and
  * Query<T> returns default(T) when the key is absent.
+ * The typed queries (QueryInt, QueryDbase, ...) convert: a missing key, or a value that does not
+ * convert, gives the type's default; numbers, numeric strings and Float convert to each other.
  */
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using CybeLia;
 
-namespace CybeLia
+namespace Swift.Lib
 {
     public class Dbase : IDictionary<string, object>
     {
@@ -18,6 +23,11 @@ namespace CybeLia
         public Dbase()
         {
             data = new Dictionary<string, object>();
+        }
+
+        public Dbase(string key, object value) : this()
+        {
+            data[key] = value;
         }
 
         public static string ToJson(Dbase db)
@@ -127,6 +137,207 @@ namespace CybeLia
         IEnumerator IEnumerable.GetEnumerator()
         {
             return data.GetEnumerator();
+        }
+    
+
+        public int QueryInt(string key)
+        {
+            return ToType<int>(this[key]);
+        }
+
+        public long QueryLong(string key)
+        {
+            return ToType<long>(this[key]);
+        }
+
+        public string QueryString(string key)
+        {
+            return ToType<string>(this[key]);
+        }
+
+        public bool QueryBoolean(string key)
+        {
+            return ToType<bool>(this[key]);
+        }
+
+        public float QueryFloat(string key)
+        {
+            return ToType<float>(this[key]);
+        }
+
+        public Dbase QueryDbase(string key)
+        {
+            return ToType<Dbase>(this[key]);
+        }
+
+        public Dbase[] QueryDbaseArray(string key)
+        {
+            return ToType<Dbase[]>(this[key]);
+        }
+
+        public List<Dbase> QueryDbaseList(string key)
+        {
+            return ToType<List<Dbase>>(this[key]);
+        }
+
+        public T[] QueryArray<T>(string key)
+        {
+            return ToType<T[]>(this[key]);
+        }
+
+        public List<T> QueryList<T>(string key)
+        {
+            return ToType<List<T>>(this[key]);
+        }
+
+        public List<int> QueryIntList(string key)
+        {
+            return ToType<List<int>>(this[key]);
+        }
+
+        public virtual void Set(string key, object value)
+        {
+            data[key] = value;
+        }
+
+        public virtual void SetInt(string key, int value)
+        {
+            data[key] = value;
+        }
+
+        public virtual void SetNum(string key, Float value)
+        {
+            data[key] = value;
+        }
+
+        public virtual void SetString(string key, string value)
+        {
+            data[key] = value;
+        }
+
+        /// <summary>
+        /// Copies db's entries over this one's (shallow: nested values are shared).
+        /// </summary>
+        public void ImportDbase(Dbase db)
+        {
+            foreach (var kv in db)
+            {
+                data[kv.Key] = kv.Value;
+            }
+        }
+
+        public void ImportJson(string json)
+        {
+            ImportDbase(FromJson(json));
+        }
+
+        public override string ToString()
+        {
+            return ToJson(this);
+        }
+
+        /// <summary>
+        /// Converts a stored value to T, as the typed queries do; null when it does not convert.
+        /// </summary>
+        public static T ToType<T>(object v)
+        {
+            if (v is T)
+            {
+                return (T)v;
+            }
+            object ret = ToType(v, typeof(T));
+            return ret == null ? default(T) : (T)ret;
+        }
+
+        private static object ToType(object v, Type type)
+        {
+            if (v == null || type.IsInstanceOfType(v))
+            {
+                return v;
+            }
+            if (v is Float)
+            {
+                if (type == typeof(string))
+                {
+                    return v.ToString();
+                }
+                v = (double)(Float)v;
+            }
+            if (type == typeof(Float))
+            {
+                object d = ToType(v, typeof(double));
+                return d == null ? null : (object)Float.New((double)d);
+            }
+            if (type == typeof(Dictionary<string, object>) && v is Dbase)
+            {
+                return ((Dbase)v).data;
+            }
+            if (type == typeof(Dbase))
+            {
+                var dict = v as IDictionary;
+                if (dict == null)
+                {
+                    return null;
+                }
+                var db = new Dbase();
+                foreach (DictionaryEntry kv in dict)
+                {
+                    db.data[kv.Key.ToString()] = kv.Value;
+                }
+                return db;
+            }
+            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                if (!(v is IEnumerable) || v is string || v is IDictionary)
+                {
+                    return null;
+                }
+                Type elemType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elemType));
+                foreach (object item in (IEnumerable)v)
+                {
+                    object e = ToType(item, elemType);
+                    list.Add(e == null && elemType.IsValueType ? Activator.CreateInstance(elemType) : e);
+                }
+                if (!type.IsArray)
+                {
+                    return list;
+                }
+                Array arr = Array.CreateInstance(elemType, list.Count);
+                list.CopyTo(arr, 0);
+                return arr;
+            }
+            if (!(v is IConvertible) || !typeof(IConvertible).IsAssignableFrom(type))
+            {
+                return null;
+            }
+            try
+            {
+                if (type.IsEnum)
+                {
+                    return Enum.ToObject(type, Convert.ToInt64(v, CultureInfo.InvariantCulture));
+                }
+                if (v is string && type != typeof(string) && type != typeof(bool) && type != typeof(char))
+                {
+                    // "12" and "1.5" both read as numbers, converted like the number would be
+                    long l;
+                    v = long.TryParse((string)v, NumberStyles.Integer, CultureInfo.InvariantCulture, out l)
+                        ? (object)l : double.Parse((string)v, NumberStyles.Float, CultureInfo.InvariantCulture);
+                }
+                return Convert.ChangeType(v, type, CultureInfo.InvariantCulture);
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
+            catch (InvalidCastException)
+            {
+                return null;
+            }
+            catch (OverflowException)
+            {
+                return null;
+            }
         }
     }
 }

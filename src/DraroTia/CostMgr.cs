@@ -83,6 +83,14 @@ namespace DraroTia
         }
         
         /// <summary>
+        /// 拥有的物品数量
+        /// </summary>
+        public int GetNum(PlayerData player, int id)
+        {
+            return player.StuffMgr.GetStuffTotalCount(id);
+        }
+
+        /// <summary>
         /// 扣除方法
         /// </summary>
         /// <param name="player">玩家对象</param>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Game.Config;
 using DraroTia.Business;
 using Swift.Lib;
+using Swift;
 
 namespace DraroTia
 {
@@ -288,6 +289,22 @@ namespace DraroTia
             }
             return 0;
         }
+        /// <summary>
+        /// 获取第一个未领取的预期ID，没有返回0
+        /// </summary>
+        public int GetFirstUnreceivedExpect()
+        {
+            int first = 0;
+            foreach (var pair in ExpectList)
+            {
+                int epID = int.Parse(pair.Key);
+                if (GetExpectState(epID) != ExpectStateDefine.Receive && (first == 0 || epID < first))
+                {
+                    first = epID;
+                }
+            }
+            return first;
+        }
         #endregion
 
         #region 武功进度操作
@@ -477,6 +494,21 @@ namespace DraroTia
             AFK_GongfaPoint = Math.Max(AFK_GongfaPoint + differ, 0);
         }
         #endregion
+        /// <summary>
+        /// 获取营地建筑等级，参数：TentCateDefine
+        /// </summary>
+        public int GetBuildLevel(int category)
+        {
+            switch (category)
+            {
+                case TentCateDefine.Money: return Get<int>("bmlvl");
+                case TentCateDefine.Gold: return Get<int>("bglvl");
+                case TentCateDefine.Disband: return Get<int>("bdlvl");
+                case TentCateDefine.GfPoint: return Get<int>("bgflvl");
+                case TentCateDefine.Bread: return Get<int>("brdlvl");
+                default: return 0;
+            }
+        }
         #endregion
 
         #region 属性相关

@@ -359,6 +359,15 @@ namespace DraroTia
         }
 
         /// <summary>
+        /// 获取指定装备位上装备的等级，没有装备返回0
+        /// </summary>
+        public int GetSlotLevel(int index)
+        {
+            Stuff st = GetOwner<PlayerData>().StuffMgr.GetStuff(GetEquip(index));
+            return st == null ? 0 : st.Level;
+        }
+
+        /// <summary>
         /// 技能替换
         /// </summary>
         /// <param name="idx">技能位索引</param>

@@ -111,6 +111,27 @@ namespace DraroTia{
 		}
 
 		/// <summary>
+		/// 已通关的格子数
+		/// </summary>
+		public int PassedCells{
+			get{
+				int n = 0;
+				foreach(var pair in Cells){
+					if(System.Convert.ToInt32(pair.Value) == GridCellState.Completed) n++;
+				}
+				return n;
+			}
+		}
+
+		/// <summary>
+		/// 目标经验
+		/// </summary>
+		public int TargetExp{
+			get { return Get<int>("texp"); }
+			set { Set<int>("texp",value); }
+		}
+
+		/// <summary>
 		/// current max open stage of main scene
 		/// </summary>
 		public int MainStage{

@@ -217,6 +217,47 @@ namespace DraroTia
             set { Set<int>("103", value); }
         }
 
+        /// <summary>
+        /// 今日活跃度
+        /// </summary>
+        public int Activity_Daily
+        {
+            get { return Get<int>("32"); }
+            set { Set<int>("32", value); }
+        }
+
+        /// <summary>
+        /// 本周活跃度
+        /// </summary>
+        public int Activity_Weekly
+        {
+            get { return Get<int>("201"); }
+            set { Set<int>("201", value); }
+        }
+
+        /// <summary>
+        /// 今日已领的活跃奖励，按位记录
+        /// </summary>
+        public int Activity_Receive_Daily
+        {
+            get { return Get<int>("40"); }
+            set { Set<int>("40", value); }
+        }
+
+        /// <summary>
+        /// 本周已领的活跃奖励，按位记录
+        /// </summary>
+        public int Activity_Receive_Weekly
+        {
+            get { return Get<int>("202"); }
+            set { Set<int>("202", value); }
+        }
+
+        public int GetPropValue(int ptype, int condgid = 0)
+        {
+            return GetOwner<PlayerData>().GrowProfile.GetPropValue(ptype, condgid);
+        }
+
         public int GetStatisticData(string key)
         {
             return Get<int>(key);

@@ -30,6 +30,8 @@ namespace DraroTia.Battle
 	/// </summary>
 	public class Battle : IBattle
 	{
+		public enum Camp { LEFT = CampDefine.Left, RIGHT = CampDefine.Right }
+
 		public List<BattleHeroData> lstLeftHero;
 		public List<BattleHeroData> lstRightHero;
 

@@ -208,6 +208,41 @@ namespace DraroTia.Battle
             { skillcost_3 = sInfo3.vitality; skill3 = SkillFactory.Instance.CreateSkill(sInfo3.script, skillid_3); }
         }
 
+        public void LoadDbaseProper(Swift.Lib.Dbase db)
+        {//从战斗数据读取属性，键名同字段名
+            level = db.QueryInt("level");
+            hp = db.QueryInt("hp");
+            totalhp = hp;
+            attack = db.QueryInt("attack"); defend = db.QueryInt("defend"); agi = db.QueryInt("agi");
+            str = db.QueryInt("str"); mag = db.QueryInt("mag"); neili = db.QueryInt("neili"); neiliid = db.QueryInt("neiliid"); quick = db.QueryInt("quick");
+            hit = db.QueryInt("hit"); dodge = db.QueryInt("dodge"); block = db.QueryInt("block"); ctc = db.QueryInt("ctc"); ctcp = db.QueryInt("ctcp");
+
+            weapon_resistance = db.QueryInt("weapon_resistance");
+            surgery_resistance = db.QueryInt("surgery_resistance");
+            magic_resistance = db.QueryInt("magic_resistance");
+
+            neilipunishreduce_self = db.QueryInt("neilipunishreduce_self");
+            neilipunishadd_enemy = db.QueryInt("neilipunishadd_enemy");
+            initenergyadd = db.QueryInt("initenergyadd");
+            attackenergyadd = db.QueryInt("attackenergyadd");
+            hurtenergyadd = db.QueryInt("hurtenergyadd");
+            skillenergyadd = db.QueryInt("skillenergyadd");
+
+            skillid_1 = db.QueryInt("skillid_1");
+            skillid_2 = db.QueryInt("skillid_2");
+            skillid_3 = db.QueryInt("skillid_3");
+            skillcombo_2 = db.QueryInt("skillcombo_2");
+            skillcombo_3 = db.QueryInt("skillcombo_3");
+
+            //生成技能
+            if (skillid_1 > 0)
+            { skillcost_1 = sInfo1.vitality; skill1 = SkillFactory.Instance.CreateSkill(sInfo1.script, skillid_1); }
+            if (skillid_2 > 0)
+            { skillcost_2 = sInfo2.vitality; skill2 = SkillFactory.Instance.CreateSkill(sInfo2.script, skillid_2); }
+            if (skillid_3 > 0)
+            { skillcost_3 = sInfo3.vitality; skill3 = SkillFactory.Instance.CreateSkill(sInfo3.script, skillid_3); }
+        }
+
         public void LoadHeroProper(PlayerData player, Hero h)
         {//装载英雄详细属性
             level = h.Level;

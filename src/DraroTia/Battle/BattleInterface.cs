@@ -62,6 +62,8 @@ namespace DraroTia.Battle
 		void Heal(BattleHeroData hero, int heal, int src);
 		void LoseEnergy(BattleHeroData hero, int val, int auto = 0);
 		void EarnEnergy(BattleHeroData hero, int val, int auto = 0);
+		void LoseEnergy(BattleHeroData hero, int val, BATTLE_ENERGY_TYPE auto) { LoseEnergy(hero, val, (int)auto); }
+		void EarnEnergy(BattleHeroData hero, int val, BATTLE_ENERGY_TYPE auto) { EarnEnergy(hero, val, (int)auto); }
 		bool HasBuff(BattleHeroData hero, int bufftypeid);
 		int GetBuffTimes(BattleHeroData hero, int bufftypeid);
 		DeltaData GetAttribAdjust(BattleHeroData hero, string key);

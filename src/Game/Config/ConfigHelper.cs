@@ -551,7 +551,7 @@ namespace Game.Config {
         #endregion
 
         #region 功法相关
-        public static int GetFirstPointOnFloor(int grade, int floor) {
+        public static int GetFirstPointOnFloor(int grade, int floor = 0) {
             Dictionary<int, GongfaEffectInfo> dic = ConfigMgr.Instance.GetGongfaEffectInfos();
             foreach(GongfaEffectInfo gongfaEffectInfo in dic.Values) {
                 if (gongfaEffectInfo.grade == grade && gongfaEffectInfo.floor == floor) {

@@ -505,6 +505,9 @@ namespace Game.Config
         }
         public LanguageInfo GetLanguageInfo(string key)
         {
+            // 多语言表未读入（读它出错时）也要能给出默认文字，错误信息才带得出表名
+            if (languageInfos == null)
+                return null;
             return CsvHelper.GetCfg<LanguageInfo>(key, this.languageInfos);
         }
         public MapChapterInfo GetMapChapterInfo(int key)
