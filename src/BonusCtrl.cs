@@ -34,7 +34,7 @@ public class BonusCtrl : MonoBehaviour
         SetData(bonus.QueryInt("type"), bonus.QueryInt("num"), bonus.QueryInt("para"), bonus.QueryString("token"));
     }
 
-    public void SetData(int type, int num, int para, string token, HeroItemState state = HeroItemState.Normal)
+    public void SetData(int type, int num, int para, string token = "", HeroItemState state = HeroItemState.Normal)
     {
         string title = string.Empty;
         desc = string.Empty;

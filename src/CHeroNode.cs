@@ -24,8 +24,8 @@ public class CHeroNode : CNode
 
     protected override void Start()
     {
-        heroItemOb.SetActive(false);
         HeroCtrl model = heroItemOb.GetComponent<HeroCtrl>();
+        heroItemOb.SetActive(false);
         //1、入场动画时间
         if (null != model)
         {

@@ -83,6 +83,12 @@ public class DlgEquipInfo : MonoBehaviour
     }
 
 
+    // 背包里查看：可强化、可合成
+    public void SetData(string token)
+    {
+        SetData(token, 0, true, false, true);
+    }
+
     public void SetData(string token,int index, bool hasEnhancefunc = false, bool hasUpDownfunc = false, bool hasComposefunc = false)
     {
         etoken = token;
@@ -143,7 +149,7 @@ public class DlgEquipInfo : MonoBehaviour
         }
     }
 
-    public void SetData_Tmp(int itemId, string itemtag, bool canBuy, Action<int,string> OnBuy,bool canGet = true)
+    public void SetData_Tmp(int itemId, string itemtag, bool canBuy, Action<int,string> OnBuy,bool canGet = true, int level = 0)
     {
         eid = itemId;
         itag = itemtag;
@@ -163,7 +169,7 @@ public class DlgEquipInfo : MonoBehaviour
         txtScore.text = string.Format(LanguageMgr.Instance.GetText("DLGEQUIPINFO_131", "战斗力：{0}"), bnCommonHelper.ForceScoreCalc_Equip(itemId));
         txtType.text = string.Format(LanguageMgr.Instance.GetText("DLGEQUIPINFO_132", "装备类型：{0}"), EquipSubtypeDefine.GetName(info.sub_type));
         txtGuide.text = info.desc;
-        LoadEquipProp(info.relation, 0);
+        LoadEquipProp(info.relation, level);
 
         btnTakeOff.gameObject.SetActive(false);
         btnReplace.gameObject.SetActive(false);

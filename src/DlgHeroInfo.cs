@@ -46,6 +46,7 @@ public class DlgHeroInfo : MonoBehaviour {
         dlgSkill = rectPair.GetCtrlComponent<DlgHeroInfo_Skill>("heroskill");
         btnInfo = rectPair.GetCtrlComponent<Button>("btnInfo");
         btnCDKey = rectPair.GetCtrlComponent<Button>("btnCDKey");
+        btnSign = rectPair.GetCtrlComponent<Button>("btnSign");
         btnTest = rectPair.GetCtrlComponent<Button>("btnTest");
         imgDrawing = rectPair.GetCtrlComponent<Image>("Drawing");
         btnSkillInfo = rectPair.GetCtrlComponent<Button>("btnSkillInfo");
@@ -53,6 +54,7 @@ public class DlgHeroInfo : MonoBehaviour {
         btnSkillInfo.onClick.AddListener(OnBtnSkillInfo);
         btnInfo.onClick.AddListener(OnBtnInfo);
         btnCDKey.onClick.AddListener(OnBtnCDKey);
+        btnSign.onClick.AddListener(OnBtnSign);
         btnTest.onClick.AddListener(OnBtnTest);
 
         IDirtyObject.RegisterSyncRoutine(0, GetInstanceID().ToString(), OnSyncPlayerData);

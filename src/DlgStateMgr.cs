@@ -30,7 +30,7 @@ public static class DlgState
 }
 
 /// <summary>
-/// 界面状态：每个模块（0 为主界面）当前的状态（主界面为页签号），状态变化时通知监听者
+/// 界面状态：每个模块（0 为主界面）当前的状态（主界面为页签号），设置时通知监听者
 /// </summary>
 public class DlgStateMgr
 {
@@ -52,24 +52,19 @@ public class DlgStateMgr
         dicListener[key] = listener + onChanged;
     }
 
-    public int GetState(int module)
+    private int GetState(int module)
     {
         int state;
         return dicState.TryGetValue(module, out state) ? state : -1;
     }
 
     /// <summary>
-    /// 切换状态：先通知离开的状态(false)，再通知进入的状态(true)
+    /// 设置状态：先通知原来的状态(false)，再通知新的状态(true)
     /// </summary>
     public void SetState(int module, int state)
     {
-        int old = GetState(module);
-        if (old == state)
-        {
-            return;
-        }
+        Notify(module, GetState(module), false);
         dicState[module] = state;
-        Notify(module, old, false);
         Notify(module, state, true);
     }
 

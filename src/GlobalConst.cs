@@ -43,6 +43,11 @@ public static class GlobalConst {
     public const int GemRefreshCost = 3204;
 
     /// <summary>
+    /// 跳转：领取挂机收益（同功能解锁 id）
+    /// </summary>
+    public const int JumpToOfflineWork = 606;
+
+    /// <summary>
     /// Item types (ItemInfo.type). The Slot kinds of idle output mirror BonusType.AFK_*.
     /// </summary>
     public enum StuffType

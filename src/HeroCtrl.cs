@@ -62,6 +62,11 @@ public class HeroCtrl : MonoBehaviour
     void Awake()
     {
         Trans = transform;
+        //预制件上依次挂着入场、攻击、受伤三个位移动画；空白占位预制件上补齐
+        while (GetComponents<TweenPosition>().Length < 3)
+        {
+            gameObject.AddComponent<TweenPosition>();
+        }
         TweenPosition[] tps = GetComponents<TweenPosition>();
         enterTp = tps[0];
         attackTp = tps[1];

@@ -77,6 +77,11 @@ public static class IconMgr
         return Load("Npc", name);
     }
 
+    public static Sprite GetBuff(string name)
+    {
+        return Load("Buff", name);
+    }
+
     public static Sprite GetBuilding(string name)
     {
         return Load("Building", name);

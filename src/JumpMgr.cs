@@ -13,6 +13,16 @@ public static class JumpFuncID
 }
 
 /// <summary>
+/// 背包页签（5）里的跳转 id
+/// </summary>
+public enum JumpTpye
+{
+    BagItemlistAll = 501,
+    BagItemlistItem = 502,
+    BagItemlistEquip = 503,
+}
+
+/// <summary>
 /// 界面跳转：各界面注册自己的跳转 id，路径 "0&3&301" 依次执行 0、3、301
 /// </summary>
 public class JumpMgr

@@ -141,7 +141,7 @@ public class LosePanel : MonoBehaviour
 
             _left = Value.QueryInt("left");
 
-            fightInfo = Game.Config.ConfigMgr.Instance.GetFightInfo(Value.QueryInt("id"));
+            fightInfo = Game.Config.ConfigMgr.Instance.GetFightInfo(npcinfo.fight_id);
                        
             _percent = _left / fightInfo.hp * 100;
             if (Value.QueryInt("left") > 0)

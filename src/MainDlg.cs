@@ -13,6 +13,8 @@ public class MainDlg : MonoBehaviour
     // DlgStateMgr 里主界面的模块号
     const int module = 0;
 
+    int curTab;
+
     void Awake()
     {
         UICtrlPair pair = GetComponent<UICtrlPair>();
@@ -23,25 +25,21 @@ public class MainDlg : MonoBehaviour
             pair.GetCtrlComponent<Button>("Tab" + tab).onClick.AddListener(() => JumpMgr.Instance.JumpTo(tab.ToString(), true));
         }
         RedPointMgr.Instance.Register("MainDlg", transform);
-    }
-
-    void Start()
-    {
-        ShowTab(firstTab);
         RedPointMgr.Instance.Perform("MainDlg");
+        ShowTab(firstTab);
     }
 
     void ShowTab(int tab)
     {
-        int cur = DlgStateMgr.Instance.GetState(module);
-        if (cur == tab && DlgMgr.Instance.FindDlg(tabDlgs[tab]).activeSelf)
+        if (curTab == tab && DlgMgr.Instance.FindDlg(tabDlgs[tab]).activeSelf)
         {
             return;
         }
-        if (cur > 0 && cur != tab)
+        if (curTab > 0 && curTab != tab)
         {
-            HideTab(cur);
+            HideTab(curTab);
         }
+        curTab = tab;
         GameObject go = DlgMgr.Instance.ShowDlg(tabDlgs[tab], DlgGroup.CurBottom);
         switch (tab)
         {

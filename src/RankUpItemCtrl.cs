@@ -52,7 +52,7 @@ public class RankUpItemCtrl : MonoBehaviour
 		btnFrame.onClick.AddListener(OnBtnFrame);
 	}
 
-	public void SetData(string token, ComposeState state, Action<RankUpItemCtrl> clickevent)
+	public void SetData(string token, ComposeState state, Action<RankUpItemCtrl> clickevent = null)
 	{
 		this.token = token;
 		this.state = state;

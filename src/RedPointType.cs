@@ -8,3 +8,14 @@ public static class RedPointType
     public const int ExpectRew = 306;   // 期望奖励
     public const int VipBonus = 7;      // 表中无此行，检查为 false
 }
+
+namespace ProjectS.Game
+{
+    /// <summary>
+    /// 红点 id（redpoint 表）
+    /// </summary>
+    public enum ERedPointType
+    {
+        Gongfa = 3031,  // 单个武功可升级，参数 gfid
+    }
+}

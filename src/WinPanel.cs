@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using Swift.Lib;
 using DraroTia;
 using DraroTia.Business;
+using DraroTia.Battle;
 using Game.Config;
 using UnityEngine.EventSystems;
 

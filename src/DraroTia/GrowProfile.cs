@@ -509,6 +509,22 @@ namespace DraroTia
                 default: return 0;
             }
         }
+
+        /// <summary>
+        /// 营地建筑等级上限：升级表里该类建筑的最高等级
+        /// </summary>
+        public int GetBuildLevelLimit(int category)
+        {
+            int limit = 0;
+            foreach (TentUpgradeInfo info in ConfigMgr.Instance.GetTentUpgradeInfos().Values)
+            {
+                if (info.category == category && info.level > limit)
+                {
+                    limit = info.level;
+                }
+            }
+            return limit;
+        }
         #endregion
 
         #region 属性相关

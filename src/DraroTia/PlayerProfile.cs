@@ -128,7 +128,6 @@ namespace DraroTia{
 		/// </summary>
 		public int TargetExp{
 			get { return Get<int>("texp"); }
-			set { Set<int>("texp",value); }
 		}
 
 		/// <summary>

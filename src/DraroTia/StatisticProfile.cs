@@ -223,7 +223,6 @@ namespace DraroTia
         public int Activity_Daily
         {
             get { return Get<int>("32"); }
-            set { Set<int>("32", value); }
         }
 
         /// <summary>
@@ -232,7 +231,6 @@ namespace DraroTia
         public int Activity_Weekly
         {
             get { return Get<int>("201"); }
-            set { Set<int>("201", value); }
         }
 
         /// <summary>
@@ -241,7 +239,6 @@ namespace DraroTia
         public int Activity_Receive_Daily
         {
             get { return Get<int>("40"); }
-            set { Set<int>("40", value); }
         }
 
         /// <summary>
@@ -250,7 +247,6 @@ namespace DraroTia
         public int Activity_Receive_Weekly
         {
             get { return Get<int>("202"); }
-            set { Set<int>("202", value); }
         }
 
         public int GetPropValue(int ptype, int condgid = 0)

@@ -1,5 +1,4 @@
 using Game.Config;
-using ProtoBuf;
 using Swift.Lib;
 using ILRuntime.Runtime;
 using ILRuntime.CLR.Method;

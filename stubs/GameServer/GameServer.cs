@@ -4,20 +4,26 @@
  * - 1000/1001 (login server): accept the account and point at this listener as the game server.
  * - 1002 (game server login): a new player built plainly from the shipped Configs (NewPlayer),
  *   kept in memory by account; 1003 (relogin): the same player, then push 1009 {lastCookie}.
- * - any other request: a plain success reply {errType: 0}.
+ * - any other request: a plain success reply {errType: 0}, with the keys its callback reads
+ *   (empty lists where it reads lists; a CD-key's gift is one of the first usable item row; a
+ *   sign-in gives the day's rewards from the sign and reward tables;
+ *   the practice screens' ids in Practice.cs; a won battle, 3750, in Battle.cs; the skill tree's
+ *   4000/4010 in Learning.cs); a test may set the reply to an id (Replies).
  * DropClients() closes every client connection, so the client's relogin can be tried.
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Game.Config;
 using Swift;
 using Swift.Lib;
 
 namespace StandIn.Server
 {
-    public class GameServer
+    public partial class GameServer
     {
         private class Account
         {
@@ -189,7 +195,72 @@ namespace StandIn.Server
             {
                 account.LastCookie = Math.Max(account.LastCookie, args.QueryInt("_p1"));
             }
-            return new Dbase("errType", 0);
+            Dbase canned;
+            if (Replies.TryGetValue(msgID, out canned))
+            {
+                return canned;
+            }
+            var reply = new Dbase("errType", 0);
+            Practice(account == null ? null : account.Data, msgID, args, reply);
+            Battle(account == null ? null : account.Data, msgID, args, reply);
+            Learning(account == null ? null : account.Data, msgID, args, reply);
+            switch (msgID)
+            {
+                // (the request's own args come under "args", as GameSession.SendAsyn sends them)
+                case 3000: // CD-key: a gift of one of the first usable item row
+                    var gift = ConfigMgr.Instance.GetItemInfos().Values.Where(i => i.usable == 1).OrderBy(i => i.id).FirstOrDefault();
+                    reply["bonusLst"] = gift == null ? new List<Dbase>() : new List<Dbase>() { BonusUtil.BuildBonus(22, 1, gift.id) };
+                    break;
+                case 3201: // compose by count
+                case 3202: // batch compose
+                case 3203: // rank up
+                    reply["bonusLst"] = new List<Dbase>();
+                    break;
+                case 3204: // slot enhance
+                    reply["index"] = args.QueryDbase("args").QueryInt("index");
+                    reply["lvl"] = 1;
+                    break;
+                case 3350: // use
+                case 3351: // batch use
+                    reply["result"] = new List<Dbase>();
+                    reply["token"] = args.QueryDbase("args").QueryString("token");
+                    break;
+                case 3352: // drop
+                    reply["token"] = args.QueryDbase("args").QueryString("token");
+                    break;
+                case 3001: // ten draws
+                case 3500: // idle earnings
+                    reply["bonusLst"] = new List<Dbase>();
+                    break;
+                case 3504: // sign-in: the day's rewards, as the sign and reward tables give them
+                    SignInfo day = ConfigMgr.Instance.GetSignInfo(args.QueryDbase("args").QueryInt("sign"));
+                    reply["bonusLst"] = day == null ? new List<Dbase>() : DraroTia.Business.bnRewardHelper.GetRewards(day.reward_id);
+                    break;
+                case 3004: // leaderboard
+                    reply["update"] = 1;
+                    reply["guid_fs"] = string.Empty;
+                    reply["guid_pc"] = string.Empty;
+                    reply["fsR"] = new List<Dbase>();
+                    reply["pclsR"] = new List<Dbase>();
+                    reply["rankF"] = 0;
+                    reply["rankP"] = 0;
+                    break;
+                case 3751: // another player
+                    reply["guid"] = args.QueryDbase("args").QueryString("guid");
+                    break;
+                case 4501: // read a mail
+                    reply["id"] = args.QueryDbase("args").QueryInt("id");
+                    reply["title"] = string.Empty;
+                    reply["content"] = string.Empty;
+                    reply["reward_type"] = string.Empty;
+                    reply["reward_result_id"] = string.Empty;
+                    reply["reward_count"] = string.Empty;
+                    break;
+                case 4504: // claim all mail
+                    reply["lstBonus"] = new List<Dbase>();
+                    break;
+            }
+            return reply;
         }
     }
 }

@@ -9,7 +9,7 @@
  *   wait SECONDS         keep running frames
  *   quit                 (or end of input)
  * PATH: names of active objects from a canvas down, separated by '/'; a unique tail is enough
- * (quote it if a name holds a space).
+ * (quote it if a name holds a space); PATH#N takes the Nth of several matches, in screen order.
  * Options: --server HOST (127.0.0.1), --port N (17000, the game server stand-in's), --data DIR
  * (the shipped data, default <repo>/data: its LocalPatch/Configs are the tables; also
  * Application.dataPath, where a folder reads as an empty package), --persistent DIR

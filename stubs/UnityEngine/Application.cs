@@ -295,7 +295,8 @@ namespace UnityEngine
 
         public static void DeleteAll()
         {
-            s_Store = new Store();
+            Data.Ints.Clear();
+            Data.Strings.Clear();
             Save();
         }
     }

@@ -162,9 +162,11 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder();
             foreach (GameObject canvas in RootCanvases())
             {
-                if (canvas.transform.childCount > 0)
+                StringBuilder one = new StringBuilder();
+                DumpObject(canvas, 0, one);
+                if (one.ToString().IndexOf('\n') < one.Length - 1)
                 {
-                    DumpObject(canvas, 0, sb);
+                    sb.Append(one); // a canvas with something on it
                 }
             }
             return sb.ToString();
@@ -276,6 +278,13 @@ namespace UnityEngine
         public static GameObject Find(string path, out string error)
         {
             error = null;
+            // a trailing #N picks the Nth of several matches, in screen order
+            int nth = 0;
+            int hash = (path ?? "").LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth) && nth > 0)
+            {
+                path = path.Substring(0, hash);
+            }
             List<string> parts = new List<string>();
             foreach (string p in (path ?? "").Split('/'))
             {
@@ -297,6 +306,15 @@ namespace UnityEngine
             if (found.Count == 0)
             {
                 error = "no active object at '" + path + "'";
+                return null;
+            }
+            if (nth > 0)
+            {
+                if (nth <= found.Count)
+                {
+                    return found[nth - 1].Key;
+                }
+                error = "only " + found.Count + " active objects at '" + path + "'";
                 return null;
             }
             if (found.Count > 1)

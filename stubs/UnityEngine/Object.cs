@@ -45,11 +45,6 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        internal bool IsAlive
-        {
-            get { return !m_Destroyed; }
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.m_Destroyed;
@@ -208,11 +203,6 @@ namespace UnityEngine
             }
             m_ActiveSelf = value;
             Scene.Refresh(this);
-        }
-
-        internal bool IsPlaceholder
-        {
-            get { return m_Placeholder; }
         }
 
         // ---- components ----

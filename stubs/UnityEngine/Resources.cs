@@ -5,7 +5,6 @@
 // for and missing, is made blank on demand; a script added to one gets its serialized fields of
 // UnityEngine.Object types wired to blank children named after the fields, as the editor would have.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 

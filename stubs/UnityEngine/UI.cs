@@ -122,7 +122,7 @@ namespace UnityEngine.UI
         {
             get
             {
-                if (m_TargetGraphic == null && gameObject.IsPlaceholder)
+                if (m_TargetGraphic == null && gameObject.m_Placeholder)
                 {
                     m_TargetGraphic = GetComponent<Image>();
                 }
@@ -371,7 +371,7 @@ namespace UnityEngine.UI
         {
             get
             {
-                if (m_FillRect == null && gameObject.IsPlaceholder)
+                if (m_FillRect == null && gameObject.m_Placeholder)
                 {
                     m_FillRect = (RectTransform)transform.Find("Fill");
                 }

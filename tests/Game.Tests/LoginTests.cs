@@ -1,12 +1,164 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using ProjectS.Game;
+using StandIn.Server;
 using Swift;
 using Swift.Lib;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
-public class LoginTests
+// Issue 6: log in. The real first scene (StartUp, NetworkBehaviour, canvases, DlgLogin), the SDK
+// stand-in, and the game server stand-in on a free 127.0.0.1 port.
+// Other screens' tests log in through an instance of it (LogIn, RunUntil, server).
+public class LoginTests : IDisposable
+{
+    internal readonly GameServer server = new GameServer();
+
+    static LoginTests()
+    {
+        // the shipped tables, read as the game reads them (LocalPatch under persistentDataPath)
+        string repo = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(SourceFile()), "..", ".."));
+        string persistent = Path.Combine(Path.GetTempPath(), "LoginTests");
+        CopyDir(Path.Combine(repo, "data", "LocalPatch"), Path.Combine(persistent, "LocalPatch"));
+        EngineHost.SetPaths(Path.Combine(repo, "data"), persistent);
+    }
+
+    static string SourceFile([CallerFilePath] string path = null)
+    {
+        return path;
+    }
+
+    static void CopyDir(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (string f in Directory.GetFiles(from))
+        {
+            File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
+        }
+        foreach (string d in Directory.GetDirectories(from))
+        {
+            CopyDir(d, Path.Combine(to, Path.GetFileName(d)));
+        }
+    }
+
+    // The first scene, as the Player builds it, pointed at the stand-in server; nothing saved yet.
+    public LoginTests()
+    {
+        server.Start(0);
+        EngineHost.Reset();
+        DlgMgr.Instance.Destroy();
+        // a fresh run of the game: the tab state and jump ids of earlier screens are gone
+        DlgStateMgr.instance = new DlgStateMgr();
+        JumpMgr.Instance = new JumpMgr();
+        PlayerPrefs.DeleteAll();
+        Global.LoginIp = "127.0.0.1";
+        Global.LoginPort = server.Port;
+        GameObject main = new GameObject("StartUp");
+        main.AddComponent<StartUp>();
+        main.AddComponent<NetworkBehaviour>();
+        GameObject group = new GameObject("UICanvasGroup");
+        group.SetActive(false);
+        UICanvasGroup g = group.AddComponent<UICanvasGroup>();
+        g.BottomCanvas = Canvas(group, "BottomCanvas");
+        g.CurBottomCanvas = Canvas(group, "CurBottomCanvas");
+        g.NormalCanvas = Canvas(group, "NormalCanvas");
+        g.MiddleCanvas = Canvas(group, "MiddleCanvas");
+        g.TopCanvas = Canvas(group, "TopCanvas");
+        group.SetActive(true);
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/DlgLogin"), g.MiddleCanvas.transform).name = "DlgLogin";
+        EngineHost.Frame(0.03f);
+    }
+
+    public void Dispose()
+    {
+        server.Stop();
+    }
+
+    static Canvas Canvas(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.AddComponent<Canvas>();
+    }
+
+    // Runs frames (the network answers between them) until done, for at most 10 s.
+    internal static void RunUntil(Func<bool> done)
+    {
+        for (DateTime end = DateTime.Now.AddSeconds(10); !done(); Thread.Sleep(5))
+        {
+            Assert.True(DateTime.Now < end, EngineHost.Dump());
+            EngineHost.Frame(1f / 30f);
+        }
+    }
+
+    internal void LogIn(string name)
+    {
+        Assert.Null(EngineHost.Type("DlgLogin/ipfMyName", name));
+        Assert.Null(EngineHost.Click("DlgLogin/btnLogin"));
+        RunUntil(() => EngineHost.Dump().Contains("MainDlg"));
+    }
+
+    [Fact]
+    public void TypedNameLogsInAndOpensTheMainScreen()
+    {
+        LogIn("张无忌");
+
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, Player.Instance.PlayerID);
+        Assert.Equal(new ushort[] { 1000, 1002 }, server.Received);
+        Assert.Equal("张无忌", PlayerMgr.Instance.Player.Profile.Name);
+        Assert.Equal("张无忌", PlayerPrefs.GetString("username"));
+        Assert.DoesNotContain("DlgLogin", EngineHost.Dump());
+    }
+
+    [Fact]
+    public void EmptyNameShowsATipAndSendsNothing()
+    {
+        Assert.Null(EngineHost.Type("DlgLogin/ipfMyName", ""));
+        Assert.Null(EngineHost.Click("DlgLogin/btnLogin"));
+        EngineHost.Frame(0.1f);
+
+        Assert.Contains("先取个名字吧", EngineHost.Dump());
+        Thread.Sleep(100);
+        Assert.Empty(server.Received);
+    }
+
+    [Fact]
+    public void RandomNameButtonFillsTheName()
+    {
+        var names = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "LocalPatch", "Configs", "name.txt"));
+        Assert.Null(EngineHost.Type("DlgLogin/ipfMyName", ""));
+        Assert.Null(EngineHost.Click("DlgLogin/btnGiveName"));
+
+        Assert.Contains(EngineHost.Find("DlgLogin/ipfMyName", out _).GetComponent<UnityEngine.UI.InputField>().text, names);
+    }
+
+    [Fact]
+    public void DroppedConnectionLogsInAgainOnTheNextRequest()
+    {
+        LogIn("张无忌");
+        server.DropClients();
+        Thread.Sleep(200);
+        EngineHost.Frame(0.03f);
+
+        Dbase reply = null;
+        GameSession.Instance.SendAsyn(3000, new Dbase("key", "x"), r => reply = r);
+        RunUntil(() => reply != null);
+
+        Assert.Equal(0, reply.QueryInt("errType"));
+        Assert.Equal(new ushort[] { 1000, 1002, 1001, 1003, 3000 }, server.Received);
+    }
+}
+
+public class RpcConnectionTests
 {
     static readonly TimeSpan Wait = TimeSpan.FromSeconds(5);
 

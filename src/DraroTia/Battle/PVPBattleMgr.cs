@@ -11,9 +11,10 @@ namespace DraroTia.Battle
     {
         /// <summary>
         /// Both sides are marked as non-NPC whatever the flags; each camp gets exactly one hero.
+        /// isAttackFirst/isSimulate (named by DlgOtherHeroInfo) are not read: Battle orders each fight by quick and always keeps the report.
         /// </summary>
         public static Battle NewBattle(Dbase leftDb, Dbase rightDb
-            , bool l_isPlayer = true, bool r_isPlayer = false)
+            , bool l_isPlayer = true, bool r_isPlayer = false, bool isAttackFirst = true, bool isSimulate = false)
         {
             var b = new Battle();
             b.report = new BattleReport();

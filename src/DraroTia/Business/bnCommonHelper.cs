@@ -558,6 +558,61 @@ namespace DraroTia.Business
             return count;
         }
 
+        /// <summary>
+        /// 装备位现在能否强化：穿着装备、未到上限、魔力已到、材料足够
+        /// </summary>
+        public static bool CheckCanEnhance(PlayerData player, int index)
+        {
+            Hero hero = player.HeroMgr.GetHero();
+            if (!hero.HasEquip(index))
+            {
+                return false;
+            }
+            int lvl = hero.GetSlotLevel(index);
+            if (lvl >= ConfigHelper.GetMaxSlotEnhanceLevel(index))
+            {
+                return false;
+            }
+            if (player.Profile.NeiliID < ConfigHelper.GetSlotEnhanceInfo(index, lvl + 1).required_neili_id)
+            {
+                return false;
+            }
+            Dictionary<int, int> mats;
+            Dictionary<int, int> equips;
+            ConfigHelper.GetSlotEnhanceRequire(index, lvl + 1, out mats, out equips);
+            foreach (var pair in mats)
+            {
+                if (CostMgr.Instance.GetNum(player, pair.Key) < pair.Value)
+                {
+                    return false;
+                }
+            }
+            foreach (var pair in equips)
+            {
+                if (GetStuffCount(player, pair.Key) < pair.Value)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 装备位在lvl级时所加的属性：该装备位能加的每一项都列出（未加为0）
+        /// </summary>
+        public static Dictionary<string, int> SlotPropCalc(PlayerData player, int index, int lvl)
+        {
+            Dictionary<string, int> now = ConfigHelper.GetSlotUpgradePropVal(index, lvl, 0);
+            Dictionary<string, int> result = new Dictionary<string, int>();
+            foreach (string key in ConfigHelper.GetSlotUpgradePropVal(index, ConfigHelper.GetMaxSlotEnhanceLevel(index), 0).Keys)
+            {
+                int val;
+                now.TryGetValue(key, out val);
+                result.Add(key, val);
+            }
+            return result;
+        }
+
         public static bool IsCondGpActive(PlayerData player, int gpid = 0)
         {
             List<CondInfo> clst = ConfigHelper.GetConditionsInGp(gpid);
@@ -602,6 +657,14 @@ namespace DraroTia.Business
                 next = ConfigHelper.GetFirstPointOnFloor(grade);
             }
             return next;
+        }
+
+        /// <summary>
+        /// 玩家当前的进阶目标；目标表不随游戏发布（ConfigMgr 不读），没有目标时为 null
+        /// </summary>
+        public static TargetInfo GetPlayerTargetInfo(PlayerData player)
+        {
+            return null;
         }
 
         /// <summary>
@@ -1236,6 +1299,25 @@ namespace DraroTia.Business
             long totalCycle = totalExp / (currInfo.exp_cycle + player.Profile.NeiliSpeedAdd);
             totalCycle *= GlobalConst.NeiLiCycle;
             return totalCycle;
+        }
+
+        /// <summary>
+        /// 玩家出战英雄的战斗数据，键名同 BattleHeroData 的字段名（PVP 时交给 PVPBattleMgr）
+        /// </summary>
+        public static Dbase GetBattleDbase(PlayerData player)
+        {
+            Hero h = player.HeroMgr.GetHero();
+            BattleHeroData hero = new BattleHeroData(h.id);
+            hero.LoadHeroProper(player, h);
+            Dbase db = new Dbase();
+            foreach (var f in typeof(BattleHeroData).GetFields())
+            {
+                if (f.FieldType == typeof(int))
+                {
+                    db.Add(f.Name, f.GetValue(hero));
+                }
+            }
+            return db;
         }
     }
 }

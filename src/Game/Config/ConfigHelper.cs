@@ -244,6 +244,78 @@ namespace Game.Config {
             }
             return 0;
         }
+
+        /// <summary>
+        /// 装备位（装备子类型）的强化上限
+        /// </summary>
+        public static int GetMaxSlotEnhanceLevel(int type) {
+            int max = 0;
+            foreach(EquipSlotEnhanceInfo info in ConfigMgr.Instance.GetEquipSlotEnhanceInfos().Values) {
+                if (info.type == type && info.grade > max) {
+                    max = info.grade;
+                }
+            }
+            return max;
+        }
+
+        public static EquipSlotEnhanceInfo GetSlotEnhanceInfo(int type, int grade) {
+            foreach(EquipSlotEnhanceInfo info in ConfigMgr.Instance.GetEquipSlotEnhanceInfos().Values) {
+                if (info.type == type && info.grade == grade) {
+                    return info;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 装备位强化到grade级的消耗：mats 货币类型->数量，equips 装备id->数量
+        /// </summary>
+        public static void GetSlotEnhanceRequire(int type, int grade, out Dictionary<int, int> mats, out Dictionary<int, int> equips) {
+            mats = new Dictionary<int, int>();
+            equips = new Dictionary<int, int>();
+            EquipSlotEnhanceInfo info = GetSlotEnhanceInfo(type, grade);
+            if (info == null) {
+                return;
+            }
+            List<int> types = SplitToIntList(info.required_enhance_type);
+            List<int> values = SplitToIntList(info.required_enhance_value);
+            for (int i = 0; i < types.Count && i < values.Count; i++) {
+                mats[types[i]] = values[i];
+            }
+            List<int> items = SplitToIntList(info.required_item);
+            List<int> nums = SplitToIntList(info.required_item_num);
+            for (int i = 0; i < items.Count && i < nums.Count; i++) {
+                equips[items[i]] = nums[i];
+            }
+        }
+
+        /// <summary>
+        /// 装备位从fromGrade级强化到toGrade级所加的属性（有加成的项，键同装备属性：hp、attack…）
+        /// </summary>
+        public static Dictionary<string, int> GetSlotUpgradePropVal(int type, int toGrade, int fromGrade) {
+            Dictionary<string, int> dic = new Dictionary<string, int>();
+            foreach(EquipSlotEnhanceInfo info in ConfigMgr.Instance.GetEquipSlotEnhanceInfos().Values) {
+                if (info.type != type || info.grade <= fromGrade || info.grade > toGrade) {
+                    continue;
+                }
+                AddSlotProp(dic, "hp", info.add_hp);
+                AddSlotProp(dic, "attack", info.add_attack);
+                AddSlotProp(dic, "defence", info.add_defend);
+                AddSlotProp(dic, "agi", info.add_agi);
+                AddSlotProp(dic, "str", info.add_str);
+                AddSlotProp(dic, "mag", info.add_mag);
+            }
+            return dic;
+        }
+
+        static void AddSlotProp(Dictionary<string, int> dic, string key, int val) {
+            if (val == 0) {
+                return;
+            }
+            int old;
+            dic.TryGetValue(key, out old);
+            dic[key] = old + val;
+        }
         #endregion
 
         #region 门派相关
@@ -1114,6 +1186,24 @@ namespace Game.Config {
                 }
             }
             return ls;
+        }
+        #endregion
+
+        #region 营地
+        /// <summary>
+        /// 某类建筑某等级的升级信息（当前产出与下一级消耗）
+        /// </summary>
+        public static TentUpgradeInfo GetTUInfo(int category, int level)
+        {
+            Dictionary<int, TentUpgradeInfo> dic = ConfigMgr.Instance.GetTentUpgradeInfos();
+            foreach (TentUpgradeInfo info in dic.Values)
+            {
+                if (info.category == category && info.level == level)
+                {
+                    return info;
+                }
+            }
+            return null;
         }
         #endregion
     }

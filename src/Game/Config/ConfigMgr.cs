@@ -34,6 +34,7 @@ namespace Game.Config
 
         private Dictionary<int, EquipPropInfo> EquipPropInfos;
         private Dictionary<int, EquipEnhanceInfo> EquipEnhanceInfos;
+        private Dictionary<int, EquipSlotEnhanceInfo> EquipSlotEnhanceInfos;
 
         private Dictionary<int, SectGradeInfo> SectGradeInfos;
         private Dictionary<int, ShopInfo> ShopInfos;
@@ -80,6 +81,9 @@ namespace Game.Config
         private Dictionary<int, LampInfo> lampInfos;
 
         private Dictionary<int, SystemUnlockInfo> systemUnlockInfos;
+
+        private Dictionary<int, TentInfo> tentInfos;
+        private Dictionary<int, TentUpgradeInfo> tentUpgradeInfos;
 
         public ConfigMgr()
         {
@@ -160,6 +164,10 @@ namespace Game.Config
         public Dictionary<int, EquipEnhanceInfo> GetEquipEnhanceInfos()
         {
             return this.EquipEnhanceInfos;
+        }
+        public Dictionary<int, EquipSlotEnhanceInfo> GetEquipSlotEnhanceInfos()
+        {
+            return this.EquipSlotEnhanceInfos;
         }
         public Dictionary<int, SectGradeInfo> GetSectGradeInfos()
         {
@@ -540,6 +548,16 @@ namespace Game.Config
             return CsvHelper.GetCfg<SystemUnlockInfo>(key, this.systemUnlockInfos);
         }
 
+        public Dictionary<int, TentUpgradeInfo> GetTentUpgradeInfos()
+        {
+            return this.tentUpgradeInfos;
+        }
+
+        public TentInfo GetTentInfo(int key)
+        {
+            return CsvHelper.GetCfg<TentInfo>(key, this.tentInfos);
+        }
+
         public void Init()
         {
             languageInfos = LanguageMgr.Instance.InitLanguageDic();
@@ -563,6 +581,7 @@ namespace Game.Config
             lotteryRwdInfos = CsvHelper.ReadIntCsv<LotteryRewardsInfo>("SCShare/lottery_rewards");
             EquipPropInfos = CsvHelper.ReadIntCsv<EquipPropInfo>("SCShare/equip_prop");
             EquipEnhanceInfos = CsvHelper.ReadIntCsv<EquipEnhanceInfo>("SCShare/equip_enhance");
+            EquipSlotEnhanceInfos = CsvHelper.ReadIntCsv<EquipSlotEnhanceInfo>("SCShare/equip_slot_enhance");
             SectGradeInfos = CsvHelper.ReadIntCsv<SectGradeInfo>("SCShare/sect_grade");
             ShopInfos = CsvHelper.ReadIntCsv<ShopInfo>("SCShare/shop");
             RewardInfos = CsvHelper.ReadIntCsv<RewardInfo>("SCShare/reward");
@@ -590,6 +609,8 @@ namespace Game.Config
             mapGridInfos = CsvHelper.ReadIntCsv<MapGridInfo>("SCShare/map_grid");
             itemComposeInfos = CsvHelper.ReadIntCsv<ItemComposeInfo>("SCShare/item_compose");
             systemUnlockInfos = CsvHelper.ReadIntCsv<SystemUnlockInfo>("SCShare/system_unlock");
+            tentInfos = CsvHelper.ReadIntCsv<TentInfo>("SCShare/tent");
+            tentUpgradeInfos = CsvHelper.ReadIntCsv<TentUpgradeInfo>("SCShare/tent_upgrade");
 
             redPointInfos = CsvHelper.ReadIntCsv<RedPointInfo>("redpoint");
             guideInfos = CsvHelper.ReadIntCsv<GuideInfo>("SCShare/guide");
@@ -622,6 +643,7 @@ namespace Game.Config
             mapGridInfos = LanguageMgr.Instance.InitText<MapGridInfo>(mapGridInfos);
             lampInfos = LanguageMgr.Instance.InitText<LampInfo>(lampInfos);
             systemUnlockInfos = LanguageMgr.Instance.InitText<SystemUnlockInfo>(systemUnlockInfos);
+            tentInfos = LanguageMgr.Instance.InitText<TentInfo>(tentInfos);
             BuildCfg();
         }
 

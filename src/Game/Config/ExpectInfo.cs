@@ -85,6 +85,24 @@ namespace Game.Config
             set;
         }
 
+        /// <summary>
+        /// 前往的途径（route_type）
+        /// </summary>
+        public int route_id
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// 途径为地图时前往的格子
+        /// </summary>
+        public int grid
+        {
+            get;
+            set;
+        }
+
 
     }
 

@@ -1,0 +1,9 @@
+/*
+ * A buffer that an ISerializable writes itself into.
+ */
+namespace Swift
+{
+    public interface IWriteableBuffer
+    {
+    }
+}

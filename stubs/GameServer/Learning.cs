@@ -1,0 +1,36 @@
+/*
+ * The game server stand-in's replies to the skill tree's requests, with the state the client reads
+ * after them, in "extraResponse", as a server would (the request's own effect only: nothing is
+ * checked or taken):
+ * - 4000 {fr}: the floor is open (growprofile.skf[fr] = 1);
+ * - 4010 {sk}: the skill of that group is learned at level 1 (a skillprofile entry, token "k<sk>").
+ */
+using Swift.Lib;
+
+namespace StandIn.Server
+{
+    public partial class GameServer
+    {
+        // request: the client's {args: {...}, _p1: cookie}
+        private static void Learning(Dbase player, ushort msgID, Dbase request, Dbase reply)
+        {
+            if (player == null || (msgID != 4000 && msgID != 4010))
+            {
+                return;
+            }
+            Dbase args = request.QueryDbase("args");
+            if (msgID == 4000)
+            {
+                Dbase skf = player.QueryDbase("growprofile").QueryDbase("skf");
+                skf[args.QueryInt("fr").ToString()] = 1;
+                reply["extraResponse"] = new Dbase[] { Refresh("growP", "skf", skf) };
+                return;
+            }
+            int gid = args.QueryInt("sk");
+            string token = "k" + gid;
+            var skill = new Dbase() { { "token", token }, { "gid", gid }, { "lvl", 1 } };
+            player.QueryDbase("skillprofile")[token] = skill;
+            reply["extraResponse"] = new Dbase[] { Refresh("skillP", token, skill) };
+        }
+    }
+}

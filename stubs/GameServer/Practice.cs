@@ -1,0 +1,70 @@
+/*
+ * The game server stand-in's replies to the practice screens' requests (skill tree, gongfa,
+ * training plans, tasks, expectations, targets, activities): a plain success with the keys each
+ * callback reads (empty lists where it reads lists). Where a callback reads the player's new state
+ * after the reply (3930 gongfa, 3300 task), the reply carries that state as a server would, in
+ * "extraResponse" (the request's own effect only: nothing is checked or taken).
+ * Replies: a test puts a reply here to have the server answer a request id with it instead.
+ */
+using System.Collections.Generic;
+using DraroTia.Business;
+using Game.Config;
+using Swift.Lib;
+
+namespace StandIn.Server
+{
+    public partial class GameServer
+    {
+        public Dictionary<ushort, Dbase> Replies { get; } = new Dictionary<ushort, Dbase>();
+
+        // request: the client's {args: {...}, _p1: cookie}
+        private static void Practice(Dbase player, ushort msgID, Dbase request, Dbase reply)
+        {
+            Dbase args = request == null ? null : request.QueryDbase("args");
+            switch (msgID)
+            {
+                case 3800: // plan: the skills that rose a level
+                    reply["sk"] = new List<int>();
+                    break;
+                case 3950: // fatigue drug
+                    reply["result"] = new List<Dbase>();
+                    break;
+                case 3301: // activity tier, daily (RpcFuncs)
+                case 3302: // activity tier, weekly
+                    reply["bonusLst"] = new List<Dbase>();
+                    break;
+                case 3921: // target reward (RpcFuncs)
+                    reply["upReward"] = new List<Dbase>();
+                    break;
+                case 3930: // gongfa: on to its next point
+                    if (player != null)
+                    {
+                        Dbase gf = player.QueryDbase("growprofile").QueryDbase("gf");
+                        string gfid = args.QueryInt("gfid").ToString();
+                        GongfaInfo info = ConfigMgr.Instance.GetGongfaInfo(args.QueryInt("gfid"));
+                        gf[gfid] = bnCommonHelper.GetNextGongfaPoint(info.grade, gf.QueryInt(gfid));
+                        reply["extraResponse"] = new Dbase[] { Refresh("growP", "gf", gf) };
+                    }
+                    break;
+                case 3300: // task reward: taken (2)
+                    if (player != null)
+                    {
+                        int[] task = (int[])player.QueryDbase("profile")["task"];
+                        task[args.QueryInt("taskid")] = 2;
+                        reply["extraResponse"] = new Dbase[] { Refresh("playerP", "task", task) };
+                    }
+                    break;
+            }
+        }
+
+        // A push of one changed field, as DraroTia.PlayerData.Refresh reads it.
+        private static Dbase Refresh(string rKey, string key, object value)
+        {
+            return new Dbase()
+            {
+                { "id", ExtraResponseIds.RefreshSimpleData },
+                { "data", new Dbase() { { "rKey", rKey }, { "rInfo", new Dbase() { { key, value } } } } },
+            };
+        }
+    }
+}

@@ -1,0 +1,185 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 9: the hero tab, the bag tab and the equipment screens, logged in through the real first
+// scene and the game server stand-in (LoginTests' harness), driven by clicks. The stand-in's new
+// player has two 青锋剑 (1001, composes into 龙泉剑 1002) and two 小礼包 (usable) in the bag, and
+// no skill.
+public class HeroBagTests : IDisposable
+{
+    readonly LoginTests session = new LoginTests();
+
+    public void Dispose()
+    {
+        session.Dispose();
+    }
+
+    static void Click(string path)
+    {
+        Assert.Null(EngineHost.Click(path));
+        EngineHost.Frame(0.03f);
+    }
+
+    // A list's entries share their names (DlgMgr names them "Ctrl/StuffItem", which no path can
+    // spell): click CHILD in the first shown entry of LIST that shows MARK (or in the first one),
+    // as CHILD#N, N counted in screen order.
+    static void ClickEntry(string list, string child, string mark = null)
+    {
+        string error;
+        GameObject go = EngineHost.Find(list, out error);
+        Assert.True(go != null, error);
+        Transform entry = go.transform.Cast<Transform>().First(t => t.gameObject.activeSelf
+            && (mark == null || t.Find(mark).gameObject.activeSelf));
+        GameObject target = entry.Find(child).gameObject;
+        for (int n = 1; ; n++)
+        {
+            GameObject at = EngineHost.Find(child + "#" + n, out error);
+            Assert.True(at != null, error);
+            if (at == target)
+            {
+                Click(child + "#" + n);
+                return;
+            }
+        }
+    }
+
+    void WaitFor(ushort request, string shown)
+    {
+        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains(request) && EngineHost.Dump().Contains(shown));
+    }
+
+    void OpenTab(int tab)
+    {
+        session.LogIn("少侠");
+        EngineHost.Frame(0.03f);
+        Click("MainDlg/Tab" + tab);
+    }
+
+    [Fact]
+    public void HeroTabShowsTheStatsAndTheirDetails()
+    {
+        OpenTab(1);
+        string screen = EngineHost.Dump();
+        Assert.Contains("name \"少侠\"", screen);
+        Assert.Contains("heroprop", screen);
+
+        Click("btnInfo");
+        Assert.Contains("txtQX \"100\"", EngineHost.Dump());
+        Click("AttributeDetails/BackBtn");
+        Assert.DoesNotContain("AttributeDetails", EngineHost.Dump());
+    }
+
+    [Fact]
+    public void CdKeyIsSentAndItsBonusShown()
+    {
+        OpenTab(1);
+        Click("btnCDKey");
+        Assert.Null(EngineHost.Type("MsgBoxDlg/KeyInput", "GIFT-1"));
+        Click("MsgBoxDlg/OKBtn");
+
+        WaitFor(3000, "BonusDlg");
+        Assert.Contains("name \"小礼包\"", EngineHost.Dump());
+    }
+
+    [Fact]
+    public void GmKeyOpensTheGmDialogWhichSendsTheItem()
+    {
+        OpenTab(1);
+        Click("btnCDKey");
+        Assert.Null(EngineHost.Type("MsgBoxDlg/KeyInput", "我们的目标是没有蛀牙"));
+        Click("MsgBoxDlg/OKBtn");
+
+        Assert.Null(EngineHost.Type("GM/ifID", "9999"));
+        Assert.Contains("道具不存在", EngineHost.Dump());
+        Assert.Null(EngineHost.Type("GM/ifID", "1001"));
+        Assert.Contains("青锋剑", EngineHost.Dump());
+        Assert.Null(EngineHost.Type("GM/ifCount", "2"));
+        Click("GM/btnOk");
+
+        WaitFor(2002, "作弊成功");
+        Assert.DoesNotContain((ushort)3000, session.server.Received.ToArray());
+    }
+
+    [Fact]
+    public void BagItemIsUsedBatchUsedAndDropped()
+    {
+        OpenTab(5);
+        Click("PackDlg/tgItems");
+        ClickEntry("tfContainer", "frame");
+        Assert.Contains("desc \"打开可得些许银两\"", EngineHost.Dump());
+
+        Click("btnuse");
+        WaitFor(3350, "BonusDlg");
+        Click("BonusDlg/BG");
+        Click("btnbatchuse");
+        WaitFor(3351, "BonusDlg");
+        Click("BonusDlg/BG");
+        Click("btndrop");
+        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains((ushort)3352) && !EngineHost.Dump().Contains("btndrop"));
+    }
+
+    [Fact]
+    public void EquipmentIsEnhancedWithTheMaterialPicked()
+    {
+        OpenTab(5);
+        Click("PackDlg/tgEquip");
+        ClickEntry("tfContainer", "frame");
+        Click("btnupgrade");
+
+        // nothing picked: nothing sent
+        Click("btnenhance");
+        Assert.Contains("请选择强化材料！", EngineHost.Dump());
+
+        // the other 青锋剑 gives 10 exp: level 1, and 100 silver the new player lacks
+        ClickEntry("matlist", "frame");
+        string screen = EngineHost.Dump();
+        Assert.Contains("nowlevel \"强化等级：1\"", screen);
+        Assert.Contains("money \"<color=red>100</color>/0\"", screen);
+        Click("btnenhance");
+        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains((ushort)3200));
+        Assert.Equal(1, session.server.Received.Count(id => id == 3200));
+    }
+
+    [Fact]
+    public void EquipmentIsRankedUpAndBatchComposed()
+    {
+        OpenTab(5);
+        Click("PackDlg/tgEquip");
+        ClickEntry("tfContainer", "frame");
+        Click("btncompose");
+
+        // the other 青锋剑 is the material the rank-up needs
+        ClickEntry("tfAllContent", "btnFrame", "goGreenArrow");
+        Click("btnCompose");
+        WaitFor(3203, "txtNewRank \"<color=#5FD35F>良品</color>\"");
+        Click("ItemRankUpSucDlg/BG");
+
+        // no kind chosen: nothing to compose
+        Click("ItemRankUpDlg/btnBatchCompose");
+        Click("btnGet");
+        Assert.Contains("当前没有装备可以合成！", EngineHost.Dump());
+        Click("tg0");
+        Click("btnGet");
+        WaitFor(3202, "ItemRankUpQuickDlg");
+    }
+
+    [Fact]
+    public void TrialSkillSlotOpensTheSkillPicker()
+    {
+        session.LogIn("少侠");
+        EngineHost.Frame(0.03f);
+        // the map's cells are clones of one item: tap 林间 (a trial) as the pointer would
+        Text cell = EngineHost.Find("MapDlg", out _).GetComponentsInChildren<Text>().Single(t => t.name == "txtName" && t.text == "林间");
+        cell.GetComponentInParent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+        EngineHost.Frame(0.03f);
+
+        Click("Skill/s1/btn");
+        Assert.Contains("txtemptyhint \"没有武功可用\"", EngineHost.Dump());
+        Click("btnclose");
+        Assert.DoesNotContain("DlgSelectSkill", EngineHost.Dump());
+    }
+}

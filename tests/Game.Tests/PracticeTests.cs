@@ -1,0 +1,205 @@
+using System;
+using System.Linq;
+using Swift.Lib;
+using UnityEngine;
+using Xunit;
+
+// Issue 11: the practice tab (MainDlg Tab3 → DlgPractice), logged in through the real first scene
+// and the game server stand-in (LoginTests' harness), driven by clicks. The new player has the
+// first skill-tree floor open, every course learned, both gongfa not begun and every task not done.
+public class PracticeTests : IDisposable
+{
+    readonly LoginTests session = new LoginTests();
+
+    public void Dispose()
+    {
+        session.Dispose();
+    }
+
+    static void Click(string path)
+    {
+        Assert.Null(EngineHost.Click(path));
+    }
+
+    void WaitFor(ushort request, string shown)
+    {
+        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains(request) && EngineHost.Dump().Contains(shown));
+    }
+
+    void Open(string name, int button)
+    {
+        // a device that has not planned (the last plan) nor seen the level-up guide
+        PlayerPrefs.DeleteKey("course");
+        PlayerPrefs.DeleteKey("UpgradeSkill");
+        session.LogIn(name);
+        Click("MainDlg/Tab3");
+        Click("DlgPractice/Btn" + button);
+        EngineHost.Frame(0.03f);
+    }
+
+    // A blank prefab has none of the rows its script counts out by index: PlanExecuteDlg writes its
+    // six courses into the first six children of tfHistory. They are added to the placeholder.
+    static void Rows(string prefab, string list, int count)
+    {
+        Transform parent = Resources.Load<GameObject>("Prefabs/" + prefab).transform.Find(list);
+        for (int i = 0; i < count; i++)
+        {
+            GameObject row = new GameObject(list + i);
+            row.transform.SetParent(parent, false);
+            row.AddComponent<UnityEngine.UI.Text>();
+        }
+    }
+
+    [Fact]
+    public void UnlockingTheNextFloorAndLearningASkillSendTheirRequestsAndShowTheTips()
+    {
+        Open("铁手", 302);
+        string screen = EngineHost.Dump();
+        // the first floor is open: its skills in their rank's colour, the others grey
+        Assert.Contains("<color=#FFFFFF>罗汉拳</color>", screen);
+        Assert.Contains("<color=grey>回风剑法</color>", screen);
+
+        // rows made from one template share their names: #N is the Nth on the screen
+        Click("floorItem(Clone)/btnactivate#2");
+        Assert.Contains("银币", EngineHost.Dump());
+        Click("SkillUnlockDlg/btnUnlock");
+        WaitFor(4000, "SkillUnlockTipDlg");
+        Click("SkillUnlockTipDlg/imgBg");
+
+        Click("item(Clone)/icon/frame#2"); // 罗汉拳
+        Click("btnlearn"); // on CommonInfo/DlgSkillInfo
+        WaitFor(4010, "SkillLearnTipDlg");
+        Assert.Contains("攻击+5", EngineHost.Dump());
+    }
+
+    [Fact]
+    public void ActivatingAGongfaSendsItsIdAndShowsTheEffectItGave()
+    {
+        Open("铁手", 303);
+        Click("goItem(Clone)/goInactive#1"); // 吐纳术
+        Assert.Contains("未激活", EngineHost.Dump());
+
+        Click("GongfaDlg/btnActivate");
+        WaitFor(3930, "GongfaUpgradeTipDlg");
+        string screen = EngineHost.Dump();
+        Assert.Contains("领悟效果激活：气血上限提高5%", screen);
+        Assert.Contains("心法评分：10", screen);
+        Assert.Contains("当前：1层 1/3", screen);
+    }
+
+    // Six picks make a plan; the run shows each course, then the sum of what it gave. Once the
+    // fatigue is full the plan asks for a drug instead.
+    [Fact]
+    public void APlanOfSixCoursesRunsAndWithFullFatigueADrugIsOffered()
+    {
+        Open("铁手", 302);
+        Click("SkillTreeDlg/btnPlan");
+        for (int i = 0; i < 3; i++)
+        {
+            Click("tfPool/goItem(Clone)/imgItem#1"); // 站桩
+            Click("tfPool/goItem(Clone)/imgItem#2"); // 举石锁
+        }
+        Assert.Contains("txtCount \"(6/6)\"", EngineHost.Dump());
+
+        Rows("PlanExecuteDlg", "tfHistory", 6);
+        Click("PlanDlg/btnExecute");
+        WaitFor(3800, "正在练习站桩");
+        LoginTests.RunUntil(() => EngineHost.Dump().Contains("PlanEndTipDlg"));
+        string screen = EngineHost.Dump();
+        Assert.Contains("气血资质 <color=#cefbde>+3</color>", screen);
+        Assert.Contains("攻击资质 <color=#cefbde>+3</color>", screen);
+        Assert.Contains("疲劳 <color=red>+60</color>", screen);
+        Click("PlanEndTipDlg/btnBack");
+
+        // the server's push: the fatigue is at the phase's limit
+        PlayerMgr.Instance.Player.Profile.Fatigue = 100;
+        Click("DlgPractice/Btn302");
+        Click("SkillTreeDlg/btnPlan");
+        Click("PlanDlg/btnExecute"); // the last plan is picked again
+        Assert.Contains("100 / 100", EngineHost.Dump());
+        Click("PlanUseDrugDlg/btnUse");
+        LoginTests.RunUntil(() => !EngineHost.Dump().Contains("PlanUseDrugDlg"));
+        Assert.Contains((ushort)3950, session.server.Received);
+        Assert.Single(session.server.Received, id => id == 3800);
+    }
+
+    [Fact]
+    public void TheGuideFollowsTheFirstPlanThatRaisedASkill()
+    {
+        session.server.Replies[3800] = new Dbase { { "errType", 0 }, { "sk", new int[] { 2011 } } };
+        Open("铁手", 302);
+        Click("SkillTreeDlg/btnPlan");
+        for (int i = 0; i < 6; i++)
+        {
+            Click("tfPool/goItem(Clone)/imgItem#1");
+        }
+        Rows("PlanExecuteDlg", "tfHistory", 6);
+        Click("PlanDlg/btnExecute");
+        LoginTests.RunUntil(() => EngineHost.Dump().Contains("GuideDlg"));
+        Assert.Contains("罗汉拳", EngineHost.Dump());
+
+        Click("GuideDlg/bg");
+        Assert.Contains("练功让你的武功有了长进。", EngineHost.Dump());
+        Click("GuideDlg/bg");
+        Click("GuideDlg/bg");
+        Assert.Contains("铁手，武功升级后去武功秘籍看看新的效果吧！", EngineHost.Dump());
+        Assert.Contains("点击屏幕关闭", EngineHost.Dump());
+        Click("GuideDlg/bg");
+        Assert.DoesNotContain("GuideDlg", EngineHost.Dump());
+    }
+
+    // A done task is claimed; an open one with a route goes to the screen that route names.
+    [Fact]
+    public void ClaimingADoneTaskTakesItsRewardAndGoFollowsTheTaskRoute()
+    {
+        Open("铁手", 303);
+        // the server's push: the first daily task is done
+        PlayerMgr.Instance.Player.Profile.TaskList = new int[] { 1, 0, 0 };
+        Click("GongfaListDlg/btnGift");
+        Click("btnreceive");
+        WaitFor(3300, "银币+200");
+        Assert.DoesNotContain("练功1轮", EngineHost.Dump());
+
+        Click("btngo"); // 修炼心法1次
+        string screen = EngineHost.Dump();
+        Assert.DoesNotContain("TaskDlg", screen);
+        Assert.Contains("GongfaListDlg", screen);
+    }
+
+    // Only the floor after the last open one can be unlocked; a floor further on only shows what
+    // it holds. A refused unlock shows the server's reason and leaves the dialog open.
+    [Fact]
+    public void OnlyTheNextFloorUnlocksAndARefusalShowsTheReason()
+    {
+        session.server.Replies[4000] = new Dbase { { "errType", 3 }, { "errDesc", "条件未达成" } }; // COMMON_ERR
+        Open("铁手", 302);
+        Click("floorItem(Clone)/lockicon#3");
+        string screen = EngineHost.Dump();
+        Assert.Contains("铁布衫", screen.Substring(screen.IndexOf("SkillUnlockDlg")));
+        Assert.DoesNotContain("btnUnlock", screen);
+        Click("SkillUnlockDlg/btnCancel");
+
+        Click("floorItem(Clone)/btnactivate#2");
+        Click("SkillUnlockDlg/btnUnlock");
+        WaitFor(4000, "条件未达成");
+        Assert.Contains("btnUnlock [button]", EngineHost.Dump());
+        Assert.DoesNotContain("SkillUnlockTipDlg", EngineHost.Dump());
+    }
+
+    // The plan runs only with six picks; a task not done and with no route only says so.
+    [Fact]
+    public void APlanNeedsSixPicksAndATaskWithoutARouteSaysItIsNotDone()
+    {
+        Open("铁手", 302);
+        Click("SkillTreeDlg/btnPlan");
+        Click("tfPool/goItem(Clone)/imgItem#1");
+        Assert.Contains("btnExecute [button, disabled]", EngineHost.Dump());
+        Click("PlanDlg/btnClose");
+
+        Click("DlgPractice/Btn303");
+        Click("GongfaListDlg/btnGift");
+        Click("TaskDlg/tgmain");
+        Click("btnincomplete");
+        Assert.Contains("该任务尚未完成", EngineHost.Dump());
+    }
+}
