@@ -53,14 +53,19 @@ public class LoginTests : IDisposable
     public LoginTests()
     {
         server.Start(0);
+        PlayerPrefs.DeleteAll();
+        StartGame(server.Port);
+    }
+
+    static void StartGame(int port)
+    {
         EngineHost.Reset();
         DlgMgr.Instance.Destroy();
         // a fresh run of the game: the tab state and jump ids of earlier screens are gone
         DlgStateMgr.instance = new DlgStateMgr();
         JumpMgr.Instance = new JumpMgr();
-        PlayerPrefs.DeleteAll();
         Global.LoginIp = "127.0.0.1";
-        Global.LoginPort = server.Port;
+        Global.LoginPort = port;
         GameObject main = new GameObject("StartUp");
         main.AddComponent<StartUp>();
         main.AddComponent<NetworkBehaviour>();
@@ -107,6 +112,23 @@ public class LoginTests : IDisposable
         RunUntil(() => EngineHost.Dump().Contains("MainDlg"));
     }
 
+    static string NameField()
+    {
+        return EngineHost.Find("DlgLogin/ipfMyName", out _).GetComponent<UnityEngine.UI.InputField>().text;
+    }
+
+    // Issue 5: the login screen offers a name from Configs/name.txt, and the saved one on the next start.
+    [Fact]
+    public void LoginScreenOffersARandomNameThenTheSavedOne()
+    {
+        var names = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "LocalPatch", "Configs", "name.txt"));
+        Assert.Contains(NameField(), names);
+
+        LogIn("张无忌");
+        StartGame(server.Port);
+        Assert.Equal("张无忌", NameField());
+    }
+
     [Fact]
     public void TypedNameLogsInAndOpensTheMainScreen()
     {
@@ -138,7 +160,7 @@ public class LoginTests : IDisposable
         Assert.Null(EngineHost.Type("DlgLogin/ipfMyName", ""));
         Assert.Null(EngineHost.Click("DlgLogin/btnGiveName"));
 
-        Assert.Contains(EngineHost.Find("DlgLogin/ipfMyName", out _).GetComponent<UnityEngine.UI.InputField>().text, names);
+        Assert.Contains(NameField(), names);
     }
 
     [Fact]
