@@ -5,7 +5,7 @@
  * frames (about 30 a second) and between frames takes one command a line from standard input:
  *   show                 print the screen
  *   click PATH           click the active object at PATH
- *   type PATH TEXT       type TEXT into the input field at PATH
+ *   type PATH TEXT       type TEXT into the input field at PATH (no TEXT empties it)
  *   wait SECONDS         keep running frames
  *   quit                 (or end of input)
  * PATH: names of active objects from a canvas down, separated by '/'; a unique tail is enough
