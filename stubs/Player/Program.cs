@@ -95,7 +95,7 @@ namespace StandIn
         }
 
         /// <summary>The first scene, in the order its objects wake.</summary>
-        private static void BuildScene()
+        public static void BuildScene()
         {
             GameObject main = new GameObject("StartUp");
             main.AddComponent<StartUp>();

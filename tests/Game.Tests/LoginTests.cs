@@ -49,7 +49,7 @@ public class LoginTests : IDisposable
         }
     }
 
-    // The first scene, as the Player builds it, pointed at the stand-in server; nothing saved yet.
+    // The first scene, built by the Player, pointed at the stand-in server; nothing saved yet.
     public LoginTests()
     {
         server.Start(0);
@@ -66,33 +66,13 @@ public class LoginTests : IDisposable
         JumpMgr.Instance = new JumpMgr();
         Global.LoginIp = "127.0.0.1";
         Global.LoginPort = port;
-        GameObject main = new GameObject("StartUp");
-        main.AddComponent<StartUp>();
-        main.AddComponent<NetworkBehaviour>();
-        GameObject group = new GameObject("UICanvasGroup");
-        group.SetActive(false);
-        UICanvasGroup g = group.AddComponent<UICanvasGroup>();
-        g.BottomCanvas = Canvas(group, "BottomCanvas");
-        g.CurBottomCanvas = Canvas(group, "CurBottomCanvas");
-        g.NormalCanvas = Canvas(group, "NormalCanvas");
-        g.MiddleCanvas = Canvas(group, "MiddleCanvas");
-        g.TopCanvas = Canvas(group, "TopCanvas");
-        group.SetActive(true);
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/DlgLogin"), g.MiddleCanvas.transform).name = "DlgLogin";
+        StandIn.Program.BuildScene();
         EngineHost.Frame(0.03f);
     }
 
     public void Dispose()
     {
         server.Stop();
-    }
-
-    static Canvas Canvas(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<Canvas>();
     }
 
     // Runs frames (the network answers between them) until done, for at most 10 s.
