@@ -220,13 +220,27 @@ namespace StandIn.Server
                     reply["index"] = args.QueryDbase("args").QueryInt("index");
                     reply["lvl"] = 1;
                     break;
-                case 3350: // use
-                case 3351: // batch use
-                    reply["result"] = new List<Dbase>();
-                    reply["token"] = args.QueryDbase("args").QueryString("token");
-                    break;
+                case 3350: // use: one of them goes
+                case 3351: // batch use: all of them go
                 case 3352: // drop
-                    reply["token"] = args.QueryDbase("args").QueryString("token");
+                    string token = args.QueryDbase("args").QueryString("token");
+                    if (msgID != 3352)
+                    {
+                        reply["result"] = new List<Dbase>();
+                    }
+                    reply["token"] = token;
+                    Dbase stuffs = account == null ? null : account.Data.QueryDbase("stuffprofile");
+                    Dbase stuff = stuffs == null ? null : stuffs.QueryDbase(token);
+                    if (stuff != null)
+                    {
+                        stuff["count"] = msgID == 3350 ? stuff.QueryInt("count") - 1 : 0;
+                        if (stuff.QueryInt("count") <= 0)
+                        {
+                            stuffs.Remove(token);
+                            stuff = null;
+                        }
+                        reply["extraResponse"] = new Dbase[] { Refresh("stuffP", token, stuff) };
+                    }
                     break;
                 case 3001: // ten draws
                 case 3500: // idle earnings

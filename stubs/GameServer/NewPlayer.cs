@@ -135,6 +135,7 @@ namespace StandIn.Server
             if (usable != null)
             {
                 stuffs["u1"] = new Dbase() { { "token", "u1" }, { "id", usable.id }, { "count", 2 } };
+                stuffs["u2"] = new Dbase() { { "token", "u2" }, { "id", usable.id }, { "count", 1 } };
             }
             return stuffs;
         }

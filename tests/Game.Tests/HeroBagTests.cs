@@ -118,6 +118,8 @@ public class HeroBagTests : IDisposable
         Click("btnbatchuse");
         WaitFor(3351, "BonusDlg");
         Click("BonusDlg/BG");
+        // the first stack is used up: the second one is dropped
+        ClickEntry("tfContainer", "frame");
         Click("btndrop");
         LoginTests.RunUntil(() => session.server.Received.ToArray().Contains((ushort)3352) && !EngineHost.Dump().Contains("btndrop"));
     }

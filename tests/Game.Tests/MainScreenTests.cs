@@ -152,6 +152,35 @@ public class MainScreenTests
     }
 
     [Fact]
+    public void BagTabRedPointShowsWhileAnItemCanBeUsedAndGoesWhenUsed()
+    {
+        using (var login = new LoginTests())
+        {
+            // the shipped row 5: the new player's two stacks of gift boxes can be used
+            login.LogIn("红点");
+            EngineHost.Frame(0.03f);
+            string error;
+            Assert.NotNull(EngineHost.Find("MainDlg/Tab5/redpoint", out error));
+
+            Click("MainDlg/Tab5");
+            Click("PackDlg/tgItems");
+            Click("frame#1");
+            Click("btnbatchuse");
+            LoginTests.RunUntil(() => login.server.Received.ToArray().Count(id => id == 3351) == 1 && EngineHost.Find("BonusDlg", out error) != null);
+            Click("BonusDlg/BG");
+            Assert.NotNull(EngineHost.Find("MainDlg/Tab5/redpoint", out error));
+            Click("frame#1");
+            Click("btnbatchuse");
+            LoginTests.RunUntil(() => login.server.Received.ToArray().Count(id => id == 3351) == 2 && EngineHost.Find("BonusDlg", out error) != null);
+            Click("BonusDlg/BG");
+            // the bag counts its points again when it opens
+            Click("MainDlg/Tab4");
+            Click("MainDlg/Tab5");
+            Assert.Null(EngineHost.Find("MainDlg/Tab5/redpoint", out error));
+        }
+    }
+
+    [Fact]
     public void RulePagesOpenForTheIdsTheScreensPassAndPrivacyGoesToTheSdk()
     {
         using (new LoginTests())
