@@ -3,7 +3,8 @@
 // A placeholder prefab is named after the path's last part; a script class of that name becomes its
 // root script. On a placeholder object a child that is looked up and missing, or a component asked
 // for and missing, is made blank on demand; a script added to one gets its serialized fields of
-// UnityEngine.Object types wired to blank children named after the fields, as the editor would have.
+// UnityEngine.Object types wired to blank children named after the fields, as the editor would have
+// (an array of them gets one such child).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -177,6 +178,13 @@ namespace UnityEngine
                                 f.SetValue(c, v);
                             }
                         }
+                    }
+                    else if (cur == null && ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                    {
+                        // a list the editor filled: one blank element, a child named after the field
+                        Array one = Array.CreateInstance(ft.GetElementType(), 1);
+                        one.SetValue(Make(c.transform, f.Name, ft.GetElementType()), 0);
+                        f.SetValue(c, one);
                     }
                     else if (cur == null)
                     {

@@ -34,6 +34,20 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
+    public void SigningInForTheDayShowsItsReward()
+    {
+        // the hero tab's sign button; the day's row is the placeholder's one blank day
+        session.LogIn("签到");
+        EngineHost.Frame(0.03f);
+        Click("MainDlg/Tab1");
+        Click("btnSign");
+        Click("SignDlg/ctrls/GetBtn");
+        WaitFor(3504, "BonusDlg");
+        string screen = EngineHost.Dump();
+        Assert.Contains("name \"银币\"", screen.Substring(screen.IndexOf("BonusDlg")));
+    }
+
+    [Fact]
     public void BuyingSendsTheGoodsAndAnUnaffordablePriceShowsRed()
     {
         OpenShop();
