@@ -7,6 +7,7 @@ using Swift.Lib;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static LoginTests;
 
 // Issue 8: the battle jobs, from a map cell (MapDlg's grid tap explores it through ExploreMgr) to
 // the summary. Logged in against the game server stand-in, which opens the first chapter's cells
@@ -27,11 +28,6 @@ public class BattleScreenTests : IDisposable
     public void Dispose()
     {
         session.Dispose();
-    }
-
-    static void Click(string path)
-    {
-        Assert.Null(EngineHost.Click(path));
     }
 
     // Runs frames (0.1 s of game time each; the network answers between them) until done.

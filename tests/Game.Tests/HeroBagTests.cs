@@ -47,11 +47,6 @@ public class HeroBagTests : IDisposable
         }
     }
 
-    void WaitFor(ushort request, string shown)
-    {
-        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains(request) && EngineHost.Dump().Contains(shown));
-    }
-
     void OpenTab(int tab)
     {
         session.LogIn("少侠");
@@ -81,7 +76,7 @@ public class HeroBagTests : IDisposable
         Assert.Null(EngineHost.Type("MsgBoxDlg/KeyInput", "GIFT-1"));
         Click("MsgBoxDlg/OKBtn");
 
-        WaitFor(3000, "BonusDlg");
+        session.WaitFor(3000, "BonusDlg");
         Assert.Contains("name \"小礼包\"", EngineHost.Dump());
     }
 
@@ -100,7 +95,7 @@ public class HeroBagTests : IDisposable
         Assert.Null(EngineHost.Type("GM/ifCount", "2"));
         Click("GM/btnOk");
 
-        WaitFor(2002, "作弊成功");
+        session.WaitFor(2002, "作弊成功");
         Assert.DoesNotContain((ushort)3000, session.server.Received.ToArray());
     }
 
@@ -113,10 +108,10 @@ public class HeroBagTests : IDisposable
         Assert.Contains("desc \"打开可得些许银两\"", EngineHost.Dump());
 
         Click("btnuse");
-        WaitFor(3350, "BonusDlg");
+        session.WaitFor(3350, "BonusDlg");
         Click("BonusDlg/BG");
         Click("btnbatchuse");
-        WaitFor(3351, "BonusDlg");
+        session.WaitFor(3351, "BonusDlg");
         Click("BonusDlg/BG");
         // the first stack is used up: the second one is dropped
         ClickEntry("tfContainer", "frame");
@@ -157,7 +152,7 @@ public class HeroBagTests : IDisposable
         // the other 青锋剑 is the material the rank-up needs
         ClickEntry("tfAllContent", "btnFrame", "goGreenArrow");
         Click("btnCompose");
-        WaitFor(3203, "txtNewRank \"<color=#5FD35F>良品</color>\"");
+        session.WaitFor(3203, "txtNewRank \"<color=#5FD35F>良品</color>\"");
         Click("ItemRankUpSucDlg/BG");
 
         // no kind chosen: nothing to compose
@@ -166,7 +161,7 @@ public class HeroBagTests : IDisposable
         Assert.Contains("当前没有装备可以合成！", EngineHost.Dump());
         Click("tg0");
         Click("btnGet");
-        WaitFor(3202, "ItemRankUpQuickDlg");
+        session.WaitFor(3202, "ItemRankUpQuickDlg");
     }
 
     [Fact]

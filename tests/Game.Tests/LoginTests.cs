@@ -85,6 +85,17 @@ public class LoginTests : IDisposable
         }
     }
 
+    internal static void Click(string path)
+    {
+        Assert.Null(EngineHost.Click(path));
+    }
+
+    // Runs frames until the server has had REQUEST and the screen shows SHOWN.
+    internal void WaitFor(ushort request, string shown)
+    {
+        RunUntil(() => server.Received.ToArray().Contains(request) && EngineHost.Dump().Contains(shown));
+    }
+
     internal void LogIn(string name)
     {
         Assert.Null(EngineHost.Type("DlgLogin/ipfMyName", name));

@@ -7,16 +7,12 @@ using Swift;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static LoginTests;
 
 // Issue 7: the main screen, its tabs and jumps, the message boxes, red points and rule pages, in the
 // real first scene with the game server stand-in (LoginTests' harness).
 public class MainScreenTests
 {
-    static void Click(string path)
-    {
-        Assert.Null(EngineHost.Click(path));
-    }
-
     [Fact]
     public void AfterLoginEachTabOpensItsScreenAndAJumpFromAnotherScreenSwitchesTab()
     {

@@ -3,6 +3,7 @@ using System.Linq;
 using Swift.Lib;
 using UnityEngine;
 using Xunit;
+using static LoginTests;
 
 // Issue 11: the practice tab (MainDlg Tab3 → DlgPractice), logged in through the real first scene
 // and the game server stand-in (LoginTests' harness), driven by clicks. The new player has the
@@ -14,16 +15,6 @@ public class PracticeTests : IDisposable
     public void Dispose()
     {
         session.Dispose();
-    }
-
-    static void Click(string path)
-    {
-        Assert.Null(EngineHost.Click(path));
-    }
-
-    void WaitFor(ushort request, string shown)
-    {
-        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains(request) && EngineHost.Dump().Contains(shown));
     }
 
     void Open(string name, int button)
@@ -63,12 +54,12 @@ public class PracticeTests : IDisposable
         Click("floorItem(Clone)/btnactivate#2");
         Assert.Contains("银币", EngineHost.Dump());
         Click("SkillUnlockDlg/btnUnlock");
-        WaitFor(4000, "SkillUnlockTipDlg");
+        session.WaitFor(4000, "SkillUnlockTipDlg");
         Click("SkillUnlockTipDlg/imgBg");
 
         Click("item(Clone)/icon/frame#2"); // 罗汉拳
         Click("btnlearn"); // on CommonInfo/DlgSkillInfo
-        WaitFor(4010, "SkillLearnTipDlg");
+        session.WaitFor(4010, "SkillLearnTipDlg");
         Assert.Contains("攻击+5", EngineHost.Dump());
     }
 
@@ -80,7 +71,7 @@ public class PracticeTests : IDisposable
         Assert.Contains("未激活", EngineHost.Dump());
 
         Click("GongfaDlg/btnActivate");
-        WaitFor(3930, "GongfaUpgradeTipDlg");
+        session.WaitFor(3930, "GongfaUpgradeTipDlg");
         string screen = EngineHost.Dump();
         Assert.Contains("领悟效果激活：气血上限提高5%", screen);
         Assert.Contains("心法评分：10", screen);
@@ -103,7 +94,7 @@ public class PracticeTests : IDisposable
 
         Rows("PlanExecuteDlg", "tfHistory", 6);
         Click("PlanDlg/btnExecute");
-        WaitFor(3800, "正在练习站桩");
+        session.WaitFor(3800, "正在练习站桩");
         LoginTests.RunUntil(() => EngineHost.Dump().Contains("PlanEndTipDlg"));
         string screen = EngineHost.Dump();
         Assert.Contains("气血资质 <color=#cefbde>+3</color>", screen);
@@ -157,7 +148,7 @@ public class PracticeTests : IDisposable
         PlayerMgr.Instance.Player.Profile.TaskList = new int[] { 1, 0, 0 };
         Click("GongfaListDlg/btnGift");
         Click("btnreceive");
-        WaitFor(3300, "银币+200");
+        session.WaitFor(3300, "银币+200");
         Assert.DoesNotContain("练功1轮", EngineHost.Dump());
 
         Click("btngo"); // 修炼心法1次
@@ -181,7 +172,7 @@ public class PracticeTests : IDisposable
 
         Click("floorItem(Clone)/btnactivate#2");
         Click("SkillUnlockDlg/btnUnlock");
-        WaitFor(4000, "条件未达成");
+        session.WaitFor(4000, "条件未达成");
         Assert.Contains("btnUnlock [button]", EngineHost.Dump());
         Assert.DoesNotContain("SkillUnlockTipDlg", EngineHost.Dump());
     }

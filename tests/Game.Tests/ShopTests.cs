@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static LoginTests;
 
 // Issue 10: the shop and camp tabs, logged in through the real first scene and the game server
 // stand-in (LoginTests' harness), driven by clicks. The stand-in stocks the new player's shops from
@@ -14,16 +15,6 @@ public class ShopTests : IDisposable
     public void Dispose()
     {
         session.Dispose();
-    }
-
-    static void Click(string path)
-    {
-        Assert.Null(EngineHost.Click(path));
-    }
-
-    void WaitFor(ushort request, string shown)
-    {
-        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains(request) && EngineHost.Dump().Contains(shown));
     }
 
     void OpenShop()
@@ -42,7 +33,7 @@ public class ShopTests : IDisposable
         Click("MainDlg/Tab1");
         Click("btnSign");
         Click("SignDlg/ctrls/GetBtn");
-        WaitFor(3504, "BonusDlg");
+        session.WaitFor(3504, "BonusDlg");
         string screen = EngineHost.Dump();
         Assert.Contains("name \"银币\"", screen.Substring(screen.IndexOf("BonusDlg")));
     }
@@ -54,7 +45,7 @@ public class ShopTests : IDisposable
         Assert.Contains("金疮药", EngineHost.Dump());
 
         Click("Content/Item(Clone)/btnBuy");
-        WaitFor(3501, "金疮药</color>+1");
+        session.WaitFor(3501, "金疮药</color>+1");
 
         // the new player has no gold: the gold shop's price is marked unaffordable
         Click("ShopDlg/Tg0");
@@ -71,7 +62,7 @@ public class ShopTests : IDisposable
         Assert.Contains("txtRefreshTimes \"0/10\"", EngineHost.Dump());
 
         Click("ShopDlg/RefreshBtn");
-        WaitFor(3502, "商店进货成功");
+        session.WaitFor(3502, "商店进货成功");
         Assert.DoesNotContain("MsgBoxDlg", EngineHost.Dump());
     }
 
@@ -99,6 +90,6 @@ public class ShopTests : IDisposable
 
         // building it (level 0 to 1) costs nothing
         Click("Money/btnUpgrade");
-        WaitFor(3507, "全维仙铺升至");
+        session.WaitFor(3507, "全维仙铺升至");
     }
 }
