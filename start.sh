@@ -18,7 +18,10 @@ srv=$!
 exec 3>"$fifo"
 rm -f "$fifo"
 trap 'echo quit >&3 2>/dev/null; kill $srv 2>/dev/null || true' EXIT
-until (exec 4<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null; do sleep 0.2; done
+until (exec 4<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null; do
+  kill -0 $srv 2>/dev/null || { tail -5 .persistent/server/out.log >&2; exit 1; }
+  sleep 0.2
+done
 while IFS= read -r line; do
   case "$line" in
     "server "*) echo "${line#server }" >&3 ;;
