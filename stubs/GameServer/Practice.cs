@@ -2,11 +2,12 @@
  * The game server stand-in's replies to the practice screens' requests (skill tree, gongfa,
  * training plans, tasks, expectations, targets, activities): a plain success with the keys each
  * callback reads (empty lists where it reads lists). Where a callback reads the player's new state
- * after the reply (3930 gongfa, 3300 task), the reply carries that state as a server would, in
- * "extraResponse" (the request's own effect only: nothing is checked or taken).
+ * after the reply (3800 plan: fatigue, 3930 gongfa, 3300 task), the reply carries that state as a
+ * server would, in "extraResponse" (the request's own effect only: nothing is checked or taken).
  * Replies: a test puts a reply here to have the server answer a request id with it instead.
  */
 using System.Collections.Generic;
+using System.Linq;
 using DraroTia.Business;
 using Game.Config;
 using Swift.Lib;
@@ -23,8 +24,15 @@ namespace StandIn.Server
             Dbase args = request == null ? null : request.QueryDbase("args");
             switch (msgID)
             {
-                case 3800: // plan: the skills that rose a level
+                case 3800: // plan: the skills that rose a level; the fatigue its courses add
                     reply["sk"] = new List<int>();
+                    if (player != null)
+                    {
+                        Dbase profile = player.QueryDbase("profile");
+                        profile["fatigue"] = profile.QueryInt("fatigue")
+                            + args.QueryList<int>("cidlist").Sum(cid => ConfigMgr.Instance.GetCourseInfo(cid).add_fatigue);
+                        reply["extraResponse"] = new Dbase[] { Refresh("playerP", "fatigue", profile["fatigue"]) };
+                    }
                     break;
                 case 3950: // fatigue drug
                     reply["result"] = new List<Dbase>();

@@ -4,9 +4,11 @@
 // root script. On a placeholder object a child that is looked up and missing, or a component asked
 // for and missing, is made blank on demand; a script added to one gets its serialized fields of
 // UnityEngine.Object types wired to blank children named after the fields, as the editor would have
-// (an array of them gets one such child).
+// (an array of them gets one such child). Where a script counts out a prefab's rows by index, the
+// view ships as `<dataPath>/Resources/<path>.children.txt`: the child paths, one a line, made in order.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 
 namespace UnityEngine
@@ -58,6 +60,17 @@ namespace UnityEngine
             {
                 GameObject go = new GameObject(name, true);
                 go.m_Placeholder = true;
+                string children = Path.Combine(Application.dataPath, "Resources", path + ".children.txt");
+                if (File.Exists(children))
+                {
+                    foreach (string line in File.ReadAllLines(children))
+                    {
+                        if (line.Trim().Length > 0 && !line.StartsWith("#"))
+                        {
+                            go.m_Transform.Find(line.Trim());
+                        }
+                    }
+                }
                 Type script = FindScript(name);
                 if (script != null)
                 {

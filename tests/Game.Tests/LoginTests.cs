@@ -251,6 +251,16 @@ public class RpcConnectionTests
         var lost = new BlockingCollection<Tuple<RpcConnection, bool, object>>();
         RpcConnection.ConnectionLostCallback onLost = (c, passive, desc) => lost.Add(Tuple.Create(c, passive, desc));
         RpcConnection.OnConnectionLost += onLost;
+        // the event is static: the losses of other connections (the server's side, earlier tests') are passed over
+        Func<RpcConnection, Tuple<RpcConnection, bool, object>> lostOf = c =>
+        {
+            Tuple<RpcConnection, bool, object> e;
+            do
+            {
+                Assert.True(lost.TryTake(out e, Wait));
+            } while (e.Item1 != c);
+            return e;
+        };
         using (var listener = Listen())
         {
             try
@@ -259,9 +269,7 @@ public class RpcConnectionTests
                 RpcConnection server;
                 var client = Connect(listener, (c, cookie, id, db) => { }, out server);
                 server.Dispose("SERVER_DROP");
-                Tuple<RpcConnection, bool, object> e;
-                Assert.True(lost.TryTake(out e, Wait));
-                Assert.Same(client, e.Item1);
+                Tuple<RpcConnection, bool, object> e = lostOf(client);
                 Assert.True(e.Item2);
                 Assert.Equal("SERVER_DROP", e.Item3);
                 Assert.False(client.IsConnected);
@@ -269,17 +277,14 @@ public class RpcConnectionTests
                 // the client closes: not passive
                 client = Connect(listener, (c, cookie, id, db) => { }, out server);
                 client.Dispose("BACK_TO_LOGIN");
-                Assert.True(lost.TryTake(out e, Wait));
-                Assert.False(e.Item2);
+                Assert.False(lostOf(client).Item2);
                 Assert.Equal("BACK_TO_LOGIN", client.GetLastDisposeDesc());
 
                 // a packet longer than the receiver allows closes the connection
                 client = Connect(listener, (c, cookie, id, db) => { }, out server);
                 client.SetMaxRecvPktLen(64);
                 server.SendMessage(1010, new Dbase("s", new string('y', 100)), false);
-                Assert.True(lost.TryTake(out e, Wait));
-                Assert.Same(client, e.Item1);
-                Assert.Equal("PKT_TOO_LONG", e.Item3);
+                Assert.Equal("PKT_TOO_LONG", lostOf(client).Item3);
                 server.Dispose(null);
             }
             finally

@@ -28,19 +28,6 @@ public class PracticeTests : IDisposable
         EngineHost.Frame(0.03f);
     }
 
-    // A blank prefab has none of the rows its script counts out by index: PlanExecuteDlg writes its
-    // six courses into the first six children of tfHistory. They are added to the placeholder.
-    static void Rows(string prefab, string list, int count)
-    {
-        Transform parent = Resources.Load<GameObject>("Prefabs/" + prefab).transform.Find(list);
-        for (int i = 0; i < count; i++)
-        {
-            GameObject row = new GameObject(list + i);
-            row.transform.SetParent(parent, false);
-            row.AddComponent<UnityEngine.UI.Text>();
-        }
-    }
-
     [Fact]
     public void UnlockingTheNextFloorAndLearningASkillSendTheirRequestsAndShowTheTips()
     {
@@ -79,7 +66,7 @@ public class PracticeTests : IDisposable
     }
 
     // Six picks make a plan; the run shows each course, then the sum of what it gave. Once the
-    // fatigue is full the plan asks for a drug instead.
+    // fatigue is full (two plans) the plan asks for a drug instead.
     [Fact]
     public void APlanOfSixCoursesRunsAndWithFullFatigueADrugIsOffered()
     {
@@ -92,7 +79,6 @@ public class PracticeTests : IDisposable
         }
         Assert.Contains("txtCount \"(6/6)\"", EngineHost.Dump());
 
-        Rows("PlanExecuteDlg", "tfHistory", 6);
         Click("PlanDlg/btnExecute");
         session.WaitFor(3800, "正在练习站桩");
         LoginTests.RunUntil(() => EngineHost.Dump().Contains("PlanEndTipDlg"));
@@ -100,18 +86,21 @@ public class PracticeTests : IDisposable
         Assert.Contains("气血资质 <color=#cefbde>+3</color>", screen);
         Assert.Contains("攻击资质 <color=#cefbde>+3</color>", screen);
         Assert.Contains("疲劳 <color=red>+60</color>", screen);
+        Assert.Contains("60 / 100", screen);
         Click("PlanEndTipDlg/btnBack");
 
-        // the server's push: the fatigue is at the phase's limit
-        PlayerMgr.Instance.Player.Profile.Fatigue = 100;
-        Click("DlgPractice/Btn302");
-        Click("SkillTreeDlg/btnPlan");
-        Click("PlanDlg/btnExecute"); // the last plan is picked again
-        Assert.Contains("100 / 100", EngineHost.Dump());
+        for (int run = 0; run < 2; run++)
+        {
+            Click("DlgPractice/Btn302");
+            Click("SkillTreeDlg/btnPlan");
+            Click("PlanDlg/btnExecute"); // the last plan is picked again
+            LoginTests.RunUntil(() => EngineHost.Dump().Contains(run == 0 ? "PlanEndTipDlg" : "PlanUseDrugDlg"));
+        }
+        Assert.Contains("120 / 100", EngineHost.Dump());
         Click("PlanUseDrugDlg/btnUse");
         LoginTests.RunUntil(() => !EngineHost.Dump().Contains("PlanUseDrugDlg"));
         Assert.Contains((ushort)3950, session.server.Received);
-        Assert.Single(session.server.Received, id => id == 3800);
+        Assert.Equal(2, session.server.Received.Count(id => id == 3800));
     }
 
     [Fact]
@@ -124,7 +113,6 @@ public class PracticeTests : IDisposable
         {
             Click("tfPool/goItem(Clone)/imgItem#1");
         }
-        Rows("PlanExecuteDlg", "tfHistory", 6);
         Click("PlanDlg/btnExecute");
         LoginTests.RunUntil(() => EngineHost.Dump().Contains("GuideDlg"));
         Assert.Contains("罗汉拳", EngineHost.Dump());
