@@ -2,7 +2,8 @@
 # The start: builds the Player and the game server stand-in, starts the server on 127.0.0.1 and
 # the Player beside it. Standard input goes to the Player, one command a line (show, click PATH,
 # type PATH TEXT, wait SECONDS, quit); a line `server CMD` goes to the server instead
-# (`server drop` closes the client's connection). Options are handed to the Player.
+# (`server drop` closes the client's connection, `server reply ID JSON` sets the reply to request
+# ID). Options are handed to the Player.
 set -euo pipefail
 cd "$(dirname "$0")"
 port=${PORT:-17000}

@@ -3,7 +3,8 @@
  * training plans, tasks, expectations, targets, activities): a plain success with the keys each
  * callback reads (empty lists where it reads lists). Where a callback reads the player's new state
  * after the reply (3800 plan: fatigue, 3930 gongfa, 3300 task), the reply carries that state as a
- * server would, in "extraResponse" (the request's own effect only: nothing is checked or taken).
+ * server would, in "extraResponse" (the request's own effect only: nothing is checked or taken); a
+ * plan and a gongfa also count for the tasks.
  * Replies: a test puts a reply here to have the server answer a request id with it instead.
  */
 using System.Collections.Generic;
@@ -31,7 +32,8 @@ namespace StandIn.Server
                         Dbase profile = player.QueryDbase("profile");
                         profile["fatigue"] = profile.QueryInt("fatigue")
                             + args.QueryList<int>("cidlist").Sum(cid => ConfigMgr.Instance.GetCourseInfo(cid).add_fatigue);
-                        reply["extraResponse"] = new Dbase[] { Refresh("playerP", "fatigue", profile["fatigue"]) };
+                        reply["extraResponse"] = Counted(player, StatisticKey.ScheduleTimes)
+                            .Append(Refresh("playerP", "fatigue", profile["fatigue"])).ToArray();
                     }
                     break;
                 case 3950: // fatigue drug
@@ -51,7 +53,8 @@ namespace StandIn.Server
                         string gfid = args.QueryInt("gfid").ToString();
                         GongfaInfo info = ConfigMgr.Instance.GetGongfaInfo(args.QueryInt("gfid"));
                         gf[gfid] = bnCommonHelper.GetNextGongfaPoint(info.grade, gf.QueryInt(gfid));
-                        reply["extraResponse"] = new Dbase[] { Refresh("growP", "gf", gf) };
+                        reply["extraResponse"] = Counted(player, StatisticKey.GongfaActivateTimes_Daily)
+                            .Append(Refresh("growP", "gf", gf)).ToArray();
                     }
                     break;
                 case 3300: // task reward: taken (2)
@@ -63,6 +66,27 @@ namespace StandIn.Server
                     }
                     break;
             }
+        }
+
+        // A plan or a gongfa counts in the statistic that the task rows read (effect_para); a task
+        // not done whose count is met is done (1).
+        private static Dbase[] Counted(Dbase player, string key)
+        {
+            Dbase stat = player.QueryDbase("statprofile");
+            if (stat == null)
+            {
+                player["statprofile"] = stat = new Dbase();
+            }
+            stat[key] = stat.QueryInt(key) + 1;
+            int[] task = (int[])player.QueryDbase("profile")["task"];
+            foreach (TaskInfo info in ConfigMgr.Instance.GetTaskInfos().Values)
+            {
+                if (info.effect_para.ToString() == key && task[info.id] == 0 && stat.QueryInt(key) >= info.task_require)
+                {
+                    task[info.id] = 1;
+                }
+            }
+            return new Dbase[] { Refresh("staticP", key, stat[key]), Refresh("playerP", "task", task) };
         }
 
         // A push of one changed field, as DraroTia.PlayerData.Refresh reads it.

@@ -3,13 +3,16 @@
  * Options: --port N (17000), --data DIR and --persistent DIR (where the Configs are read from, as
  * the Player reads them: defaults <repo>/data and <repo>/.persistent).
  * Standard input, one command a line: `drop` closes every client connection (the client then
- * logs in again on its own), `quit` stops the server. At the end of input it keeps serving.
+ * logs in again on its own), `reply ID JSON` answers request ID with that object from then on
+ * (a reply no rule here gives, such as a plan that raised a skill: `reply 3800 {"sk":[2011]}`),
+ * `quit` stops the server. At the end of input it keeps serving.
  */
 using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
 using Game.Config;
+using Swift.Lib;
 using UnityEngine;
 
 namespace StandIn.Server
@@ -44,6 +47,13 @@ namespace StandIn.Server
             string line;
             while ((line = Console.ReadLine()) != null)
             {
+                string[] words = line.Trim().Split(new[] { ' ' }, 3);
+                if (words.Length == 3 && words[0] == "reply")
+                {
+                    var reply = (Dbase)new CybeLia.JsonTextReader(words[2]).Decode();
+                    server.Replies[ushort.Parse(words[1], CultureInfo.InvariantCulture)] = reply;
+                    Console.WriteLine("reply " + words[1] + " set");
+                }
                 switch (line.Trim())
                 {
                     case "drop":

@@ -132,17 +132,19 @@ public class PracticeTests : IDisposable
     public void ClaimingADoneTaskTakesItsRewardAndGoFollowsTheTaskRoute()
     {
         Open("铁手", 303);
-        // the server's push: the first daily task is done
-        PlayerMgr.Instance.Player.Profile.TaskList = new int[] { 1, 0, 0 };
+        Click("goItem(Clone)/goInactive#1");
+        Click("GongfaDlg/btnActivate"); // done: 修炼心法1次
+        session.WaitFor(3930, "GongfaUpgradeTipDlg");
+        Click("GongfaUpgradeTipDlg/imgBg");
         Click("GongfaListDlg/btnGift");
         Click("btnreceive");
-        session.WaitFor(3300, "银币+200");
-        Assert.DoesNotContain("练功1轮", EngineHost.Dump());
+        session.WaitFor(3300, "功法点+10");
+        Assert.DoesNotContain("修炼心法1次", EngineHost.Dump());
 
-        Click("btngo"); // 修炼心法1次
+        Click("btngo"); // 练功1轮
         string screen = EngineHost.Dump();
         Assert.DoesNotContain("TaskDlg", screen);
-        Assert.Contains("GongfaListDlg", screen);
+        Assert.Contains("SkillTreeDlg", screen);
     }
 
     // Only the floor after the last open one can be unlocked; a floor further on only shows what
