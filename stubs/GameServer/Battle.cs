@@ -28,7 +28,6 @@ namespace StandIn.Server
             }
             Dbase args = request.QueryDbase("args");
             Dbase profile = player.QueryDbase("profile");
-            Dbase stat = player.QueryDbase("statprofile");
             int cid = args.QueryInt("cid");
             var refresh = new List<Dbase>();
             int rewardId = 0;
@@ -62,8 +61,7 @@ namespace StandIn.Server
             refresh.Add(Refresh("playerP", "cls", profile.QueryDbase("cls")));
             if (count != null)
             {
-                stat[count] = stat.QueryInt(count) + 1;
-                refresh.Add(Refresh("staticP", count, stat[count]));
+                refresh.Add(Count(player, count));
             }
             reply["bonusLst"] = bnRewardHelper.GetRewards(rewardId);
             reply["extraResponse"] = refresh.ToArray();

@@ -72,21 +72,25 @@ namespace StandIn.Server
         // not done whose count is met is done (1).
         private static Dbase[] Counted(Dbase player, string key)
         {
-            Dbase stat = player.QueryDbase("statprofile");
-            if (stat == null)
-            {
-                player["statprofile"] = stat = new Dbase();
-            }
-            stat[key] = stat.QueryInt(key) + 1;
+            Dbase counted = Count(player, key);
+            int count = player.QueryDbase("statprofile").QueryInt(key);
             int[] task = (int[])player.QueryDbase("profile")["task"];
             foreach (TaskInfo info in ConfigMgr.Instance.GetTaskInfos().Values)
             {
-                if (info.effect_para.ToString() == key && task[info.id] == 0 && stat.QueryInt(key) >= info.task_require)
+                if (info.effect_para.ToString() == key && task[info.id] == 0 && count >= info.task_require)
                 {
                     task[info.id] = 1;
                 }
             }
-            return new Dbase[] { Refresh("staticP", key, stat[key]), Refresh("playerP", "task", task) };
+            return new Dbase[] { counted, Refresh("playerP", "task", task) };
+        }
+
+        // One more in a statistic (StatisticProfile's keys), and its push.
+        private static Dbase Count(Dbase player, string key)
+        {
+            Dbase stat = player.QueryDbase("statprofile");
+            stat[key] = stat.QueryInt(key) + 1;
+            return Refresh("staticP", key, stat[key]);
         }
 
         // A push of one changed field, as DraroTia.PlayerData.Refresh reads it.

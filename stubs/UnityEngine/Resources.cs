@@ -65,9 +65,10 @@ namespace UnityEngine
                 {
                     foreach (string line in File.ReadAllLines(children))
                     {
-                        if (line.Trim().Length > 0 && !line.StartsWith("#"))
+                        string child = line.Trim();
+                        if (child.Length > 0 && !child.StartsWith("#"))
                         {
-                            go.m_Transform.Find(line.Trim());
+                            go.m_Transform.Find(child);
                         }
                     }
                 }
