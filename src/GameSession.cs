@@ -348,6 +348,7 @@ public class GameSession
                     {
                         ExtraResponseMgr.Instance.ProcessExtraResponse(PlayerMgr.Instance.Player, extraResponses[j]);
                     }
+                    PlayerMgr.Instance.Player.FlushDirtyObject();
                 }
                 response.Remove("extraResponse");
                 if (errType == ErrorCode.Timeout || errType == ErrorCode.NetException)

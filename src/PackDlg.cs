@@ -46,6 +46,25 @@ public class PackDlg : MonoBehaviour
 
         JumpRegister();
         RedPointMgr.Instance.Register(@"PackDlg", this.transform);
+        IDirtyObject.RegisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, GetInstanceID().ToString(), OnSyncPlayerData);
+    }
+
+    void OnDestroy()
+    {
+        IDirtyObject.UnregisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, GetInstanceID().ToString());
+    }
+
+    // 物品增删后刷新背包
+    void OnSyncPlayerData(IDirtyObject d, Dbase db, Dbase dirtyFields)
+    {
+        if (!gameObject.activeSelf || !(d is Stuff))
+            return;
+
+        if (dirtyFields.ContainsKey("token") || PlayerMgr.Instance.Player.StuffMgr.Query(((Stuff)d).Index) == null)
+        {
+            LoadStuffList();
+            LoadBagCapacity();
+        }
     }
 
     public void SetData()

@@ -381,6 +381,7 @@ public class ShopDlg : MonoBehaviour
 
     void OnMoneyChanged(object oldval, object newval)
     {
+        moneyTxt.text = PlayerMgr.Instance.Player.Profile.Money.ToString();
         if (type == (int)EmShopType.T_NORMAL_SHOP)
         {
             RefreshPrice();
@@ -389,6 +390,7 @@ public class ShopDlg : MonoBehaviour
 
     void OnGemChanged(object oldval, object newval)
     {
+        gemTxt.text = PlayerMgr.Instance.Player.Profile.Gem.ToString();
         if (type == (int)EmShopType.T_BUY_GEM_SHOP)
         {
             RefreshPrice();

@@ -2,12 +2,13 @@
  * The game server stand-in's reply to a won battle (3750, sent by BattleDlg for a map stage
  * (type 1) or a tower floor (type 2), by TrialDlg for a trial (type 3)). The battle itself is run
  * by the client; nothing is checked or taken. The reply carries the bonus that the stage's or the
- * trial's reward row gives (bonusLst) and, in "extraResponse", the progress the client reads after
- * a win, as a server would:
+ * trial's reward row gives (bonusLst, credited) and, in "extraResponse", the progress the client
+ * reads after a win, as a server would:
  * - a stage: the cell's entry in cls holds the last stage won in it (the next one is fought next);
  *   after its last stage the cell is passed (its entry removed); mstage (main) or tstage (tower) is
  *   the stage won; the tower's daily count (statistic 103) is one more;
  * - a trial: the cell is passed; the daily count (statistic 31) is one more.
+ * A count goes before the cells, as the map reads it when the cells change.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -58,12 +59,13 @@ namespace StandIn.Server
                 refresh.Add(Refresh("playerP", tower ? "tstage" : "mstage", stage));
                 count = tower ? "103" : null;
             }
-            refresh.Add(Refresh("playerP", "cls", profile.QueryDbase("cls")));
             if (count != null)
             {
                 refresh.Add(Count(player, count));
             }
+            refresh.Add(Refresh("playerP", "cls", profile.QueryDbase("cls")));
             reply["bonusLst"] = bnRewardHelper.GetRewards(rewardId);
+            Credit(player, reply.QueryDbaseList("bonusLst"), refresh);
             reply["extraResponse"] = refresh.ToArray();
         }
     }

@@ -5,19 +5,16 @@
  * - 1002 (game server login): a new player built plainly from the shipped Configs (NewPlayer),
  *   kept in memory by account; 1003 (relogin): the same player, then push 1009 {lastCookie}.
  * - any other request: a plain success reply {errType: 0}, with the keys its callback reads
- *   (empty lists where it reads lists; a CD-key's gift is one of the first usable item row; a
- *   sign-in gives the day's rewards from the sign and reward tables;
- *   the practice screens' ids in Practice.cs; a won battle, 3750, in Battle.cs; the skill tree's
- *   4000/4010 in Learning.cs); a test may set the reply to an id (Replies).
+ *   (empty lists where it reads lists); the practice screens' ids in Practice.cs; a won battle,
+ *   3750, in Battle.cs; the skill tree's 4000/4010 in Learning.cs; the shop, camp, idle earnings
+ *   and sign-in in Economy.cs; the bag's in Items.cs. A test may set the reply to an id (Replies).
  * DropClients() closes every client connection, so the client's relogin can be tried.
  */
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Game.Config;
 using Swift;
 using Swift.Lib;
 
@@ -204,51 +201,18 @@ namespace StandIn.Server
             Practice(account == null ? null : account.Data, msgID, args, reply);
             Battle(account == null ? null : account.Data, msgID, args, reply);
             Learning(account == null ? null : account.Data, msgID, args, reply);
+            Economy(account == null ? null : account.Data, msgID, args, reply);
+            Items(account == null ? null : account.Data, msgID, args, reply);
             switch (msgID)
             {
                 // (the request's own args come under "args", as GameSession.SendAsyn sends them)
-                case 3000: // CD-key: a gift of one of the first usable item row
-                    var gift = ConfigMgr.Instance.GetItemInfos().Values.Where(i => i.usable == 1).OrderBy(i => i.id).FirstOrDefault();
-                    reply["bonusLst"] = gift == null ? new List<Dbase>() : new List<Dbase>() { BonusUtil.BuildBonus(22, 1, gift.id) };
-                    break;
+                case 3001: // ten draws
                 case 3201: // compose by count
-                case 3202: // batch compose
-                case 3203: // rank up
                     reply["bonusLst"] = new List<Dbase>();
                     break;
                 case 3204: // slot enhance
                     reply["index"] = args.QueryDbase("args").QueryInt("index");
                     reply["lvl"] = 1;
-                    break;
-                case 3350: // use: one of them goes
-                case 3351: // batch use: all of them go
-                case 3352: // drop
-                    string token = args.QueryDbase("args").QueryString("token");
-                    if (msgID != 3352)
-                    {
-                        reply["result"] = new List<Dbase>();
-                    }
-                    reply["token"] = token;
-                    Dbase stuffs = account == null ? null : account.Data.QueryDbase("stuffprofile");
-                    Dbase stuff = stuffs == null ? null : stuffs.QueryDbase(token);
-                    if (stuff != null)
-                    {
-                        stuff["count"] = msgID == 3350 ? stuff.QueryInt("count") - 1 : 0;
-                        if (stuff.QueryInt("count") <= 0)
-                        {
-                            stuffs.Remove(token);
-                            stuff = null;
-                        }
-                        reply["extraResponse"] = new Dbase[] { Refresh("stuffP", token, stuff) };
-                    }
-                    break;
-                case 3001: // ten draws
-                case 3500: // idle earnings
-                    reply["bonusLst"] = new List<Dbase>();
-                    break;
-                case 3504: // sign-in: the day's rewards, as the sign and reward tables give them
-                    SignInfo day = ConfigMgr.Instance.GetSignInfo(args.QueryDbase("args").QueryInt("sign"));
-                    reply["bonusLst"] = day == null ? new List<Dbase>() : DraroTia.Business.bnRewardHelper.GetRewards(day.reward_id);
                     break;
                 case 3004: // leaderboard
                     reply["update"] = 1;

@@ -2,9 +2,10 @@
  * The game server stand-in's replies to the skill tree's requests, with the state the client reads
  * after them, in "extraResponse", as a server would (the request's own effect only: nothing is
  * checked or taken):
- * - 4000 {fr}: the floor is open (growprofile.skf[fr] = 1);
+ * - 4000 {fr}: the floor is open (growprofile.skf[fr] = 1) and its reward credited (Economy.cs);
  * - 4010 {sk}: the skill of that group is learned at level 1 (a skillprofile entry, token "k<sk>").
  */
+using System.Collections.Generic;
 using Swift.Lib;
 
 namespace StandIn.Server
@@ -23,7 +24,9 @@ namespace StandIn.Server
             {
                 Dbase skf = player.QueryDbase("growprofile").QueryDbase("skf");
                 skf[args.QueryInt("fr").ToString()] = 1;
-                reply["extraResponse"] = new Dbase[] { Refresh("growP", "skf", skf) };
+                var opened = new List<Dbase>() { Refresh("growP", "skf", skf) };
+                Credit(player, DraroTia.Business.bnRewardHelper.GetRewards(Game.Config.ConfigMgr.Instance.GetSkillTreeFloorInfo(args.QueryInt("fr")).reward_id), opened);
+                reply["extraResponse"] = opened.ToArray();
                 return;
             }
             int gid = args.QueryInt("sk");

@@ -141,8 +141,9 @@ namespace StandIn.Server
         }
 
         // A shop page for the neili stage: per goods slot its first row, whose item is the first
-        // row of its loot group (the entry keyed by the shop row id, as DraroTia.ShopData reads it).
-        static Dbase Shop(ConfigMgr cfg, int page, int neili)
+        // row of its loot group (the entry keyed by the shop row id, as DraroTia.ShopData reads it);
+        // a restock draws the page anew the same way (Economy.cs).
+        internal static Dbase Shop(ConfigMgr cfg, int page, int neili)
         {
             var shop = new Dbase();
             foreach (var slot in cfg.GetShopByStage(neili, page).Values)

@@ -4,7 +4,8 @@
  * callback reads (empty lists where it reads lists). Where a callback reads the player's new state
  * after the reply (3800 plan: fatigue, 3930 gongfa, 3300 task), the reply carries that state as a
  * server would, in "extraResponse" (the request's own effect only: nothing is checked or taken); a
- * plan and a gongfa also count for the tasks.
+ * plan and a gongfa also count for the tasks. The rewards that the client shows for a plan (its
+ * courses' rows) and a task are credited (Economy.cs).
  * Replies: a test puts a reply here to have the server answer a request id with it instead.
  */
 using System.Collections.Generic;
@@ -32,8 +33,12 @@ namespace StandIn.Server
                         Dbase profile = player.QueryDbase("profile");
                         profile["fatigue"] = profile.QueryInt("fatigue")
                             + args.QueryList<int>("cidlist").Sum(cid => ConfigMgr.Instance.GetCourseInfo(cid).add_fatigue);
-                        reply["extraResponse"] = Counted(player, StatisticKey.ScheduleTimes)
-                            .Append(Refresh("playerP", "fatigue", profile["fatigue"])).ToArray();
+                        var changed = Counted(player, StatisticKey.ScheduleTimes).Append(Refresh("playerP", "fatigue", profile["fatigue"])).ToList();
+                        foreach (int cid in args.QueryList<int>("cidlist"))
+                        {
+                            Credit(player, bnRewardHelper.GetRewards(bnCommonHelper.GetCourseReward(View(player), ConfigMgr.Instance.GetCourseInfo(cid))), changed);
+                        }
+                        reply["extraResponse"] = changed.ToArray();
                     }
                     break;
                 case 3950: // fatigue drug
@@ -57,12 +62,14 @@ namespace StandIn.Server
                             .Append(Refresh("growP", "gf", gf)).ToArray();
                     }
                     break;
-                case 3300: // task reward: taken (2)
+                case 3300: // task reward: taken (2), and credited
                     if (player != null)
                     {
                         int[] task = (int[])player.QueryDbase("profile")["task"];
                         task[args.QueryInt("taskid")] = 2;
-                        reply["extraResponse"] = new Dbase[] { Refresh("playerP", "task", task) };
+                        var taken = new List<Dbase>() { Refresh("playerP", "task", task) };
+                        Credit(player, bnRewardHelper.GetRewards(ConfigMgr.Instance.GetTaskInfo(args.QueryInt("taskid")).reward_id), taken);
+                        reply["extraResponse"] = taken.ToArray();
                     }
                     break;
             }

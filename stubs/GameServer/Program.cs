@@ -91,6 +91,7 @@ namespace StandIn.Server
                 return;
             }
             MileTro.ResourceMgr.Instance.InitApk();
+            GlobalConst.LoadConstDb();
             ConfigMgr.Instance = new ConfigMgr();
             ConfigMgr.Instance.Init();
         }

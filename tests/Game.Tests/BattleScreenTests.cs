@@ -85,6 +85,7 @@ public class BattleScreenTests : IDisposable
         // the stage's reward row; the cell now holds the stage won
         Assert.Equal(3750, session.server.Received.Last());
         Assert.Equal("100", Text("Win/BonusLst/BonusItem(Clone)/count"));
+        Assert.Equal(100, PlayerMgr.Instance.Player.Profile.Money);
         Assert.Equal(10101, PlayerMgr.Instance.Player.Profile.Cells.QueryInt("2"));
         Assert.DoesNotContain("BattleDlg", EngineHost.Dump());
 
@@ -163,8 +164,8 @@ public class BattleScreenTests : IDisposable
         {
             PlayerMgr.Instance.Player.SkillMgr.Refresh(new Dbase() { { "k" + gid, new Dbase() { { "token", "k" + gid }, { "gid", gid }, { "lvl", 1 } } } });
         }
-        ExploreMgr.Instance.ExploreCell(TrialCell);
-        EngineHost.Frame(0.1f);
+        Assert.Equal("谜题剩余完成次数：5/5", Text("MapDlg/txtTrialTip"));
+        Tap("林间");
         Assert.Equal("0/3", Text("TrialDlg/QualityTxt"));
 
         // each slot's picker lists the skills not yet chosen
@@ -182,6 +183,8 @@ public class BattleScreenTests : IDisposable
         RunUntil(() => EngineHost.Dump().Contains("BonusDlg"));
         Assert.Equal(3750, session.server.Received.Last());
         Assert.Equal("500", Text("BonusDlg/Lst/BonusItem(Clone)/count#1"));
+        Assert.Equal(500, PlayerMgr.Instance.Player.Profile.Money);
+        Assert.Equal("谜题剩余完成次数：4/5", Text("MapDlg/txtTrialTip"));
         Assert.DoesNotContain("TrialDlg", EngineHost.Dump());
         Assert.Equal(0, PlayerMgr.Instance.Player.Profile.Cells.QueryInt(TrialCell.ToString()));
     }

@@ -5,10 +5,11 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the hero tab, the bag tab and the equipment screens, logged in through the real first
-// scene and the game server stand-in (LoginTests' harness), driven by clicks. The stand-in's new
-// player has two 青锋剑 (1001, composes into 龙泉剑 1002) and two 小礼包 (usable) in the bag, and
-// no skill.
+// Issues 9 and 18: the hero tab, the bag tab and the equipment screens, logged in through the real
+// first scene and the game server stand-in (LoginTests' harness), driven by clicks. The stand-in's
+// new player has two 青锋剑 (1001, two compose into 龙泉剑 1002) and three 小礼包 (usable, 100
+// silver each) in two stacks in the bag, no money and no skill; the stand-in keeps what each
+// request takes from the bag and puts in.
 public class HeroBagTests : IDisposable
 {
     readonly LoginTests session = new LoginTests();
@@ -78,6 +79,10 @@ public class HeroBagTests : IDisposable
 
         session.WaitFor(3000, "BonusDlg");
         Assert.Contains("name \"小礼包\"", EngineHost.Dump());
+        Click("BonusDlg/BG");
+        Click("MainDlg/Tab5");
+        Assert.Contains("Text \"3\"", EngineHost.Dump()); // the first stack of 小礼包 holds one more
+        Assert.Equal(4, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(3001));
     }
 
     [Fact]
@@ -97,6 +102,9 @@ public class HeroBagTests : IDisposable
 
         session.WaitFor(2002, "作弊成功");
         Assert.DoesNotContain((ushort)3000, session.server.Received.ToArray());
+        Click("MainDlg/Tab5");
+        Assert.Contains("txtCapacity \"6/300\"", EngineHost.Dump());
+        Assert.Equal(4, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1001));
     }
 
     [Fact]
@@ -107,42 +115,73 @@ public class HeroBagTests : IDisposable
         ClickEntry("tfContainer", "frame");
         Assert.Contains("desc \"打开可得些许银两\"", EngineHost.Dump());
 
+        // one of the stack of two, then the one left: 100 silver each
         Click("btnuse");
         session.WaitFor(3350, "BonusDlg");
+        Assert.Contains("count \"100\"", EngineHost.Dump());
         Click("BonusDlg/BG");
         Click("btnbatchuse");
         session.WaitFor(3351, "BonusDlg");
         Click("BonusDlg/BG");
+        Assert.Equal(200, PlayerMgr.Instance.Player.Profile.Money);
         // the first stack is used up: the second one is dropped
         ClickEntry("tfContainer", "frame");
         Click("btndrop");
         LoginTests.RunUntil(() => session.server.Received.ToArray().Contains((ushort)3352) && !EngineHost.Dump().Contains("btndrop"));
+        Assert.Equal(2, PlayerMgr.Instance.Player.StuffMgr.Count);
+        Assert.Equal(200, PlayerMgr.Instance.Player.Profile.Money);
+    }
+
+    void PickEnhanceMaterial()
+    {
+        Click("MainDlg/Tab5");
+        Click("PackDlg/tgEquip");
+        ClickEntry("tfContainer", "frame");
+        Click("btnupgrade");
+        // the other 青锋剑 gives 10 exp: level 1, for 100 silver
+        ClickEntry("matlist", "frame");
+        Assert.Contains("nowlevel \"强化等级：1\"", EngineHost.Dump());
     }
 
     [Fact]
-    public void EquipmentIsEnhancedWithTheMaterialPicked()
+    public void EnhanceNeedsAMaterialAndIsRefusedShortOfSilver()
     {
         OpenTab(5);
         Click("PackDlg/tgEquip");
         ClickEntry("tfContainer", "frame");
         Click("btnupgrade");
-
         // nothing picked: nothing sent
         Click("btnenhance");
         Assert.Contains("请选择强化材料！", EngineHost.Dump());
 
-        // the other 青锋剑 gives 10 exp: level 1, and 100 silver the new player lacks
         ClickEntry("matlist", "frame");
-        string screen = EngineHost.Dump();
-        Assert.Contains("nowlevel \"强化等级：1\"", screen);
-        Assert.Contains("money \"<color=red>100</color>/0\"", screen);
+        Assert.Contains("money \"<color=red>100</color>/0\"", EngineHost.Dump());
         Click("btnenhance");
-        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains((ushort)3200));
-        Assert.Equal(1, session.server.Received.Count(id => id == 3200));
+        session.WaitFor(3200, "银两不足");
+        Assert.Equal(2, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1001));
+        Assert.All(PlayerMgr.Instance.Player.StuffMgr.GetEquips(), e => Assert.Equal(0, e.Level));
     }
 
     [Fact]
-    public void EquipmentIsRankedUpAndBatchComposed()
+    public void EnhanceRaisesTheLevelTakesTheMaterialAndPaysSilver()
+    {
+        session.LogIn("少侠");
+        session.SignIn();
+        PickEnhanceMaterial();
+        Click("btnenhance");
+        session.WaitFor(3200, "money \"0/900\"");
+        Assert.Contains("nowlevel \"强化等级：1\"", EngineHost.Dump());
+        Assert.Equal(1, PlayerMgr.Instance.Player.StuffMgr.GetEquips().Single().Level);
+
+        // the bag: the material is gone, the piece's row taps as before
+        Click("EnhanceDlg/BackBtn");
+        Assert.Contains("txtCapacity \"3/300\"", EngineHost.Dump());
+        ClickEntry("tfContainer", "frame");
+        Assert.Contains("DlgEquipInfo", EngineHost.Dump());
+    }
+
+    [Fact]
+    public void EquipmentIsRankedUpWithTheMaterialPicked()
     {
         OpenTab(5);
         Click("PackDlg/tgEquip");
@@ -154,6 +193,19 @@ public class HeroBagTests : IDisposable
         Click("btnCompose");
         session.WaitFor(3203, "txtNewRank \"<color=#5FD35F>良品</color>\"");
         Click("ItemRankUpSucDlg/BG");
+        Assert.Equal(0, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1001));
+        Assert.Equal(1, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1002));
+        Click("ItemRankUpDlg/btnBack");
+        Assert.Contains("txtCapacity \"3/300\"", EngineHost.Dump());
+    }
+
+    [Fact]
+    public void BatchComposeTurnsEachPairIntoTheNextRank()
+    {
+        OpenTab(5);
+        Click("PackDlg/tgEquip");
+        ClickEntry("tfContainer", "frame");
+        Click("btncompose");
 
         // no kind chosen: nothing to compose
         Click("ItemRankUpDlg/btnBatchCompose");
@@ -161,7 +213,9 @@ public class HeroBagTests : IDisposable
         Assert.Contains("当前没有装备可以合成！", EngineHost.Dump());
         Click("tg0");
         Click("btnGet");
-        session.WaitFor(3202, "ItemRankUpQuickDlg");
+        session.WaitFor(3202, "龙泉剑</color>+1");
+        Assert.Equal(0, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1001));
+        Assert.Equal(1, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1002));
     }
 
     [Fact]

@@ -103,6 +103,17 @@ public class LoginTests : IDisposable
         RunUntil(() => EngineHost.Dump().Contains("MainDlg"));
     }
 
+    // The first day's sign-in from the hero tab: 1000 silver (the sign table's day 1).
+    internal void SignIn()
+    {
+        Click("MainDlg/Tab1");
+        EngineHost.Frame(0.03f);
+        Click("btnSign");
+        Click("GetBtn");
+        WaitFor(3504, "BonusDlg");
+        Click("BonusDlg/BG");
+    }
+
     static string NameField()
     {
         return EngineHost.Find("DlgLogin/ipfMyName", out _).GetComponent<UnityEngine.UI.InputField>().text;

@@ -140,6 +140,7 @@ public class PracticeTests : IDisposable
         Click("btnreceive");
         session.WaitFor(3300, "功法点+10");
         Assert.DoesNotContain("修炼心法1次", EngineHost.Dump());
+        Assert.Contains("txtGFPoint \"10\"", EngineHost.Dump());
 
         Click("btngo"); // 练功1轮
         string screen = EngineHost.Dump();

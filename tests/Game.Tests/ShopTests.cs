@@ -1,13 +1,17 @@
 using System;
 using System.Linq;
+using Swift.Lib;
+using Swift.Server;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static LoginTests;
 
-// Issue 10: the shop and camp tabs, logged in through the real first scene and the game server
-// stand-in (LoginTests' harness), driven by clicks. The stand-in stocks the new player's shops from
-// the shop and loot tables: one free 金疮药 in the silver shop, one 进货令 for 50 gold in the gold shop.
+// Issues 10 and 17: the shop, camp and sign-in, logged in through the real first scene and the game
+// server stand-in (LoginTests' harness), driven by clicks. The stand-in stocks the new player's shops
+// from the shop and loot tables (金疮药 for 20 and 大还丹 for 50 silver, 进货令 for 50 gold) and
+// keeps what each request costs and credits; the new player has no money, the first day's sign-in
+// gives 1000 silver.
 public class ShopTests : IDisposable
 {
     readonly LoginTests session = new LoginTests();
@@ -17,79 +21,123 @@ public class ShopTests : IDisposable
         session.Dispose();
     }
 
-    void OpenShop()
+    static void OpenTab(int tab)
     {
-        session.LogIn("掌柜");
-        Click("MainDlg/Tab2");
+        Click("MainDlg/Tab" + tab);
         EngineHost.Frame(0.03f);
     }
 
-    [Fact]
-    public void SigningInForTheDayShowsItsReward()
+    // the camp's rows share one name; the user tells them apart by the building's name
+    static void NameCampRow(string building, string name)
     {
-        // the hero tab's sign button; the day's row is the placeholder's one blank day
-        session.LogIn("签到");
-        EngineHost.Frame(0.03f);
-        Click("MainDlg/Tab1");
-        Click("btnSign");
-        Click("SignDlg/ctrls/GetBtn");
-        session.WaitFor(3504, "BonusDlg");
-        string screen = EngineHost.Dump();
-        Assert.Contains("name \"银币\"", screen.Substring(screen.IndexOf("BonusDlg")));
-    }
-
-    [Fact]
-    public void BuyingSendsTheGoodsAndAnUnaffordablePriceShowsRed()
-    {
-        OpenShop();
-        Assert.Contains("金疮药", EngineHost.Dump());
-
-        Click("Content/Item(Clone)/btnBuy");
-        session.WaitFor(3501, "金疮药</color>+1");
-
-        // the new player has no gold: the gold shop's price is marked unaffordable
-        Click("ShopDlg/Tg0");
-        EngineHost.Frame(0.03f);
-        string screen = EngineHost.Dump();
-        Assert.Contains("进货令", screen);
-        Assert.Contains("<color=red>50</color>", screen);
-    }
-
-    [Fact]
-    public void TheDaysFirstRestockIsFreeAndSentAtOnce()
-    {
-        OpenShop();
-        Assert.Contains("txtRefreshTimes \"0/10\"", EngineHost.Dump());
-
-        Click("ShopDlg/RefreshBtn");
-        session.WaitFor(3502, "商店进货成功");
-        Assert.DoesNotContain("MsgBoxDlg", EngineHost.Dump());
-    }
-
-    [Fact]
-    public void IdleEarningsAreClaimedFromTheCamp()
-    {
-        session.LogIn("掌柜");
-        Click("MainDlg/Tab6");
-        Click("TentDlg/btnGet");
-        Assert.Contains("最多累积12小时收益", EngineHost.Dump());
-
-        Click("AFKDlg/GetBtn");
-        LoginTests.RunUntil(() => session.server.Received.ToArray().Contains((ushort)3500));
-    }
-
-    [Fact]
-    public void UpgradingACampBuildingSendsItsCategory()
-    {
-        session.LogIn("掌柜");
-        Click("MainDlg/Tab6");
-        // the five rows share one name; the user tells them apart by the building's name
         Transform rows = EngineHost.Find("TentDlg/tfContent", out _).transform;
         Enumerable.Range(0, rows.childCount).Select(rows.GetChild)
-            .Single(t => t.Find("txtName").GetComponent<Text>().text == "全维仙铺").name = "Money";
+            .Single(t => t.Find("txtName").GetComponent<Text>().text == building).name = name;
+    }
 
-        // building it (level 0 to 1) costs nothing
+    [Fact]
+    public void SigningInCreditsTheDayShowsItSignedAndASecondTryIsRefused()
+    {
+        session.LogIn("签到");
+        session.SignIn();
+        string screen = EngineHost.Dump();
+        Assert.Contains("HadGetBtn", screen);
+        Assert.DoesNotContain("GetBtn [button]", screen.Replace("HadGetBtn", string.Empty));
+        OpenTab(2);
+        Assert.Contains("Money \"1000\"", EngineHost.Dump());
+
+        Dbase reply = null;
+        GameSession.Instance.SendAsyn(3504, new Dbase("sign", 1), r => reply = r);
+        RunUntil(() => reply != null);
+        Assert.Equal("今日已签到", RpcResponseUtil.Desc(reply));
+        Assert.Equal(1000, PlayerMgr.Instance.Player.Profile.Money);
+    }
+
+    [Fact]
+    public void BuyingPaysThePriceAndPutsTheGoodsInTheBagAndAShortPurchaseIsRefused()
+    {
+        session.LogIn("掌柜");
+        OpenTab(2);
+        Assert.Contains("<color=red>20</color>", EngineHost.Dump());
+        Click("btnBuy#1");
+        session.WaitFor(3501, "银两不足");
+        Assert.Equal(0, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(3101));
+
+        session.SignIn();
+        OpenTab(2);
+        Click("btnBuy#1");
+        session.WaitFor(3501, "金疮药</color>+1");
+        Click("btnBuy#1"); // the 金疮药 row is sold out: the next row
+        session.WaitFor(3501, "大还丹</color>+1");
+        Assert.Contains("Money \"930\"", EngineHost.Dump());
+        Assert.DoesNotContain("btnBuy", EngineHost.Dump());
+
+        OpenTab(5);
+        Assert.Contains("txtCapacity \"6/300\"", EngineHost.Dump());
+        Assert.Equal(1, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(3101));
+        Assert.Equal(1, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(3102));
+    }
+
+    [Fact]
+    public void RestockDrawsTheRowsAnewAndAfterTheFreeOneItsPriceIsPaid()
+    {
+        session.LogIn("掌柜");
+        session.SignIn();
+        OpenTab(2);
+        Click("btnBuy#1");
+        session.WaitFor(3501, "金疮药</color>+1");
+
+        Click("ShopDlg/RefreshBtn");
+        RunUntil(() => EngineHost.Dump().Contains("txtRefreshTimes \"1/10\""));
+        Assert.Equal(2, EngineHost.Dump().Split("btnBuy").Length - 1);
+        Assert.Contains("Money \"980\"", EngineHost.Dump());
+
+        Click("ShopDlg/RefreshBtn");
+        Assert.Contains("是否花费100银币进货", EngineHost.Dump());
+        Click("MsgBoxDlg/OKBtn");
+        RunUntil(() => EngineHost.Dump().Contains("txtRefreshTimes \"2/10\""));
+        Assert.Contains("Money \"880\"", EngineHost.Dump());
+    }
+
+    [Fact]
+    public void IdleEarningsFollowTheCampAndAClaimStraightAfterGivesNothing()
+    {
+        session.LogIn("掌柜");
+        OpenTab(6);
+        NameCampRow("全维仙铺", "Money");
+        Click("Money/btnUpgrade"); // building it costs nothing
+        session.WaitFor(3507, "全维仙铺升至1级");
+
+        // twelve hours (the most kept) at the first level's rate
+        Click("TentDlg/btnGet");
+        Click("AFKDlg/GetBtn");
+        session.WaitFor(3500, "BonusDlg");
+        Assert.Contains("count \"72\"", EngineHost.Dump());
+        Assert.Equal(72, PlayerMgr.Instance.Player.Profile.Money);
+        Click("BonusDlg/BG");
+
+        Click("TentDlg/btnGet");
+        Click("AFKDlg/GetBtn");
+        RunUntil(() => session.server.Received.Count(id => id == 3500) == 2);
+        EngineHost.Frame(0.1f);
+        Assert.Contains("AFKDlg", EngineHost.Dump());
+        Assert.Equal(72, PlayerMgr.Instance.Player.Profile.Money);
+    }
+
+    [Fact]
+    public void UpgradingACampBuildingRaisesItsLevelAndPaysTheCostItShows()
+    {
+        session.LogIn("掌柜");
+        session.SignIn();
+        OpenTab(6);
+        NameCampRow("全维仙铺", "Money");
         Click("Money/btnUpgrade");
-        session.WaitFor(3507, "全维仙铺升至");
+        session.WaitFor(3507, "全维仙铺升至1级");
+        Assert.Contains("txtCostNum \"200\"", EngineHost.Dump());
+
+        Click("Money/btnUpgrade");
+        session.WaitFor(3507, "全维仙铺升至2级");
+        Assert.Contains("txtLvl \"LV.2\"", EngineHost.Dump());
+        Assert.Equal(800, PlayerMgr.Instance.Player.Profile.Money);
     }
 }
