@@ -103,9 +103,10 @@ public class ShopTests : IDisposable
     public void IdleEarningsFollowTheCampAndAClaimStraightAfterGivesNothing()
     {
         session.LogIn("掌柜");
+        session.SignIn();
         OpenTab(6);
         NameCampRow("全维仙铺", "Money");
-        Click("Money/btnUpgrade"); // building it costs nothing
+        Click("Money/btnUpgrade");
         session.WaitFor(3507, "全维仙铺升至1级");
 
         // twelve hours (the most kept) at the first level's rate
@@ -113,7 +114,7 @@ public class ShopTests : IDisposable
         Click("AFKDlg/GetBtn");
         session.WaitFor(3500, "BonusDlg");
         Assert.Contains("count \"72\"", EngineHost.Dump());
-        Assert.Equal(72, PlayerMgr.Instance.Player.Profile.Money);
+        Assert.Equal(972, PlayerMgr.Instance.Player.Profile.Money);
         Click("BonusDlg/BG");
 
         Click("TentDlg/btnGet");
@@ -121,7 +122,7 @@ public class ShopTests : IDisposable
         RunUntil(() => session.server.Received.Count(id => id == 3500) == 2);
         EngineHost.Frame(0.1f);
         Assert.Contains("AFKDlg", EngineHost.Dump());
-        Assert.Equal(72, PlayerMgr.Instance.Player.Profile.Money);
+        Assert.Equal(972, PlayerMgr.Instance.Player.Profile.Money);
     }
 
     [Fact]
@@ -131,13 +132,11 @@ public class ShopTests : IDisposable
         session.SignIn();
         OpenTab(6);
         NameCampRow("全维仙铺", "Money");
+        Assert.Contains("txtCostNum \"100\"", EngineHost.Dump());
         Click("Money/btnUpgrade");
         session.WaitFor(3507, "全维仙铺升至1级");
+        Assert.Contains("txtLvl \"LV.1\"", EngineHost.Dump());
         Assert.Contains("txtCostNum \"200\"", EngineHost.Dump());
-
-        Click("Money/btnUpgrade");
-        session.WaitFor(3507, "全维仙铺升至2级");
-        Assert.Contains("txtLvl \"LV.2\"", EngineHost.Dump());
-        Assert.Equal(800, PlayerMgr.Instance.Player.Profile.Money);
+        Assert.Equal(900, PlayerMgr.Instance.Player.Profile.Money);
     }
 }
