@@ -1,9 +1,9 @@
 #!/usr/bin/env bash
 # The start: builds the Player and the game server stand-in, starts the server on 127.0.0.1 and
 # the Player beside it. Standard input goes to the Player, one command a line (show, click PATH,
-# type PATH TEXT, wait SECONDS, quit); a line `server CMD` goes to the server instead
-# (`server drop` closes the client's connection, `server reply ID JSON` sets the reply to request
-# ID). Options are handed to the Player.
+# type PATH TEXT, wait SECONDS, server CMD, quit); the Player hands a line `server CMD` in its turn
+# to the server's standard input, which it gets as --server-input (`server drop` closes the client's
+# connection, `server reply ID JSON` sets the reply to request ID). Options are handed to the Player.
 set -euo pipefail
 cd "$(dirname "$0")"
 port=${PORT:-17000}
@@ -23,9 +23,4 @@ until (exec 4<>/dev/tcp/127.0.0.1/"$port") 2>/dev/null; do
   kill -0 $srv 2>/dev/null || { tail -5 .persistent/server/out.log >&2; exit 1; }
   sleep 0.2
 done
-while IFS= read -r line; do
-  case "$line" in
-    "server "*) echo "${line#server }" >&3 ;;
-    *) echo "$line" ;;
-  esac
-done | dotnet stubs/Player/bin/Debug/net10.0/Player.dll --port "$port" "$@"
+dotnet stubs/Player/bin/Debug/net10.0/Player.dll --port "$port" --server-input /dev/fd/3 "$@"

@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// 预制件上按名字查找控件
+/// 预制件上按名字查找控件（控件可在预制件的任何一层）
 /// </summary>
 public class UICtrlPair : MonoBehaviour
 {
     public GameObject GetCtrl(string name)
     {
-        Transform tf = transform.Find(name);
+        Transform tf = FindBelow(transform, name) ?? transform.Find(name);
         return tf == null ? null : tf.gameObject;
     }
 
@@ -15,5 +15,22 @@ public class UICtrlPair : MonoBehaviour
     {
         GameObject go = GetCtrl(name);
         return go == null ? default(T) : go.GetComponent<T>();
+    }
+
+    // 先找本层，再逐层往下找
+    static Transform FindBelow(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            if (child.name == name)
+                return child;
+        }
+        foreach (Transform child in parent)
+        {
+            Transform tf = FindBelow(child, name);
+            if (tf != null)
+                return tf;
+        }
+        return null;
     }
 }

@@ -7,6 +7,8 @@
  *   click PATH           click the active object at PATH
  *   type PATH TEXT       type TEXT into the input field at PATH (no TEXT empties it)
  *   wait SECONDS         keep running frames
+ *   server CMD           hand CMD to the game server stand-in (`drop`, `reply ID JSON`), in its
+ *                        turn: after the commands and waits before it
  *   quit                 (or end of input)
  * PATH: names of active objects from a canvas down, separated by '/'; a unique tail is enough
  * (quote it if a name holds a space); PATH#N takes the Nth of several matches, in screen order.
@@ -14,7 +16,8 @@
  * (the shipped data, default <repo>/data: its LocalPatch/Configs are the tables; also
  * Application.dataPath, where a folder reads as an empty package), --persistent DIR
  * (Application.persistentDataPath: PlayerPrefs, the game's log; default <repo>/.persistent),
- * --log FILE (the engine's log, default <persistent>/Player.log).
+ * --log FILE (the engine's log, default <persistent>/Player.log), --server-input PATH (where
+ * `server` lines go: the server stand-in's standard input, which ./start.sh hands over).
  * The game reads its tables from <persistentDataPath>/LocalPatch: when that is missing, it is
  * linked to the data's, as an installed game has its patch there.
  */
@@ -42,6 +45,7 @@ namespace StandIn
             string data = Path.Combine(repo, "data");
             string persistent = Path.Combine(repo, ".persistent");
             string log = null;
+            string serverInput = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -52,6 +56,7 @@ namespace StandIn
                     case "--data": data = value; i++; break;
                     case "--persistent": persistent = value; i++; break;
                     case "--log": log = value; i++; break;
+                    case "--server-input": serverInput = value; i++; break;
                     default:
                         Console.Error.WriteLine("unknown option " + args[i]);
                         return 2;
@@ -69,9 +74,13 @@ namespace StandIn
 
             Global.LoginIp = server;
             Global.LoginPort = port;
+            if (serverInput != null)
+            {
+                ServerInput = new StreamWriter(new FileStream(serverInput, FileMode.Open, FileAccess.Write));
+            }
 
             BuildScene();
-            Run();
+            Run(Console.In);
             EngineHost.Shutdown();
             logFile.Flush();
             Console.Out.Flush();
@@ -136,13 +145,17 @@ namespace StandIn
             return canvas;
         }
 
-        private static void Run()
+        /// <summary>Where `server` lines go (null: there is no server stand-in to hand them to).</summary>
+        public static TextWriter ServerInput { get; set; }
+
+        /// <summary>Runs frames and the commands read from the input, each in its turn, until quit.</summary>
+        public static void Run(TextReader commands)
         {
             BlockingCollection<string> input = new BlockingCollection<string>();
             Thread reader = new Thread(() =>
             {
                 string line;
-                while ((line = Console.ReadLine()) != null)
+                while ((line = commands.ReadLine()) != null)
                 {
                     input.Add(line);
                 }
@@ -214,10 +227,19 @@ namespace StandIn
                         error = "wait takes a number of seconds";
                     }
                     break;
+                case "server":
+                    if (ServerInput == null)
+                    {
+                        error = "no server stand-in to hand it to (./start.sh starts one)";
+                        break;
+                    }
+                    ServerInput.WriteLine(rest);
+                    ServerInput.Flush();
+                    break;
                 case "quit":
                     return false;
                 default:
-                    error = "unknown command '" + verb + "' (show, click PATH, type PATH TEXT, wait SECONDS, quit)";
+                    error = "unknown command '" + verb + "' (show, click PATH, type PATH TEXT, wait SECONDS, server CMD, quit)";
                     break;
             }
             if (error != null)

@@ -155,7 +155,8 @@ namespace UnityEngine
 
         /// <summary>
         /// The visible UI as text: one line per active object under the root canvases, indented by
-        /// depth, with its text, input value, toggle state, slider value and disabled controls.
+        /// depth, with its text, input value, toggle state, slider value, disabled controls, buttons
+        /// that take no click (an image that is no raycast target) and the sprite an image shows.
         /// </summary>
         public static string Dump()
         {
@@ -206,7 +207,7 @@ namespace UnityEngine
             Button button = (Button)go.FindComponent(typeof(Button));
             if (button != null)
             {
-                sb.Append(button.enabled && button.IsInteractable() ? " [button]" : " [button, disabled]");
+                sb.Append(!button.enabled || !button.IsInteractable() ? " [button, disabled]" : button.RaycastTarget ? " [button]" : " [button, no click]");
             }
             Toggle toggle = (Toggle)go.FindComponent(typeof(Toggle));
             if (toggle != null)
@@ -227,6 +228,11 @@ namespace UnityEngine
             if (text != null && text.enabled && text.text.Length > 0)
             {
                 sb.Append(' ').Append(Quote(text.text));
+            }
+            Image image = (Image)go.FindComponent(typeof(Image));
+            if (image != null && image.enabled && image.sprite != null)
+            {
+                sb.Append(" [img ").Append(image.sprite.name).Append(']');
             }
             return sb.ToString();
         }
@@ -373,6 +379,10 @@ namespace UnityEngine
             if (sel != null && (!sel.enabled || !sel.IsInteractable()))
             {
                 return path + ": is disabled";
+            }
+            if (sel != null && !sel.RaycastTarget)
+            {
+                return path + ": takes no clicks (its image is no raycast target)";
             }
             s_LastException = null;
             PointerEventData data = new PointerEventData(EventSystem.current);

@@ -4,8 +4,11 @@
 // root script. On a placeholder object a child that is looked up and missing, or a component asked
 // for and missing, is made blank on demand; a script added to one gets its serialized fields of
 // UnityEngine.Object types wired to blank children named after the fields, as the editor would have
-// (an array of them gets one such child). Where a script counts out a prefab's rows by index, the
-// view ships as `<dataPath>/Resources/<path>.children.txt`: the child paths, one a line, made in order.
+// (an array of them gets one element for each child of that name, at least one). Where a script
+// counts out a prefab's rows or reads its layout, the view ships as
+// `<dataPath>/Resources/<path>.children.txt`: the child paths, one a line, made in order. A part
+// NAME#N is the Nth child of that name (the ones before it made too); `.` is the root itself. After
+// the path, a line may name engine components that the part holds (`. ToggleGroup`).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,10 +68,15 @@ namespace UnityEngine
                 {
                     foreach (string line in File.ReadAllLines(children))
                     {
-                        string child = line.Trim();
-                        if (child.Length > 0 && !child.StartsWith("#"))
+                        string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                        if (words.Length > 0 && !words[0].StartsWith("#"))
                         {
-                            go.m_Transform.Find(child);
+                            Transform part = Part(go.m_Transform, words[0]);
+                            Assembly engine = typeof(Object).Assembly;
+                            for (int i = 1; i < words.Length; i++)
+                            {
+                                part.gameObject.FindOrMake(engine.GetType("UnityEngine.UI." + words[i]) ?? engine.GetType("UnityEngine." + words[i], true));
+                            }
                         }
                     }
                 }
@@ -145,6 +153,39 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>The part at a layout path, made if missing: NAME#N is the Nth child of that name.</summary>
+        private static Transform Part(Transform root, string path)
+        {
+            Transform cur = root;
+            foreach (string part in path.Split('/'))
+            {
+                int hash = part.LastIndexOf('#');
+                int n;
+                if (hash <= 0 || !int.TryParse(part.Substring(hash + 1), out n) || n < 1)
+                {
+                    hash = part.Length;
+                    n = 1;
+                }
+                string name = part.Substring(0, hash);
+                if (name.Length == 0 || name == ".")
+                {
+                    continue;
+                }
+                List<Transform> same = Named(cur, name);
+                while (same.Count < n)
+                {
+                    same.Add(MakeChild(cur, name));
+                }
+                cur = same[n - 1];
+            }
+            return cur;
+        }
+
+        private static List<Transform> Named(Transform parent, string name)
+        {
+            return parent.m_Children.FindAll(t => t.m_GameObject.name == name && !t.m_Destroyed);
+        }
+
         internal static bool CanMake(Type type)
         {
             return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
@@ -195,10 +236,15 @@ namespace UnityEngine
                     }
                     else if (cur == null && ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
-                        // a list the editor filled: one blank element, a child named after the field
-                        Array one = Array.CreateInstance(ft.GetElementType(), 1);
-                        one.SetValue(Make(c.transform, f.Name, ft.GetElementType()), 0);
-                        f.SetValue(c, one);
+                        // a list the editor filled: the children named after the field (one blank if none)
+                        List<Transform> parts = Named(c.transform, f.Name);
+                        Array all = Array.CreateInstance(ft.GetElementType(), Math.Max(1, parts.Count));
+                        all.SetValue(Make(c.transform, f.Name, ft.GetElementType()), 0);
+                        for (int i = 1; i < parts.Count; i++)
+                        {
+                            all.SetValue(Make(parts[i], "", ft.GetElementType()), i);
+                        }
+                        f.SetValue(c, all);
                     }
                     else if (cur == null)
                     {

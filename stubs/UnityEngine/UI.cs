@@ -131,6 +131,19 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
+        /// <summary>
+        /// Whether the pointer can reach it: its target graphic (else its own graphic) is a raycast
+        /// target. A button whose image is not takes no click.
+        /// </summary>
+        internal bool RaycastTarget
+        {
+            get
+            {
+                Graphic g = m_TargetGraphic != null ? m_TargetGraphic : (Graphic)gameObject.FindComponent(typeof(Graphic));
+                return g == null || g.raycastTarget;
+            }
+        }
+
         /// <summary>Interactable, and no parent CanvasGroup says otherwise.</summary>
         public virtual bool IsInteractable()
         {
@@ -239,6 +252,15 @@ namespace UnityEngine.UI
             }
         }
 
+        protected override void Awake()
+        {
+            // on a blank prefab part: in the group that its parent holds, as the editor wired it
+            if (m_Group == null && gameObject.m_Placeholder && transform.parent != null)
+            {
+                m_Group = (ToggleGroup)transform.parent.gameObject.FindComponent(typeof(ToggleGroup));
+            }
+        }
+
         protected override void OnEnable()
         {
             if (m_Group != null)
@@ -268,6 +290,7 @@ namespace UnityEngine.UI
         }
     }
 
+    /// <summary>One choice among its toggles: allowSwitchOff is off, as Unity's default.</summary>
     public class ToggleGroup : UIBehaviour
     {
         private readonly List<Toggle> m_Toggles = new List<Toggle>();

@@ -148,7 +148,7 @@ public class BattleScreenTests : IDisposable
         // floors top down: the fourth item is the first floor, the one to fight
         Transform floor = EngineHost.Find("TowerDlg/Lst", out _).transform.GetChild(3);
         Assert.Equal("1-1", floor.Find("StageTxt").GetComponent<Text>().text);
-        floor.Find("BattleBtn").GetComponent<Button>().onClick.Invoke();
+        floor.Find("Fight/BattleBtn").GetComponent<Button>().onClick.Invoke();
         RunUntil(() => EngineHost.Dump().Contains("SummaryDlg"));
 
         Assert.Equal(3750, session.server.Received.Last());

@@ -42,6 +42,7 @@ public class PracticeTests : IDisposable
         Assert.Contains("银币", EngineHost.Dump());
         Click("SkillUnlockDlg/btnUnlock");
         session.WaitFor(4000, "SkillUnlockTipDlg");
+        Assert.Equal(500, PlayerMgr.Instance.Player.Profile.Money); // the floor's reward
         Click("SkillUnlockTipDlg/imgBg");
 
         Click("item(Clone)/icon/frame#2"); // 罗汉拳
@@ -87,6 +88,8 @@ public class PracticeTests : IDisposable
         Assert.Contains("攻击资质 <color=#cefbde>+3</color>", screen);
         Assert.Contains("疲劳 <color=red>+60</color>", screen);
         Assert.Contains("60 / 100", screen);
+        Assert.Equal(3, PlayerMgr.Instance.Player.Profile.QiXueZiZhi);
+        Assert.Equal(3, PlayerMgr.Instance.Player.Profile.GongJiZiZhi);
         Click("PlanEndTipDlg/btnBack");
 
         for (int run = 0; run < 2; run++)
