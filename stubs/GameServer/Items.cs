@@ -107,11 +107,12 @@ namespace StandIn.Server
                     break;
                 case 3202:
                     var composed = new List<Dbase>();
-                    for (Stuff piece; (piece = Composable(View(player), args.QueryList<int>("cate"))) != null; )
+                    PlayerData bag;
+                    for (Stuff piece; (piece = Composable(bag = View(player), args.QueryList<int>("cate"))) != null; )
                     {
                         ItemComposeInfo info = ConfigMgr.Instance.GetItemComposeInfo(piece.id);
                         int left = info.cost_num;
-                        foreach (Stuff same in bnCommonHelper.GetPlayerStuff(View(player), piece.stInfo.type, piece.stInfo.sub_type).Where(s => s.id == piece.id && left > 0))
+                        foreach (Stuff same in bnCommonHelper.GetPlayerStuff(bag, piece.stInfo.type, piece.stInfo.sub_type).Where(s => s.id == piece.id && left > 0))
                         {
                             int taken = Math.Min(left, same.Count);
                             Take(player, same.Token, taken, refresh);

@@ -10,6 +10,7 @@
  */
 using System.Collections.Generic;
 using System.Linq;
+using DraroTia;
 using DraroTia.Business;
 using Game.Config;
 using Swift.Lib;
@@ -34,9 +35,10 @@ namespace StandIn.Server
                         profile["fatigue"] = profile.QueryInt("fatigue")
                             + args.QueryList<int>("cidlist").Sum(cid => ConfigMgr.Instance.GetCourseInfo(cid).add_fatigue);
                         var changed = Counted(player, StatisticKey.ScheduleTimes).Append(Refresh("playerP", "fatigue", profile["fatigue"])).ToList();
+                        PlayerData view = View(player);
                         foreach (int cid in args.QueryList<int>("cidlist"))
                         {
-                            Credit(player, bnRewardHelper.GetRewards(bnCommonHelper.GetCourseReward(View(player), ConfigMgr.Instance.GetCourseInfo(cid))), changed);
+                            Credit(player, bnRewardHelper.GetRewards(bnCommonHelper.GetCourseReward(view, ConfigMgr.Instance.GetCourseInfo(cid))), changed);
                         }
                         reply["extraResponse"] = changed.ToArray();
                     }
