@@ -1,7 +1,8 @@
 /*
  * The game server stand-in's replies to the requests that cost or credit: the shop (3501), its
  * restock (3502), the camp (3507), idle earnings (3500) and sign-in (3504); and Credit, which the
- * replies that carry rewards (tasks, plans, skill-tree floors, battles, items) use. Each changes
+ * replies that carry rewards (tasks, plans, skill-tree floors, battles, items) use, and the
+ * payments that the practice screens' replies take (gongfa points, items). Each changes
  * the player held the way the request says, with the values that the shipped tables and the
  * game's own helpers give (CostMgr, bnCommonHelper, bnRewardHelper, over a PlayerData on the held
  * data), and sends each changed field back in "extraResponse". A cost that the player can't pay is
@@ -84,13 +85,21 @@ namespace StandIn.Server
                 default:
                     return;
             }
+            if (!Refused(reply, refused))
+            {
+                reply["extraResponse"] = refresh.ToArray();
+            }
+        }
+
+        // Makes REPLY a refusal (errType 3, errDesc REFUSED) when there is a reason; says whether.
+        private static bool Refused(Dbase reply, string refused)
+        {
             if (refused != null)
             {
                 reply["errType"] = ErrType.COMMON_ERR;
                 reply["errDesc"] = refused;
-                return;
             }
-            reply["extraResponse"] = refresh.ToArray();
+            return refused != null;
         }
 
         // 3501: the row's goods go into the bag, its price comes off the currency it names and the
@@ -140,7 +149,10 @@ namespace StandIn.Server
         }
 
         // 3507: the building's level rises by one, for the cost that its row for the current level
-        // names; its idle output (the rate of the row's product type) follows the new level's row.
+        // names; its idle output (the rate of the row's product type) follows the new level's row:
+        // a row's product_num is a second's output (TentItemCtrl shows it times 60 a minute), an
+        // idle rate a cycle's (AFKDlg and bnCommonHelper.GetAFKProduct), so it is credited times
+        // AfkCycleTime.
         private static string Upgrade(Dbase player, int ca, List<Dbase> refresh)
         {
             int lvl = View(player).GrowProfile.GetBuildLevel(ca);
@@ -157,7 +169,7 @@ namespace StandIn.Server
             }
             player.QueryDbase("growprofile")[buildLevels[ca]] = lvl + 1;
             refresh.Add(Refresh("growP", buildLevels[ca], lvl + 1));
-            Credit(player, new List<Dbase>() { BonusUtil.BuildBonus(next.product_type, next.product_num - row.product_num) }, refresh);
+            Credit(player, new List<Dbase>() { BonusUtil.BuildBonus(next.product_type, (next.product_num - row.product_num) * GlobalConst.AfkCycleTime) }, refresh);
             return null;
         }
 
@@ -205,6 +217,41 @@ namespace StandIn.Server
             if (credited.TryGetValue(type, out field))
             {
                 refresh.Add(Refresh(field[1], field[2], player.QueryDbase(field[0])[field[2]]));
+            }
+            return null;
+        }
+
+        // Takes NUM of a point that the player holds (credited) and CostMgr does not cost (gongfa
+        // points); returns why the player can't pay it (nothing is taken then), or null.
+        private static string PayPoints(Dbase player, int type, int num, List<Dbase> refresh)
+        {
+            string[] field = credited[type];
+            if (player.QueryDbase(field[0]).QueryInt(field[2]) < num)
+            {
+                return ConfigMgr.Instance.GetLootTypeInfo(type).name + "不足";
+            }
+            Credit(player, new List<Dbase>() { BonusUtil.BuildBonus(type, -num) }, refresh);
+            return null;
+        }
+
+        // Takes NUM of item ID from its stacks, as StuffContainer counts them; returns why the
+        // player can't (nothing is taken then), or null.
+        private static string TakeItem(Dbase player, int id, int num, List<Dbase> refresh)
+        {
+            PlayerData view = View(player);
+            if (view.StuffMgr.GetStuffTotalCount(id) < num)
+            {
+                return ConfigMgr.Instance.GetItemInfo(id).name + "不足";
+            }
+            foreach (Stuff st in view.StuffMgr.GetStuffs(new[] { id }))
+            {
+                int taken = Math.Min(num, st.Count);
+                if (taken == 0)
+                {
+                    break;
+                }
+                Take(player, st.Token, taken, refresh);
+                num -= taken;
             }
             return null;
         }

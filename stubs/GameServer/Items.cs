@@ -20,7 +20,6 @@ using DraroTia;
 using DraroTia.Business;
 using Game.Config;
 using Swift.Lib;
-using Swift.Server;
 
 namespace StandIn.Server
 {
@@ -81,11 +80,8 @@ namespace StandIn.Server
                         Stuff st = (Stuff)view.StuffMgr.Query(mat);
                         exp += st.id == 7 ? st.Count * 10 : st.id == 8 ? st.Count * 1000 : st.GetEnhanceValue();
                     }
-                    string refused = Pay(player, (int)CostMgr.Type.Money, bnCommonHelper.CalcMoneyOnEnhance(exp), refresh);
-                    if (refused != null)
+                    if (Refused(reply, Pay(player, (int)CostMgr.Type.Money, bnCommonHelper.CalcMoneyOnEnhance(exp), refresh)))
                     {
-                        reply["errType"] = ErrType.COMMON_ERR;
-                        reply["errDesc"] = refused;
                         return;
                     }
                     ((Stuff)view.StuffMgr.Query(args.QueryString("etoken"))).AddExp(exp);

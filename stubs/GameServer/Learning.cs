@@ -1,9 +1,10 @@
 /*
  * The game server stand-in's replies to the skill tree's requests, with the state the client reads
- * after them, in "extraResponse", as a server would (the request's own effect only: nothing is
- * checked or taken):
+ * after them, in "extraResponse", as a server would (the request's own effect only):
  * - 4000 {fr}: the floor is open (growprofile.skf[fr] = 1) and its reward credited (Economy.cs);
- * - 4010 {sk}: the skill of that group is learned at level 1 (a skillprofile entry, token "k<sk>").
+ * - 4010 {sk}: the skill of that group is learned at level 1 (a skillprofile entry, token "k<sk>")
+ *   for the items that its skill_tree row names (as bnCommonHelper.CanSkillLearned counts them);
+ *   short of them, it is refused and nothing changes.
  */
 using System.Collections.Generic;
 using Swift.Lib;
@@ -30,10 +31,17 @@ namespace StandIn.Server
                 return;
             }
             int gid = args.QueryInt("sk");
+            Game.Config.SkillTreeInfo row = Game.Config.ConfigHelper.GetSkillTreeInfo(gid);
+            var learned = new List<Dbase>();
+            if (Refused(reply, TakeItem(player, row.item_id, row.item_num, learned)))
+            {
+                return;
+            }
             string token = "k" + gid;
             var skill = new Dbase() { { "token", token }, { "gid", gid }, { "lvl", 1 } };
             player.QueryDbase("skillprofile")[token] = skill;
-            reply["extraResponse"] = new Dbase[] { Refresh("skillP", token, skill) };
+            learned.Add(Refresh("skillP", token, skill));
+            reply["extraResponse"] = learned.ToArray();
         }
     }
 }

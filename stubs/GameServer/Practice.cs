@@ -2,10 +2,11 @@
  * The game server stand-in's replies to the practice screens' requests (skill tree, gongfa,
  * training plans, tasks, expectations, targets, activities): a plain success with the keys each
  * callback reads (empty lists where it reads lists). Where a callback reads the player's new state
- * after the reply (3800 plan: fatigue, 3930 gongfa, 3300 task), the reply carries that state as a
- * server would, in "extraResponse" (the request's own effect only: nothing is checked or taken); a
- * plan and a gongfa also count for the tasks. The rewards that the client shows for a plan (its
- * courses' rows) and a task are credited (Economy.cs).
+ * after the reply (3800 plan: fatigue, 3930 gongfa, 3950 drug, 3300 task), the reply carries that
+ * state as a server would, in "extraResponse" (the request's own effect only); a plan, a gongfa and
+ * a drug also count for the tasks. The rewards that the client shows for a plan (its courses' rows)
+ * and a task are credited (Economy.cs). A gongfa's next point takes the cost that GongfaDlg shows
+ * for it, a drug the drugs used; the player short of them is refused and nothing changes.
  * Replies: a test puts a reply here to have the server answer a request id with it instead.
  */
 using System.Collections.Generic;
@@ -20,6 +21,15 @@ namespace StandIn.Server
     public partial class GameServer
     {
         public Dictionary<ushort, Dbase> Replies { get; } = new Dictionary<ushort, Dbase>();
+
+        // the item that a gongfa's key point takes (GongfaDlg.ItemID)
+        private const int GongfaItem = 3201;
+
+        // the fatigue that one of each drug takes off: DlgPlanUseDrug's table, as the items' text says
+        private static readonly Dictionary<int, int> drugs = new Dictionary<int, int>()
+        {
+            { 3034, 30 }, { 3033, 20 }, { 3032, 10 }, { 3031, 5 }, { 3030, 1 },
+        };
 
         // request: the client's {args: {...}, _p1: cookie}
         private static void Practice(Dbase player, ushort msgID, Dbase request, Dbase reply)
@@ -43,8 +53,24 @@ namespace StandIn.Server
                         reply["extraResponse"] = changed.ToArray();
                     }
                     break;
-                case 3950: // fatigue drug
+                case 3950: // fatigue drug: NUM of item ID leave the bag, each taking its part off the fatigue
                     reply["result"] = new List<Dbase>();
+                    if (player != null)
+                    {
+                        int id = args.QueryInt("id");
+                        int num = args.QueryInt("num");
+                        var used = new List<Dbase>();
+                        // the dialog picks none when the bag holds none: too few as well
+                        if (Refused(reply, num > 0 ? TakeItem(player, id, num, used) : ConfigMgr.Instance.GetItemInfo(id).name + "不足"))
+                        {
+                            break;
+                        }
+                        Dbase profile = player.QueryDbase("profile");
+                        profile["fatigue"] = System.Math.Max(0, profile.QueryInt("fatigue") - drugs[id] * num);
+                        used.AddRange(Counted(player, StatisticKey.DrugTimes));
+                        used.Add(Refresh("playerP", "fatigue", profile["fatigue"]));
+                        reply["extraResponse"] = used.ToArray();
+                    }
                     break;
                 case 3301: // activity tier, daily (RpcFuncs)
                 case 3302: // activity tier, weekly
@@ -53,15 +79,24 @@ namespace StandIn.Server
                 case 3921: // target reward (RpcFuncs)
                     reply["upReward"] = new List<Dbase>();
                     break;
-                case 3930: // gongfa: on to its next point
+                case 3930: // gongfa: on to its next point, for its cost: a key point's items, else gongfa points
                     if (player != null)
                     {
                         Dbase gf = player.QueryDbase("growprofile").QueryDbase("gf");
                         string gfid = args.QueryInt("gfid").ToString();
                         GongfaInfo info = ConfigMgr.Instance.GetGongfaInfo(args.QueryInt("gfid"));
-                        gf[gfid] = bnCommonHelper.GetNextGongfaPoint(info.grade, gf.QueryInt(gfid));
-                        reply["extraResponse"] = Counted(player, StatisticKey.GongfaActivateTimes_Daily)
-                            .Append(Refresh("growP", "gf", gf)).ToArray();
+                        int next = bnCommonHelper.GetNextGongfaPoint(info.grade, gf.QueryInt(gfid));
+                        GongfaEffectInfo cost = ConfigMgr.Instance.GetGongfaEffectInfo(next);
+                        var paid = new List<Dbase>();
+                        if (Refused(reply, cost.key_point == 1 ? TakeItem(player, GongfaItem, cost.item_num, paid)
+                            : PayPoints(player, BonusType.GongfaPoint, cost.gongfa_point, paid)))
+                        {
+                            break;
+                        }
+                        gf[gfid] = next;
+                        paid.AddRange(Counted(player, StatisticKey.GongfaActivateTimes_Daily));
+                        paid.Add(Refresh("growP", "gf", gf));
+                        reply["extraResponse"] = paid.ToArray();
                     }
                     break;
                 case 3300: // task reward: taken (2), and credited

@@ -114,6 +114,14 @@ public class LoginTests : IDisposable
         Click("BonusDlg/BG");
     }
 
+    // Items into the bag, as the GM dialog asks for them (2002).
+    internal static void Give(int id, int num)
+    {
+        Dbase reply = null;
+        GameSession.Instance.SendAsyn(2002, new Dbase { { "type", 1 }, { "id", id }, { "num", num } }, r => reply = r);
+        RunUntil(() => reply != null);
+    }
+
     static string NameField()
     {
         return EngineHost.Find("DlgLogin/ipfMyName", out _).GetComponent<UnityEngine.UI.InputField>().text;

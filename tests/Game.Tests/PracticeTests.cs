@@ -7,7 +7,8 @@ using static LoginTests;
 
 // Issue 11: the practice tab (MainDlg Tab3 → DlgPractice), logged in through the real first scene
 // and the game server stand-in (LoginTests' harness), driven by clicks. The new player has the
-// first skill-tree floor open, every course learned, both gongfa not begun and every task not done.
+// first skill-tree floor open, every course learned, both gongfa not begun, every task not done, no
+// gongfa points and no 心法残页, 武功残卷 or fatigue drug.
 public class PracticeTests : IDisposable
 {
     readonly LoginTests session = new LoginTests();
@@ -29,7 +30,7 @@ public class PracticeTests : IDisposable
     }
 
     [Fact]
-    public void UnlockingTheNextFloorAndLearningASkillSendTheirRequestsAndShowTheTips()
+    public void UnlockingTheNextFloorAndLearningASkillForItsItemShowTheTips()
     {
         Open("铁手", 302);
         string screen = EngineHost.Dump();
@@ -45,31 +46,59 @@ public class PracticeTests : IDisposable
         Assert.Equal(500, PlayerMgr.Instance.Player.Profile.Money); // the floor's reward
         Click("SkillUnlockTipDlg/imgBg");
 
-        Click("item(Clone)/icon/frame#2"); // 罗汉拳
+        // 罗汉拳 takes one 武功残卷
+        Click("item(Clone)/icon/frame#2");
         Click("btnlearn"); // on CommonInfo/DlgSkillInfo
+        session.WaitFor(4010, "武功残卷不足");
+        Assert.Null(PlayerMgr.Instance.Player.SkillMgr.GetSkill_gid(201));
+
+        Give(3202, 1);
+        Click("item(Clone)/icon/frame#2");
+        Click("btnlearn");
         session.WaitFor(4010, "SkillLearnTipDlg");
         Assert.Contains("攻击+5", EngineHost.Dump());
+        Assert.Equal(0, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(3202));
     }
 
+    // Activating takes a 心法残页, the next point 10 gongfa points (the task 修炼心法1次 gives them);
+    // short of either, the gongfa stays as it was.
     [Fact]
-    public void ActivatingAGongfaSendsItsIdAndShowsTheEffectItGave()
+    public void AGongfaIsActivatedAndUpgradedForTheCostItShowsAndRefusedShortOfIt()
     {
         Open("铁手", 303);
         Click("goItem(Clone)/goInactive#1"); // 吐纳术
+        Assert.Contains("txtCount \"<color=red>0</color> / 1\"", EngineHost.Dump());
+        Click("GongfaDlg/btnActivate");
+        session.WaitFor(3930, "心法残页不足");
         Assert.Contains("未激活", EngineHost.Dump());
 
+        Give(3201, 1);
         Click("GongfaDlg/btnActivate");
         session.WaitFor(3930, "GongfaUpgradeTipDlg");
         string screen = EngineHost.Dump();
         Assert.Contains("领悟效果激活：气血上限提高5%", screen);
         Assert.Contains("心法评分：10", screen);
         Assert.Contains("当前：1层 1/3", screen);
+        Assert.Equal(0, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(3201));
+        Click("GongfaUpgradeTipDlg/imgBg");
+
+        Click("GongfaDlg/btnUpgrade");
+        session.WaitFor(3930, "功法点不足");
+        Click("GongfaListDlg/btnGift");
+        Click("btnreceive");
+        session.WaitFor(3300, "txtGFPoint \"10\"");
+        Click("TaskDlg/BackBtn");
+        Click("GongfaDlg/btnUpgrade");
+        session.WaitFor(3930, "心法评分：15");
+        Assert.Contains("当前：1层 2/3", EngineHost.Dump());
+        Assert.Equal(0, PlayerMgr.Instance.Player.GrowProfile.GongfaPoint);
     }
 
     // Six picks make a plan; the run shows each course, then the sum of what it gave. Once the
-    // fatigue is full (two plans) the plan asks for a drug instead.
+    // fatigue is full (two plans) the plan asks for a drug instead: none in the bag is refused;
+    // three 回春丹 take 90 off, and the plan runs again.
     [Fact]
-    public void APlanOfSixCoursesRunsAndWithFullFatigueADrugIsOffered()
+    public void APlanOfSixCoursesRunsAndWithFullFatigueADrugTakesItOff()
     {
         Open("铁手", 302);
         Click("SkillTreeDlg/btnPlan");
@@ -101,9 +130,21 @@ public class PracticeTests : IDisposable
         }
         Assert.Contains("120 / 100", EngineHost.Dump());
         Click("PlanUseDrugDlg/btnUse");
+        session.WaitFor(3950, "回春丹不足");
+        Assert.Equal(120, PlayerMgr.Instance.Player.Profile.Fatigue);
+        Click("PlanUseDrugDlg/btnClose");
+
+        Give(3034, 3);
+        Click("PlanDlg/btnExecute");
+        Assert.Contains("txtCount \"3 / 3\"", EngineHost.Dump());
+        Click("PlanUseDrugDlg/btnUse");
         LoginTests.RunUntil(() => !EngineHost.Dump().Contains("PlanUseDrugDlg"));
-        Assert.Contains((ushort)3950, session.server.Received);
-        Assert.Equal(2, session.server.Received.Count(id => id == 3800));
+        Assert.Equal(30, PlayerMgr.Instance.Player.Profile.Fatigue);
+        Assert.Equal(0, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(3034));
+        Assert.Equal(1, PlayerMgr.Instance.Player.Profile.GetTaskState(2)); // 服用丹药1次: done
+        Click("PlanDlg/btnExecute");
+        session.WaitFor(3800, "90 / 100");
+        Assert.Equal(3, session.server.Received.Count(id => id == 3800));
     }
 
     [Fact]
@@ -135,6 +176,7 @@ public class PracticeTests : IDisposable
     public void ClaimingADoneTaskTakesItsRewardAndGoFollowsTheTaskRoute()
     {
         Open("铁手", 303);
+        Give(3201, 1);
         Click("goItem(Clone)/goInactive#1");
         Click("GongfaDlg/btnActivate"); // done: 修炼心法1次
         session.WaitFor(3930, "GongfaUpgradeTipDlg");

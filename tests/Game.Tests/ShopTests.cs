@@ -109,12 +109,14 @@ public class ShopTests : IDisposable
         Click("Money/btnUpgrade");
         session.WaitFor(3507, "全维仙铺升至1级");
 
-        // twelve hours (the most kept) at the first level's rate
+        // twelve hours (the most kept) at the first level's rate, the same on both screens
+        Assert.Contains("txtProductNum \"银币产出：6/分钟\"", EngineHost.Dump());
         Click("TentDlg/btnGet");
+        Assert.Contains("MoneyVal \"+6/分\"", EngineHost.Dump());
         Click("AFKDlg/GetBtn");
         session.WaitFor(3500, "BonusDlg");
-        Assert.Contains("count \"72\"", EngineHost.Dump());
-        Assert.Equal(972, PlayerMgr.Instance.Player.Profile.Money);
+        Assert.Contains("count \"4320\"", EngineHost.Dump());
+        Assert.Equal(5220, PlayerMgr.Instance.Player.Profile.Money);
         Click("BonusDlg/BG");
 
         Click("TentDlg/btnGet");
@@ -122,7 +124,7 @@ public class ShopTests : IDisposable
         RunUntil(() => session.server.Received.Count(id => id == 3500) == 2);
         EngineHost.Frame(0.1f);
         Assert.Contains("AFKDlg", EngineHost.Dump());
-        Assert.Equal(972, PlayerMgr.Instance.Player.Profile.Money);
+        Assert.Equal(5220, PlayerMgr.Instance.Player.Profile.Money);
     }
 
     [Fact]
