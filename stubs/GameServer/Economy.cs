@@ -234,16 +234,16 @@ namespace StandIn.Server
             return null;
         }
 
-        // Takes NUM of item ID from its stacks, as StuffContainer counts them; returns why the
-        // player can't (nothing is taken then), or null.
+        // Takes NUM of item ID from its stacks that no hero wears (bnCommonHelper's unused count);
+        // returns why the player can't (nothing is taken then), or null.
         private static string TakeItem(Dbase player, int id, int num, List<Dbase> refresh)
         {
             PlayerData view = View(player);
-            if (view.StuffMgr.GetStuffTotalCount(id) < num)
+            if (bnCommonHelper.GetUnusedStuffCount(view, id) < num)
             {
                 return ConfigMgr.Instance.GetItemInfo(id).name + "不足";
             }
-            foreach (Stuff st in view.StuffMgr.GetStuffs(new[] { id }))
+            foreach (Stuff st in view.StuffMgr.GetStuffs(new[] { id }, false))
             {
                 int taken = Math.Min(num, st.Count);
                 if (taken == 0)

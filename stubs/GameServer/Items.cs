@@ -13,7 +13,6 @@
  * - 3202: while the bag holds enough unused pieces of a kind asked to compose one (as
  *   bnCommonHelper counts them), they leave it for one piece of the item of their compose row.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using DraroTia;
@@ -103,17 +102,10 @@ namespace StandIn.Server
                     break;
                 case 3202:
                     var composed = new List<Dbase>();
-                    PlayerData bag;
-                    for (Stuff piece; (piece = Composable(bag = View(player), args.QueryList<int>("cate"))) != null; )
+                    for (Stuff piece; (piece = Composable(View(player), args.QueryList<int>("cate"))) != null; )
                     {
                         ItemComposeInfo info = ConfigMgr.Instance.GetItemComposeInfo(piece.id);
-                        int left = info.cost_num;
-                        foreach (Stuff same in bnCommonHelper.GetPlayerStuff(bag, piece.stInfo.type, piece.stInfo.sub_type).Where(s => s.id == piece.id && left > 0))
-                        {
-                            int taken = Math.Min(left, same.Count);
-                            Take(player, same.Token, taken, refresh);
-                            left -= taken;
-                        }
+                        TakeItem(player, piece.id, info.cost_num, refresh);
                         AddItem(player, info.reward_item, 1, refresh);
                         composed.Add(BonusUtil.BuildBonus(BonusType.Item, 1, info.reward_item));
                     }

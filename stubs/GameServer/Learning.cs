@@ -3,7 +3,7 @@
  * after them, in "extraResponse", as a server would (the request's own effect only):
  * - 4000 {fr}: the floor is open (growprofile.skf[fr] = 1) and its reward credited (Economy.cs);
  * - 4010 {sk}: the skill of that group is learned at level 1 (a skillprofile entry, token "k<sk>")
- *   for the items that its skill_tree row names (as bnCommonHelper.CanSkillLearned counts them);
+ *   for the items that its skill_tree row names (those bnCommonHelper.CanSkillLearned asks for);
  *   short of them, it is refused and nothing changes.
  */
 using System.Collections.Generic;
