@@ -8,6 +8,11 @@ public class UICtrlPair : MonoBehaviour
     public GameObject GetCtrl(string name)
     {
         Transform tf = FindBelow(transform, name) ?? transform.Find(name);
+        if (tf == null && transform.parent != null)
+        {
+            // 不在本节点下的控件，预制件把它摆在了旁边
+            tf = FindBelow(transform.parent, name);
+        }
         return tf == null ? null : tf.gameObject;
     }
 

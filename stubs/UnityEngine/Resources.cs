@@ -8,7 +8,8 @@
 // counts out a prefab's rows or reads its layout, the view ships as
 // `<dataPath>/Resources/<path>.children.txt`: the child paths, one a line, made in order. A part
 // NAME#N is the Nth child of that name (the ones before it made too); `.` is the root itself. After
-// the path, a line may name engine components that the part holds (`. ToggleGroup`).
+// the path, a line may name engine components or scripts that the part holds (`. ToggleGroup`). A
+// path that ends in '/' is a part that holds only what the layout gives it: nothing is made on demand.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,8 +76,9 @@ namespace UnityEngine
                             Assembly engine = typeof(Object).Assembly;
                             for (int i = 1; i < words.Length; i++)
                             {
-                                part.gameObject.FindOrMake(engine.GetType("UnityEngine.UI." + words[i]) ?? engine.GetType("UnityEngine." + words[i], true));
+                                part.gameObject.FindOrMake(engine.GetType("UnityEngine.UI." + words[i]) ?? engine.GetType("UnityEngine." + words[i]) ?? FindScript(words[i]));
                             }
+                            part.gameObject.m_Placeholder = !words[0].EndsWith("/");
                         }
                     }
                 }

@@ -45,6 +45,11 @@ public class PracticeTests : IDisposable
         session.WaitFor(4000, "SkillUnlockTipDlg");
         Assert.Equal(500, PlayerMgr.Instance.Player.Profile.Money); // the floor's reward
         Click("SkillUnlockTipDlg/imgBg");
+        // opened again, the dialog's row shows that floor's skills in their rank's colour
+        Click("floorItem(Clone)/btnactivate#3");
+        screen = EngineHost.Dump();
+        Assert.Contains("<color=#5FD35F>铁布衫</color>", screen.Substring(screen.IndexOf("SkillUnlockDlg")));
+        Click("SkillUnlockDlg/btnCancel");
 
         // 罗汉拳 takes one 武功残卷
         Click("item(Clone)/icon/frame#2");
