@@ -144,9 +144,9 @@ public class AFKDlg : MonoBehaviour
         long time = curTime - lastGetTime;
         time /= 1000;
 
-        if (time > GlobalConst.AfkMaxTime)
+        if (time > GlobalConst.AfkMaxTime + player.GrowProfile.AFK_MaxTimeAdd)
         {
-            time = GlobalConst.AfkMaxTime;
+            time = GlobalConst.AfkMaxTime + player.GrowProfile.AFK_MaxTimeAdd;
         }
 
         GameObjectUtil.ClearChildren(bonusContent);

@@ -174,12 +174,12 @@ namespace StandIn.Server
         }
 
         // 3500: what AFKDlg shows, credited: each idle rate (bnCommonHelper.GetAFKProduct) times the
-        // cycles since the last claim (at most AfkMaxTime); the clock starts anew.
+        // cycles since the last claim (at most AfkMaxTime and the growth's AFK_MaxTimeAdd); the clock starts anew.
         private static List<Dbase> IdleEarnings(Dbase player, List<Dbase> refresh)
         {
             PlayerData view = View(player);
             long now = TimeUtil.GetTime();
-            long time = Math.Min((now - view.Profile.AFKLastGetTime) / 1000, GlobalConst.AfkMaxTime);
+            long time = Math.Min((now - view.Profile.AFKLastGetTime) / 1000, GlobalConst.AfkMaxTime + view.GrowProfile.AFK_MaxTimeAdd);
             int amp = (int)(1.0 * time / GlobalConst.AfkCycleTime);
             var bonusLst = new List<Dbase>();
             foreach (var pair in bnCommonHelper.GetAFKProduct(view))
