@@ -42,6 +42,12 @@ public class ActivityItemCtrl : MonoBehaviour
         PlayerMgr.Instance.Player.StatisticProfile.AddListener("201", OnActWeeklyChanged);
     }
 
+    void OnDestroy()
+    {
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("32", OnActChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("201", OnActWeeklyChanged);
+    }
+
     private void OnActChanged(object arg1, object arg2)
     {
         SetData();
