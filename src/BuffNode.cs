@@ -91,7 +91,9 @@ public class BuffNode {
                 break;
         }
 
-        Trigger(1);
+        if (TriggerBuff(1, buff) && buff.multiple <= 0) {
+            RemoveBuff(buff);
+        }
         RecountAll();
 
         return buff;
@@ -105,10 +107,24 @@ public class BuffNode {
             return;
         }
 
-        Trigger(3);
+        TriggerBuff(3, buff);
         RemoveTrigger(buff);
         buffs.Remove(buff);
         RecountAll();
+    }
+
+    private bool TriggerBuff(int type, Buff buff) {
+        var changed = new Dbase();
+        bool ran = false;
+        var itEffect = buff.GetEffects(type);
+        for (int i = 0; i < itEffect.Count; i++) {
+            int script = itEffect[i].info.id;
+            if (script != 0) {
+                ScriptMgr.Instance.InvokeScript(script, this, buff, itEffect[i].paras, changed);
+                ran = true;
+            }
+        }
+        return ran;
     }
 
     public void RemoveBuff(List<Buff> buffs) {
