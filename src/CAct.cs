@@ -38,6 +38,8 @@ public class CAct
     {
         yield return new WaitForSeconds(time);
 
+        acts.Remove(onComplete);
+
         onComplete?.Invoke();
         onComplete = null;
     }
