@@ -164,7 +164,8 @@ public class CSkillNode : CNode
             }
         }
 
-        heroImgTa.GetComponent<Image>().sprite = IconMgr.GetSkill(skillInfo.icon.ToString());
+        if (skillInfo != null)
+            heroImgTa.GetComponent<Image>().sprite = IconMgr.GetSkill(skillInfo.icon.ToString());
         //PlayEffect
         skillImgTa.RePlay(true);
         heroImgTa.RePlay(true);
