@@ -41,9 +41,12 @@ namespace CybeLia
         private static string ReadAllText(string path)
         {
             string filePath = Application.streamingAssetsPath + "/" + path;
-            WWW www = new WWW(filePath);
-            while (!www.isDone) { }
-            return www.text;
+            if (!filePath.Contains("://")) filePath = "file://" + filePath;
+            using (WWW www = new WWW(filePath))
+            {
+                while (!www.isDone) { }
+                return www.text;
+            }
         }
     }
 }

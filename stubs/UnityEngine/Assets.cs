@@ -347,7 +347,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads local files (a path or a file:// URL) at once; other URLs fail.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private readonly byte[] m_Bytes;
 
@@ -383,6 +383,10 @@ namespace UnityEngine
         public Texture2D texture
         {
             get { return new Texture2D(2, 2); }
+        }
+
+        public void Dispose()
+        {
         }
     }
 
