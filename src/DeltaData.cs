@@ -61,7 +61,8 @@ public struct DeltaData {
         var value = (DeltaData)obj;
         return Plus == value.Plus &&
                Ratio == value.Ratio &&
-               Multiply == value.Multiply;
+               Multiply == value.Multiply &&
+               Tag == value.Tag;
     }
 
     public override int GetHashCode() {
