@@ -423,7 +423,7 @@ public class DlgEnhance : MonoBehaviour {
 		}
 		if (sb.Length > 0)
 		{
-			sb.Remove(sb.Length - 1, 1);
+			sb.Remove(sb.Length - System.Environment.NewLine.Length, System.Environment.NewLine.Length);
 			SingleInstance<MsgBoxMgr>.Instance.ShowTipMessage(sb.ToString());
 		}
 	}
@@ -628,6 +628,14 @@ public class DlgEnhance : MonoBehaviour {
 		int addexp = 0;
 		Stuff inMat=null;
 		int money = PlayerMgr.Instance.Player.Profile.Money;
+		for (int j = 0; j < lstSelected.Count; j++)
+		{
+			if (lstSelected[j] != null)
+			{
+				lstSelected[j].SetSelect(false);
+			}
+		}
+		lstSelected.Clear();
 		for (int i = 0; i < lstItems.Count; i++)
 		{
 			ctrl = lstItems[i];

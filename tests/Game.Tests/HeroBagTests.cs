@@ -160,6 +160,18 @@ public class HeroBagTests : IDisposable
         session.WaitFor(3200, "银两不足");
         Assert.Equal(2, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1001));
         Assert.All(PlayerMgr.Instance.Player.StuffMgr.GetEquips(), e => Assert.Equal(0, e.Level));
+
+        // the quick pick starts anew: short of silver, it drops the second material picked by hand
+        Click("EnhanceDlg/BackBtn");
+        LoginTests.Give(1001, 1);
+        ClickEntry("tfContainer", "frame");
+        Click("btnupgrade");
+        GameObject second = EngineHost.Find("matlist", out _).transform.GetChild(1).Find("frame").gameObject;
+        int n = 1;
+        while (EngineHost.Find("frame#" + n, out _) != second) n++;
+        Click("frame#" + n);
+        Click("btnquickselect");
+        Assert.Contains("money \"0/0\"", EngineHost.Dump());
     }
 
     [Fact]
