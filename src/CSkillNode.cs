@@ -193,8 +193,10 @@ public class CSkillNode : CNode
     {
         var col = new Color();
         string colStr = @"#"+ strCol;
-        ColorUtility.TryParseHtmlString(colStr, out col);
-        obj.color = col;
+        if (ColorUtility.TryParseHtmlString(colStr, out col))
+        {
+            obj.color = col;
+        }
     }
 
     //刷新Tween管理器

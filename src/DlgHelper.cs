@@ -85,8 +85,10 @@ public class DlgHelper
         Color col;
         col = new Color();
         string colStr = (strCol[0] == '#') ? strCol : "#" + strCol;
-        ColorUtility.TryParseHtmlString(colStr, out col);
-        obj.color = col;
+        if (ColorUtility.TryParseHtmlString(colStr, out col))
+        {
+            obj.color = col;
+        }
     }
 }
 #endregion

@@ -155,8 +155,9 @@ public class ComposeItemCtrl: MonoBehaviour {
 
         void ChangeColor(Graphic obj, string strCol) {
             Color color = new Color();
-            ColorUtility.TryParseHtmlString(strCol, out color);
-            obj.color = color;
+            if (ColorUtility.TryParseHtmlString(strCol, out color)) {
+                obj.color = color;
+            }
         }
 }
 

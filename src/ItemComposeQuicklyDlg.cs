@@ -171,9 +171,10 @@ public class ItemComposeQuicklyDlg : MonoBehaviour
         Color col;
         col = new Color();
 
-        ColorUtility.TryParseHtmlString(strCol, out col);
-
-        obj.color = col;
+        if (ColorUtility.TryParseHtmlString(strCol, out col))
+        {
+            obj.color = col;
+        }
     }
 
     private void UpdateGetBtn()
