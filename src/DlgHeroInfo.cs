@@ -66,6 +66,9 @@ public class DlgHeroInfo : MonoBehaviour {
 
     void OnDestroy() {
         IDirtyObject.UnregisterSyncRoutine(0, GetInstanceID().ToString());
+        RedPointMgr.Instance.UnRegister("Hero/DlgHeroInfo");
+        DlgStateMgr.instance.RemoveListener(0, 1, OnHeroInfoSelected);
+        OnHeroInfoSelected(false);
     }
 
     // Start is called before the first frame update
@@ -125,8 +128,7 @@ public class DlgHeroInfo : MonoBehaviour {
         }
 
         txt = tsProp.Find("attack/val").GetComponent<Text>();
-        if (Int32.TryParse(txt.text, out val))
-            change = hero.Attack - val;
+        change = Int32.TryParse(txt.text, out val) ? hero.Attack - val : 0;
         txt.text = hero.Attack.ToString();
         if (change != 0) {
             if (change > 0)
@@ -137,8 +139,7 @@ public class DlgHeroInfo : MonoBehaviour {
         }
 
         txt = tsProp.Find("defend/val").GetComponent<Text>();
-        if (Int32.TryParse(txt.text, out val))
-            change = hero.Defend - val;
+        change = Int32.TryParse(txt.text, out val) ? hero.Defend - val : 0;
         txt.text = hero.Defend.ToString();
         if (change != 0) {
             if (change > 0)
@@ -149,8 +150,7 @@ public class DlgHeroInfo : MonoBehaviour {
         }
 
         txt = tsProp.Find("quick/val").GetComponent<Text>();
-        if (Int32.TryParse(txt.text, out val))
-            change = hero.Quick - val;
+        change = Int32.TryParse(txt.text, out val) ? hero.Quick - val : 0;
         txt.text = hero.Quick.ToString();
         if (change != 0) {
             if (change > 0)
@@ -163,8 +163,7 @@ public class DlgHeroInfo : MonoBehaviour {
         txt.text = hero.Neili.ToString();
 
         txt = tsProp.Find("bingqi/val").GetComponent<Text>();
-        if (Int32.TryParse(txt.text, out val))
-            change = hero.Agi - val;
+        change = Int32.TryParse(txt.text, out val) ? hero.Agi - val : 0;
         txt.text = hero.Agi.ToString();
         if (change != 0) {
             if (change > 0)
@@ -176,8 +175,7 @@ public class DlgHeroInfo : MonoBehaviour {
 
         //判断用来显示变化的值是不是存在，如果存在则赋值，这样支持无变化字段
         txt = tsProp.Find("waigong/val").GetComponent<Text>();
-        if (Int32.TryParse(txt.text, out val))
-            change = hero.Str - val;
+        change = Int32.TryParse(txt.text, out val) ? hero.Str - val : 0;
         txt.text = hero.Str.ToString();
         if (change != 0) {
             if (change > 0)
@@ -188,8 +186,7 @@ public class DlgHeroInfo : MonoBehaviour {
         }
 
         txt = tsProp.Find("neigong/val").GetComponent<Text>();
-        if (Int32.TryParse(txt.text, out val))
-            change = hero.Mag - val;
+        change = Int32.TryParse(txt.text, out val) ? hero.Mag - val : 0;
         txt.text = hero.Mag.ToString();
         if (change != 0) {
             if (change > 0)
@@ -200,7 +197,7 @@ public class DlgHeroInfo : MonoBehaviour {
         }
         //去掉最后一个换行
         if (sbPropChange.Length > 0)
-            sbPropChange.Remove(sbPropChange.Length - 1, 1);
+            sbPropChange.Remove(sbPropChange.Length - Environment.NewLine.Length, Environment.NewLine.Length);
     }
 
     private void OnEquipChange() {

@@ -52,6 +52,16 @@ public class DlgStateMgr
         dicListener[key] = listener + onChanged;
     }
 
+    public void RemoveListener(int module, int state, Action<bool> onChanged)
+    {
+        var key = new KeyValuePair<int, int>(module, state);
+        Action<bool> listener;
+        if (dicListener.TryGetValue(key, out listener))
+        {
+            dicListener[key] = listener - onChanged;
+        }
+    }
+
     private int GetState(int module)
     {
         int state;
