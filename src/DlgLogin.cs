@@ -251,6 +251,11 @@ public class DlgLogin : MonoBehaviour
         
         ipfMyID.text = dbase.ToString();
 
+        if (battleDlg == null)
+        {
+            GameObject go = DlgMgr.Instance.ShowDlg("BattleDlg", DlgGroup.Middle);
+            battleDlg = go.GetComponent<BattleDlg>();
+        }
         battleDlg.gameObject.SetActive(true);
         battleDlg.SetData(dbase);
     }
