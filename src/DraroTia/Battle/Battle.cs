@@ -111,9 +111,9 @@ namespace DraroTia.Battle
 
 				// Ties in quick go to the left side (1).
 				first = preOneHeroData.quick >= nextOneHeroData.quick ? 1 : 2;
-				HeroFight(preOneHeroData, nextOneHeroData, first);
+				int winner = HeroFight(preOneHeroData, nextOneHeroData, first);
 				
-				report.FightResult(first);
+				report.FightResult(winner);
 				report.SetNpcLeftHP(nextOneHeroData);
 				first = 3 - first;
 				count++;
