@@ -608,7 +608,7 @@ namespace DraroTia.Battle
 		protected override void RunSkill(BattleHeroData me, BattleHeroData enemy, IBattle Ibat)
 		{
 			SetParams();
-			if (enemy.skillcost_1 >= 500)//对方信用点
+			if (enemy.energy >= 500)//对方信用点
 			{
 				int num = (int)Math.Round(enemy.energy * ratio / 100f);
 				//减少
@@ -707,7 +707,7 @@ namespace DraroTia.Battle
 		protected override void RunSkill(BattleHeroData me, BattleHeroData enemy, IBattle Ibat)
 		{
 			SetParams();
-			if (enemy.skillcost_1 <= 300)//对方信用点
+			if (enemy.energy <= 300)//对方信用点
 			{
 				int num = (int)Math.Round(enemy.energy * ratio / 100f);
 				//减少
@@ -948,7 +948,7 @@ namespace DraroTia.Battle
 					ratio = 70 + 1 * 1;
 					break;
 				case 3:
-					ratio = 70 + 1 * 1;
+					ratio = 70 + 2 * 1;
 					break;
 				case 4:
 					ratio = 70 + 3 * 1;

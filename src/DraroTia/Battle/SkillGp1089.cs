@@ -11,7 +11,7 @@ public class SkillGp1089 : BattleSkill {
 
         SetParams();
 
-        if (enemy.skillcost_1 >= 500) {
+        if (enemy.energy >= 500) {
             int energyDrain = (int)Math.Round(enemy.energy * this.ratio / 100f);
             Ibat.LoseEnergy(enemy, energyDrain, default(BATTLE_ENERGY_TYPE));
             Ibat.EarnEnergy(me, energyDrain, default(BATTLE_ENERGY_TYPE));

@@ -12,7 +12,7 @@ public class SkillGp41 : BattleSkill {
 		int dmg = DamageCalc(me, enemy, -1, 100, -1, 1);
 		Ibat.SkillDamage(enemy, info.damage_type, dmg, info.ignore_dodge == 0);
 
-		if(enemy.skillcost_1 >= 400)
+		if(enemy.energy >= 400)
 		{
 			int tmp = (int)System.Math.Round(enemy.energy * 0.1F);
 			Ibat.LoseEnergy(enemy, tmp, 0);
