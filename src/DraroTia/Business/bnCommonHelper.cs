@@ -306,7 +306,7 @@ namespace DraroTia.Business
             List<SectGradeInfo> valid = lst.Values.ToList();
             for (int i = 0; i < valid.Count; i++)
             {
-                if (valid[i].cost_sect_exp < exp)
+                if (valid[i].cost_sect_exp <= exp)
                 {
                     exp -= valid[i].cost_sect_exp;
                     continue;
