@@ -377,7 +377,7 @@ namespace DraroTia
         /// </summary>
         public int GetChoiceAnswer(int Qindex)
         {
-            if (InitChoice == null || Qindex < 0 || Qindex > 2)
+            if (InitChoice == null || Qindex < 0 || Qindex >= InitChoice.Length)
                 return -1;
             return InitChoice[Qindex];
         }
