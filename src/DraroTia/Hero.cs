@@ -37,6 +37,10 @@ namespace DraroTia
             {
                 IsRole = false;
             }
+            if (!db.ContainsKey("s1"))
+            {
+                S1 = string.Empty;
+            }
             if (!db.ContainsKey("s2"))
             {
                 S2 = string.Empty;
@@ -424,7 +428,11 @@ namespace DraroTia
         /// <param name="stoken">技能token</param>
         public void TakeOffSkill(string stoken)
         {
-            if (stoken == S2)
+            if (stoken == S1)
+            {
+                S1 = string.Empty;
+            }
+            else if (stoken == S2)
             {
                 S2 = string.Empty;
             }
