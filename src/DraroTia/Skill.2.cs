@@ -16,7 +16,7 @@ namespace DraroTia
             Game.Config.SkillInfo info = DraroTia.Config.GetSkillInfo(gid);
             if (level > info.max_level)
             {
-                level = info.max_level - 1;
+                level = info.max_level;
                 levelexp = 0;
             }
 
