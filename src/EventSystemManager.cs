@@ -54,6 +54,7 @@ public class EventSystemManager
 		List<EventListener> list = null;
 		if (listeners.TryGetValue(eventId, out list))
 		{
+			list = new List<EventListener>(list);
 			for (int i = 0; i < list.Count; i ++)
 			{
 				EventListener func = list[i];
