@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 public static class FCX {
+    private static readonly Random sharedRandom = new Random();
+
     public static List<T1> Find<T1, T2>(this Dictionary<T1, T2> dic, Func<T1, bool> filter) {
         List<T1> retData = new List<T1>();
         foreach (var item in dic) {
@@ -38,7 +40,7 @@ public static class FCX {
     /// </summary>
     public static T RandomByWeight<T>(this List<T> targets, List<int> weights, Random r = null) {
         if (null == r) {
-            r = new Random();
+            r = sharedRandom;
         }
         int last = 0;
         int source = r.Next(0, weights.Sum());
