@@ -31,7 +31,8 @@ public class GMDlg : MonoBehaviour {
             return;
         }
 
-        ItemInfo info = ConfigMgr.Instance.GetItemInfo(int.Parse(id));
+        int itemId;
+        ItemInfo info = int.TryParse(id, out itemId) ? ConfigMgr.Instance.GetItemInfo(itemId) : null;
         if (info != null) {
             RankInfo rank = ConfigMgr.Instance.GetRankInfo(info.rank);
             if (rank != null) {
@@ -47,8 +48,12 @@ public class GMDlg : MonoBehaviour {
     void OnBtnOk() {
         Dbase para = new Dbase();
         para.Add("type", 1);
-        para.Add("id", int.Parse(ifID.text));
-        para.Add("num", int.Parse(ifCount.text));
+        int id, num;
+        if (!int.TryParse(ifID.text, out id) || !int.TryParse(ifCount.text, out num)) {
+            return;
+        }
+        para.Add("id", id);
+        para.Add("num", num);
 
         GameSession.Instance.SendAsyn(2002, para, delegate(Dbase res) {
             if (!RpcResponseUtil.IsSuccessAll(res)) {
