@@ -771,6 +771,7 @@ namespace Game.Config
                 if (!sameStage.Contains(shop.lower))
                 {
                     sameStage.Add(shop.lower);
+                    sameStage.Sort();
                 }
             }
         }
