@@ -119,7 +119,7 @@ public class GameSession
                     return;
                 }
                 callback(response);
-            }, 4000);
+            }, timeout);
         }
     }
 
@@ -313,6 +313,12 @@ public class GameSession
             {
                 LogHelper.LogError(string.Format("Exception:[Info]{0}\n[StackTrace]:{1}", e.Message, e.StackTrace));
                 MsgBoxMgr.Instance.ShowOKMessage(string.Empty, LanguageMgr.Instance.GetText("GAMESESSION_352", "网络处理异常2"), null);
+                if (requestInfo != null)
+                {
+                    sendQueue.Dequeue();
+                }
+                sendRoutine = null;
+                isInSend = false;
                 break;
             }
 
@@ -568,7 +574,7 @@ public class GameSession
 
                     var loginData = PlayerMgr.Instance.LoginData;
                     loginData.Set("account", relogin.Account);
-                    loginData.Set("tkt", relogin.Ticket);
+                    loginData.Set("ticket", relogin.Ticket);
                     loginData.Set("lsIp", relogin.LSIp);
                     loginData.Set("lsPort", relogin.LSPort);
                     loginData.Set("guid", relogin.Guid);
