@@ -213,7 +213,7 @@ public class GongfaDlg : MonoBehaviour {
 
             NodeList[i].gameObject.SetActive(true);
             NodeList[i].SetData(gfid, tempList[i]);
-            if (tempList[i].id <= nextGongfa) {
+            if (tempList[i].id < nextGongfa) {
                 activenodes++;
             }
         }

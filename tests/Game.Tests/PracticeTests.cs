@@ -83,7 +83,7 @@ public class PracticeTests : IDisposable
         string screen = EngineHost.Dump();
         Assert.Contains("领悟效果激活：气血上限提高5%", screen);
         Assert.Contains("心法评分：10", screen);
-        Assert.Contains("当前：1层 1/3", screen);
+        Assert.Contains("当前：1层 0/3", screen);
         Assert.Equal(0, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(3201));
         Click("GongfaUpgradeTipDlg/imgBg");
 
@@ -95,7 +95,7 @@ public class PracticeTests : IDisposable
         Click("TaskDlg/BackBtn");
         Click("GongfaDlg/btnUpgrade");
         session.WaitFor(3930, "心法评分：15");
-        Assert.Contains("当前：1层 2/3", EngineHost.Dump());
+        Assert.Contains("当前：1层 1/3", EngineHost.Dump());
         Assert.Equal(0, PlayerMgr.Instance.Player.GrowProfile.GongfaPoint);
     }
 
