@@ -126,12 +126,12 @@ public class ItemComposeQuicklyDlg : MonoBehaviour
                     var itm = ConfigMgr.Instance.GetItemInfo(id);
 
                     if (itm.compose != 1)
-                        return false;   //装备不能继续合成
+                        continue;   //装备不能继续合成
 
                     var info = ConfigMgr.Instance.GetItemComposeInfo(id);
 
                     if (info == null)
-                        return false;   //数据异常
+                        continue;   //数据异常
 
                     if (info.reward_item == 0)
                         continue;   //资质合成不考虑
