@@ -60,6 +60,12 @@ public class ItemRankUpQuickDlg : MonoBehaviour
 
             bonusLst = res.QueryList<Dbase>("bonusLst");//存起奖励
 
+            if (this == null || !gameObject.activeInHierarchy)//界面已关闭，直接展示奖励
+            {
+                ShowBonus();
+                return;
+            }
+
             StartCoroutine(AutoCompose(subTypes));
 			return;
         });

@@ -225,6 +225,8 @@ public class HeroBagTests : IDisposable
         Assert.Contains("当前没有装备可以合成！", EngineHost.Dump());
         Click("tg0");
         Click("btnGet");
+        // closed before the answer, the dialog still shows what was composed
+        Click("ItemRankUpQuickDlg/btnBack");
         session.WaitFor(3202, "龙泉剑</color>+1");
         Assert.Equal(0, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1001));
         Assert.Equal(1, PlayerMgr.Instance.Player.StuffMgr.GetStuffTotalCount(1002));
