@@ -123,7 +123,7 @@ public static class JsonHelper {
 
             // Reached only when key exceeds every key, because each break leaves i below Count;
             // the last range then covers all larger keys.
-            if (i == lstKey.Count) {
+            if (i == lstKey.Count && i > 0) {
                 cfg = Data[lstKey[i - 1]];
             }
 
