@@ -127,7 +127,7 @@ namespace MileTro
             while (!isFinished)
             {
                 float now = Time.realtimeSinceStartup;
-                if (now - start > 500)
+                if ((now - start) * 1000 > 500)
                 {
                     if (reportProgress != null)
                     {
