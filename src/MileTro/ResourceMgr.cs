@@ -111,6 +111,8 @@ namespace MileTro
         public string ReadString(string path, Encoding encoding)
         {
             var buff = this.ReadBytes(path);
+            if (buff == null)
+                return null;
             return encoding.GetString(buff);
         }
 
