@@ -68,7 +68,9 @@ public class NeiliLevelUpTip : MonoBehaviour
             txtCur1.text = lastInfo.level_name + lastInfo.sub_level_name + "·" +
                            lastInfo.sub_level_progress_name;
 
-        if (nextInfo.sub_level_progress_name.Equals("0"))
+        if (nextInfo.sub_level_name.Equals("0"))
+            txtCur2.text = nextInfo.level_name;
+        else if (nextInfo.sub_level_progress_name.Equals("0"))
             txtCur2.text = nextInfo.level_name + nextInfo.sub_level_name;
         else
             txtCur2.text = nextInfo.level_name + nextInfo.sub_level_name + "·" +

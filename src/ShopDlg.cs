@@ -316,7 +316,7 @@ public class ShopDlg : MonoBehaviour
         NeiliInfo nextStage = ConfigMgr.Instance.GetShopNextStage(neiliId, type);
         if (nextStage != null)
         {
-            strText = string.Format(LanguageMgr.Instance.GetText("SHOPDLG_275", "内力达到{0}{1}后，刷新集市将有机会出现更高级的货物"), nextStage.level_name, nextStage.sub_level_name);
+            strText = string.Format(LanguageMgr.Instance.GetText("SHOPDLG_275", "内力达到{0}{1}后，刷新集市将有机会出现更高级的货物"), nextStage.level_name, nextStage.sub_level_name.Equals("0") ? string.Empty : nextStage.sub_level_name);
         }
         tipTxt.text = strText;
     }
