@@ -72,6 +72,7 @@ public class NewShopItemCtrl : MonoBehaviour
         Dbase item = data.Item;
         int type = item.QueryInt("type");
         int para = item.QueryInt("para");
+        itemTxt.text = BonusType.GetBonusName(type);
 
         // 带品质色
         if (type == 22)
