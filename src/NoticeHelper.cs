@@ -149,11 +149,11 @@ public class NoticeHelper
             {
                 LogFileWriter.WriteLine("{");
                 LogFileWriter.WriteLine(string.Format("\"id\" : {0},", db.QueryInt("id")));
-                LogFileWriter.WriteLine(string.Format("\"title\" : \"{0}\",", db.QueryString("title")));
-                LogFileWriter.WriteLine(string.Format("\"content\" : \"{0}\",", db.QueryString("content")));
-                LogFileWriter.WriteLine(string.Format("\"reward_type\" : \"{0}\",", db.QueryString("reward_type")));
-                LogFileWriter.WriteLine(string.Format("\"reward_result_id\" : \"{0}\",", db.QueryString("reward_result_id")));
-                LogFileWriter.WriteLine(string.Format("\"reward_count\" : \"{0}\"", db.QueryString("reward_count")));
+                LogFileWriter.WriteLine(string.Format("\"title\" : \"{0}\",", EscapeJson(db.QueryString("title"))));
+                LogFileWriter.WriteLine(string.Format("\"content\" : \"{0}\",", EscapeJson(db.QueryString("content"))));
+                LogFileWriter.WriteLine(string.Format("\"reward_type\" : \"{0}\",", EscapeJson(db.QueryString("reward_type"))));
+                LogFileWriter.WriteLine(string.Format("\"reward_result_id\" : \"{0}\",", EscapeJson(db.QueryString("reward_result_id"))));
+                LogFileWriter.WriteLine(string.Format("\"reward_count\" : \"{0}\"", EscapeJson(db.QueryString("reward_count"))));
                 LogFileWriter.WriteLine("}");
             }
             catch (System.Exception)
@@ -176,6 +176,31 @@ public class NoticeHelper
         {
             return null;
         }
+    }
+
+    private static string EscapeJson(string s)
+    {
+        if (string.IsNullOrEmpty(s))
+            return s;
+        System.Text.StringBuilder sb = new System.Text.StringBuilder(s.Length);
+        foreach (char c in s)
+        {
+            switch (c)
+            {
+                case '"': sb.Append("\\\""); break;
+                case '\\': sb.Append("\\\\"); break;
+                case '\n': sb.Append("\\n"); break;
+                case '\r': sb.Append("\\r"); break;
+                case '\t': sb.Append("\\t"); break;
+                default:
+                    if (c < ' ')
+                        sb.Append(string.Format("\\u{0:x4}", (int)c));
+                    else
+                        sb.Append(c);
+                    break;
+            }
+        }
+        return sb.ToString();
     }
 
     /// <summary>
