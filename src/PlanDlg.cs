@@ -335,6 +335,7 @@ public class PlanDlg : MonoBehaviour
             }
             else
             {
+                txtName.text = ci.name;
                 txtType.text = LanguageMgr.Instance.GetText("PLANDLG_353", "找不到技能信息");
             }
         }

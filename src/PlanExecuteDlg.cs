@@ -99,6 +99,8 @@ public class PlanExecuteDlg : UnityEngine.MonoBehaviour {
             if (skill_gid != null) {
                 Game.Config.RankInfo rankInfo = Game.Config.ConfigMgr.Instance.GetRankInfo(skill_gid.Info.rank);
                 this.txtName.text = string.Format("<color=#{0}>{1}</color>", rankInfo.color, courseInfo.name);
+            } else {
+                this.txtName.text = courseInfo.name;
             }
         } else {
             this.txtName.text = courseInfo.name;

@@ -26,6 +26,7 @@ public class PlanItemDlg : UnityEngine.MonoBehaviour {
                     Game.Config.RankInfo rankInfo = Game.Config.ConfigMgr.Instance.GetRankInfo(skill_gid.Info.rank);
                     this.txtName.text = string.Format("<color=#{0}>{1}</color>", rankInfo.color, courseInfo.name);
                 } else {
+                    this.txtName.text = courseInfo.name;
                     this.txtType.text = LanguageMgr.Instance.GetText("PLANITEMDLG_48", "找不到技能信息");
                 }
                 if (!selected) {
