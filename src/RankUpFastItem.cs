@@ -79,7 +79,7 @@ public class RankUpFastItem : MonoBehaviour
 
     public Dbase GetDB()
     {
-        if (!State)
+        if (!State || heroLst == null || heroLst.Count == 0)
         {
             return null;
         }
