@@ -18,8 +18,8 @@ public class RedPointChecker4 : RedPointChecker
         if (bValue)
             return bValue;
 
-        if (PlayerMgr.Instance.Player.Profile.Age < 20)
-            return true;
+        if (PlayerMgr.Instance.Player.Profile.Age < 10)
+            return false;
 
         if (!RedPointHelper.Instance.CheckKnown(info.disposable))
         {
