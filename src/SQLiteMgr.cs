@@ -27,6 +27,7 @@ public class SQLiteMgr
         catch (System.Exception e)
         {
             Debug.LogError(e.ToString());
+            throw;
         }
     }
 
