@@ -58,6 +58,7 @@ public class SectionCell : MonoBehaviour
         this.txtName.gameObject.SetActive(true);
         this.txtTip.gameObject.SetActive(true);
         this.goWorking.SetActive(false);
+        this.goDemand.SetActive(false);
         this.txtTip.text = LanguageMgr.Instance.GetText("todo", "已摆平");
 
     }
@@ -106,6 +107,7 @@ public class SectionCell : MonoBehaviour
         this.txtName.gameObject.SetActive(false);
         this.txtTip.gameObject.SetActive(false);
         this.goWorking.SetActive(false);
+        this.goDemand.SetActive(false);
     }
 
     private void OnBtnClick()
