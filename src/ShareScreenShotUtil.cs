@@ -51,8 +51,16 @@ public class ShareScreenShotUtil : MonoBehaviour
         string screenshotPath = Path.Combine(Application.persistentDataPath, "ScreenShot.png"); // 至少不需要读写sdcard权限否则没法保存图片文件
         var shotTex = GenShotTexture();
         // The 256x256 QR image is halved to 128x128 before it is pasted.
-        var codeTex = SetTextureSize(GeneQRCode(), 128, 128);
-        SaveTextureToPng(screenshotPath, MixTexture(shotTex, codeTex));
+        var qrTex = GeneQRCode();
+        var codeTex = SetTextureSize(qrTex, 128, 128);
+        var mixTex = MixTexture(shotTex, codeTex);
+        bool saved = SaveTextureToPng(screenshotPath, mixTex);
+        Destroy(shotTex); Destroy(qrTex); Destroy(codeTex); Destroy(mixTex);
+        if (!saved)
+        {
+            co = null;
+            yield break;
+        }
 
         // 等待文件写入完成，否则可能会造成黑图或者截图不是刚截的。
         yield return new WaitForSeconds(0.3f);
@@ -176,6 +184,7 @@ public class ShareScreenShotUtil : MonoBehaviour
             t.SetPixels(0, 0, tex.width, tex.height, tex.GetPixels());
             t.Apply();
             byte[] bytes = t.EncodeToPNG();
+            Destroy(t);
             if (bytes != null && bytes.Length > 0)
             {
                 if (File.Exists(filePath))
