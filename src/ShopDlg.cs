@@ -31,6 +31,7 @@ public class ShopDlg : MonoBehaviour
     Toggle Tg2;
     int type = 1;
     List<NewShopItemCtrl> lstItemCtrls;
+    Coroutine loadCo;
 
     void Awake()
     {
@@ -135,6 +136,7 @@ public class ShopDlg : MonoBehaviour
         PlayerMgr.Instance.Player.Profile.RemoveListener("money", OnMoneyChanged);
         PlayerMgr.Instance.Player.Profile.RemoveListener("gem", OnGemChanged);
         PlayerMgr.Instance.Player.Profile.RemoveListener("dCoin", OnDisbandChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("33", OnRefreshTimesChanged);
         PlayerMgr.Instance.Player.Profile.RemoveListener("lmsrft", OnLastRefreshTimeChanged);
         PlayerMgr.Instance.Player.Profile.RemoveListener("lmrt", OnLastRefreshTimeChanged);
         PlayerMgr.Instance.Player.Profile.RemoveListener("lmonrt", OnLastRefreshTimeChanged);
@@ -259,7 +261,11 @@ public class ShopDlg : MonoBehaviour
 
         lst.Sort((a, b) => { return a.Info.goods - b.Info.goods; });
 
-        StartCoroutine(LoadShop(lst));
+        if (loadCo != null)
+        {
+            StopCoroutine(loadCo);
+        }
+        loadCo = StartCoroutine(LoadShop(lst));
 
         RedPointMgr.Instance.Perform("ShopDlg");
 
