@@ -71,6 +71,8 @@ public class SkillUnlockDlg : MonoBehaviour {
         SkillTreeFloorInfo info = ConfigMgr.Instance.GetSkillTreeFloorInfo(floorindex);
         if(info == null || info.condition == 0)
         {
+            unlockTip.SetActive(false);
+            SetUnlockBtnActive(true);
             return;
         }
         List<CondInfo> conds = ConfigHelper.GetConditionsInGp(info.condition);
@@ -86,7 +88,7 @@ public class SkillUnlockDlg : MonoBehaviour {
             txtDesc.text = cond.desc;
             if(player.GrowProfile.GetCondState(cond.id) == 1)
             {
-                unlockTip.SetActive(false);
+                unlockTip.SetActive(!already);
                 txtDesc.color = Color.white;
                 item.transform.Find("Sign").gameObject.SetActive(true);
             }

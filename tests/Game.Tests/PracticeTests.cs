@@ -40,7 +40,9 @@ public class PracticeTests : IDisposable
 
         // rows made from one template share their names: #N is the Nth on the screen
         Click("floorItem(Clone)/btnactivate#2");
-        Assert.Contains("银币", EngineHost.Dump());
+        screen = EngineHost.Dump();
+        Assert.Contains("银币", screen);
+        Assert.DoesNotContain("unlockTip", screen); // a floor with no conditions has none unmet
         Click("SkillUnlockDlg/btnUnlock");
         session.WaitFor(4000, "SkillUnlockTipDlg");
         Assert.Equal(500, PlayerMgr.Instance.Player.Profile.Money); // the floor's reward
