@@ -68,7 +68,7 @@ public class SummaryDlg : MonoBehaviour
                 bonusType = rewards[i].QueryInt("type");
                 if (bonusType == 31)
                 {
-                    s = string.Format("银币收益提升 <color=#43965e>{0}/分</color>\n", rewards[i].QueryInt("num") / 10000.0f);
+                    s = string.Format("银币收益提升 <color=#43965e>{0}/分</color>\n", rewards[i].QueryInt("num") / 10000.0f) + s;
                 }
                 else if (bonusType == 32)
                 {
