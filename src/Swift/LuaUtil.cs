@@ -17,7 +17,14 @@ namespace Swift
                 string s = v.ToString();
                 s = s.Replace("\\", "\\\\");
                 s = s.Replace("\"", "\\\"");
+                s = s.Replace("\n", "\\n");
+                s = s.Replace("\r", "\\r");
                 return "\"" + s + "\"";
+            }
+
+            if (v is bool)
+            {
+                return (bool)v ? "true" : "false";
             }
 
             return v.ToString();
