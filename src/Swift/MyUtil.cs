@@ -74,6 +74,15 @@ namespace Swift
                         return null;
                     }
 
+                    if (oldMaterial.shader.name == "MyShader/HalfGray")
+                    {
+                        if (halfMaterial == null)
+                        {
+                            halfMaterial = new Material(Shader.Find("MyShader/Half"));
+                        }
+                        return halfMaterial;
+                    }
+
                     return oldMaterial;
                 }
 
