@@ -294,14 +294,15 @@ namespace Swift
             StringBuilder sb = new StringBuilder();
             foreach (var c in text)
             {
-                // The budget is reduced before the character is appended and checked afterwards,
-                // so the character that reaches or crosses the limit is kept: "a中" with len 2
-                // returns "a中", which has width 3.
+                // The budget is reduced before the character is appended; a character that would
+                // cross the limit is dropped, so "a中" with len 2 returns "a".
                 if (c < 256)
                     len -= 1;
                 else
                     len -= 2;
                 
+                if (len < 0)
+                    break;
                 sb.Append(c);
                 if (len <= 0)
                     break;
@@ -322,8 +323,8 @@ namespace Swift
             foreach (var c in str)
             {
                 // Null or empty input returns false; a character fails only when its code is above
-                // 256.
-                if (c > 256)
+                // 127.
+                if (c > 127)
                     return false;
             }
             return true;
