@@ -85,6 +85,19 @@ public class TargetItemCtrl : MonoBehaviour
     private void OnDestroy()
     {
         IDirtyObject.UnregisterSyncRoutine(0, this.GetInstanceID().ToString());
+        PlayerMgr.Instance.Player.GrowProfile.RemoveListener("eplist", OnExpectChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("45", OnExpectChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("35", OnExpectChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("24", OnExpectChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("21", OnExpectChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("22", OnExpectChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("47", OnExpectChanged);
+        PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("48", OnExpectChanged);
+        PlayerMgr.Instance.Player.GrowProfile.RemoveListener("bmlvl", OnExpectChanged);
+        PlayerMgr.Instance.Player.GrowProfile.RemoveListener("bglvl", OnExpectChanged);
+        PlayerMgr.Instance.Player.GrowProfile.RemoveListener("bdlvl", OnExpectChanged);
+        PlayerMgr.Instance.Player.GrowProfile.RemoveListener("bgflvl", OnExpectChanged);
+        PlayerMgr.Instance.Player.GrowProfile.RemoveListener("brdlvl", OnExpectChanged);
     }
 
     void OnSyncPlayerData(IDirtyObject d, Dbase db, Dbase dirtyFields)
