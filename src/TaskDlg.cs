@@ -260,7 +260,7 @@ public class TaskDlg : MonoBehaviour
         for (int i = 0; i < pp.TaskList.Length; i++)
         {
             taskInfo = ConfigMgr.Instance.GetTaskInfo(i);
-            if (taskInfo.task_type == 1)
+            if (taskInfo == null || taskInfo.task_type == 1)
             {
                 continue;
             }
