@@ -122,7 +122,10 @@ public class TowerDlg : UnityEngine.MonoBehaviour
 
         for (int i = 0; i < stageCtrls.Length; i++)
         {
-            StageInfo stageInfo = stages[stageCtrls.Length - 1 - i];
+            int stageIdx = stageCtrls.Length - 1 - i;
+            stageCtrls[i].gameObject.SetActive(stageIdx < stages.Count);
+            if (stageIdx >= stages.Count) continue;
+            StageInfo stageInfo = stages[stageIdx];
             stageCtrls[i].SetData(stageInfo, nexLevel, cid);
         }
 
@@ -179,7 +182,7 @@ public class TowerDlg : UnityEngine.MonoBehaviour
             offset = Mathf.Max(0, stageInfos.Count - stageShowCnt);
         }
         var levelList = new List<StageInfo>();
-        for (int i = offset; i < Mathf.Max(stageInfos.Count, stageShowCnt); i++)
+        for (int i = offset; i < Mathf.Min(stageInfos.Count, offset + stageShowCnt); i++)
         {
             levelList.Add(stageInfos[i]);
         }

@@ -446,6 +446,11 @@ namespace UnityEngine
             return a > b ? a : b;
         }
 
+        public static int Min(int a, int b)
+        {
+            return a < b ? a : b;
+        }
+
         public static float Max(float a, float b)
         {
             return a > b ? a : b;
