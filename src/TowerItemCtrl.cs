@@ -79,7 +79,7 @@ public class TowerItemCtrl : MonoBehaviour
     void OnBattle()
     {
         var self = PlayerMgr.Instance.Player;
-        if (self == null)
+        if (self == null || stageInfo == null)
         {
             return;
         }
