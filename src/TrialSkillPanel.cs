@@ -140,6 +140,9 @@ public class TrialSkillPanel : MonoBehaviour
                 }
             };
 
+        tss2.gameObject.AddComponent<DragCtrl>();
+        tss2.gameObject.AddComponent<DropCtrl>();
+
         drag = tss2.GetComponent<DragCtrl>();
         drag.onEndDrag = SetPos;
         drop = tss2.GetComponent<DropCtrl>();
@@ -150,6 +153,9 @@ public class TrialSkillPanel : MonoBehaviour
                 this.Swap(target, tss2.gameObject);
             }
         };
+
+        tss3.gameObject.AddComponent<DragCtrl>();
+        tss3.gameObject.AddComponent<DropCtrl>();
 
         drag = tss3.GetComponent<DragCtrl>();
         drag.onEndDrag = SetPos;
