@@ -9,6 +9,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
+using UnityEngine.Events;
 
 public class UIViewBase : MonoBehaviour
 {
@@ -227,18 +228,49 @@ public class UIViewBase : MonoBehaviour
     /// </summary>
     private HashSet<EventTriggerListener> Listeners = new HashSet<EventTriggerListener> { };
 
+    private Dictionary<EventTriggerListener, List<KeyValuePair<Action, object>>> clickWrappers = new Dictionary<EventTriggerListener, List<KeyValuePair<Action, object>>>();
+
+    private static object AddWrapped<T>(UnityEvent<T> evt, Action action)
+    {
+        UnityAction<T> h = a => { action(); };
+        evt.AddListener(h);
+        return h;
+    }
+
+    private static void RemoveWrapped<T>(UnityEvent<T> evt, object h)
+    {
+        evt.RemoveListener((UnityAction<T>)h);
+    }
+
     public virtual void AddClickListener(GameObject btn,Action action)
     {
         EventTriggerListener e = EventTriggerListener.Get(btn);
         // The Action is wrapped in a new lambda that drops the event data, so each call adds
         // another handler, even for the same action.
-        e.onPointerClick.AddListener(a => { action(); });
+        object wrapper = AddWrapped(e.onPointerClick, action);
+        List<KeyValuePair<Action, object>> list;
+        if (!clickWrappers.TryGetValue(e, out list))
+        {
+            list = new List<KeyValuePair<Action, object>>();
+            clickWrappers[e] = list;
+        }
+        list.Add(new KeyValuePair<Action, object>(action, wrapper));
         Listeners.Add(e);
     }
 
     public void RemoveClickListener(GameObject btn, Action action)
     {
-        EventTriggerListener.Get(btn).onPointerClick.RemoveListener(a => { action(); });
+        EventTriggerListener e = EventTriggerListener.Get(btn);
+        List<KeyValuePair<Action, object>> list;
+        if (!clickWrappers.TryGetValue(e, out list)) return;
+        for (int i = list.Count - 1; i >= 0; i--)
+        {
+            if (list[i].Key == action)
+            {
+                RemoveWrapped(e.onPointerClick, list[i].Value);
+                list.RemoveAt(i);
+            }
+        }
     }
 
     /// <summary>
