@@ -50,8 +50,8 @@ public class VersionChecker : MonoBehaviour
 
         //读取包体版本文件
         ReadStreamingVerCfg();
-        // A null here also follows an exception inside ReadStreamingVerCfg, which has already
-        // reported its own message.
+        // A null here also follows an exception inside ReadStreamingVerCfg, which only logs the
+        // exception.
         if(packageVerCfg == null)
         {
             ReportError(LanguageMgr.Instance.GetText("VERSIONCHECKER_35", "读取内部版本文件失败"));
@@ -91,9 +91,9 @@ public class VersionChecker : MonoBehaviour
 
             packageVerCfg = JsonUtility.FromJson<VersionCfg>(text);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-            ReportError(LanguageMgr.Instance.GetText("VERSIONCHECKER_73", "读取内部版本文件失败"));
+            Debug.LogException(ex);
         }
     }
 
@@ -127,9 +127,10 @@ public class VersionChecker : MonoBehaviour
                 }
                 // A parse failure is reported once and not retried, since the break below follows
                 // either way.
+                AssetBundle ab = null;
                 try
                 {
-                    AssetBundle ab = DownloadHandlerAssetBundle.GetContent(request);
+                    ab = DownloadHandlerAssetBundle.GetContent(request);
                     TextAsset ta = ab.LoadAsset<TextAsset>(ClientUtil.ClientCfg);
                     string text = Encoding.UTF8.GetString(ta.bytes);
                     remoteVerCfg = JsonUtility.FromJson<VersionCfg>(text);
@@ -139,6 +140,13 @@ public class VersionChecker : MonoBehaviour
                 {
                     Debug.LogException(new Exception(LanguageMgr.Instance.GetText("VERSIONCHECKER_116", "版本文件解析失败") + (ex).ToString()));
                     ReportError(LanguageMgr.Instance.GetText("VERSIONCHECKER_117", "版本文件解析失败, 请确保网络连接正常后重试"));
+                }
+                finally
+                {
+                    if (ab != null)
+                    {
+                        ab.Unload(false);
+                    }
                 }
                 break;
             }
