@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LoginTests;
 
-// Issue 8: the battle jobs, from a map cell (MapDlg's grid tap explores it through ExploreMgr) to
+// The battle jobs, from a map cell (MapDlg's grid tap explores it through ExploreMgr) to
 // the summary. Logged in against the game server stand-in, which opens the first chapter's cells
 // and answers a won battle (3750) with the reward row's bonus and the cell's progress. The shipped
 // cells: 山道 (stages 1-1, 1-2), 少林寺 (a tower of four floors), 林间 (a trial of three skills).

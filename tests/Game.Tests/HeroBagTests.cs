@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Issues 9 and 18: the hero tab, the bag tab and the equipment screens, logged in through the real
+// The hero tab, the bag tab and the equipment screens, logged in through the real
 // first scene and the game server stand-in (LoginTests' harness), driven by clicks. The stand-in's
 // new player has two 青锋剑 (1001, two compose into 龙泉剑 1002) and three 小礼包 (usable, 100
 // silver each) in two stacks in the bag, no money and no skill; the stand-in keeps what each

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LoginTests;
 
-// Issue 19: screens laid out as their prefabs would be (the views under data/Resources/Prefabs),
+// Screens laid out as their prefabs would be (the views under data/Resources/Prefabs),
 // logged in through the real first scene and the game server stand-in (LoginTests' harness).
 public class LayoutTests : IDisposable
 {

@@ -15,7 +15,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// Issue 6: log in. The real first scene (StartUp, NetworkBehaviour, canvases, DlgLogin), the SDK
+// Log in. The real first scene (StartUp, NetworkBehaviour, canvases, DlgLogin), the SDK
 // stand-in, and the game server stand-in on a free 127.0.0.1 port.
 // Other screens' tests log in through an instance of it (LogIn, RunUntil, server).
 public class LoginTests : IDisposable
@@ -127,7 +127,7 @@ public class LoginTests : IDisposable
         return EngineHost.Find("DlgLogin/ipfMyName", out _).GetComponent<UnityEngine.UI.InputField>().text;
     }
 
-    // Issue 5: the login screen offers a name from Configs/name.txt, and the saved one on the next start.
+    // The login screen offers a name from Configs/name.txt, and the saved one on the next start.
     [Fact]
     public void LoginScreenOffersARandomNameThenTheSavedOne()
     {

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LoginTests;
 
-// Issue 7: the main screen, its tabs and jumps, the message boxes, red points and rule pages, in the
+// The main screen, its tabs and jumps, the message boxes, red points and rule pages, in the
 // real first scene with the game server stand-in (LoginTests' harness).
 public class MainScreenTests
 {

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 12: the map tab, logged in through the real first scene and the game server stand-in
+// The map tab, logged in through the real first scene and the game server stand-in
 // (LoginTests' harness), driven by clicks. The stand-in's new player has the first chapter open:
 // in 少室山 the start cell 山门 is passed, 山道 (stages) and 林间 (a trial) are to explore, 山寨
 // and 少林寺 are locked and 后山 unseen; 嵩阳城 and 中原 ask for the second neili stage.

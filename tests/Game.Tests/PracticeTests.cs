@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static LoginTests;
 
-// Issue 11: the practice tab (MainDlg Tab3 → DlgPractice), logged in through the real first scene
+// The practice tab (MainDlg Tab3 → DlgPractice), logged in through the real first scene
 // and the game server stand-in (LoginTests' harness), driven by clicks. The new player has the
 // first skill-tree floor open, every course learned, both gongfa not begun, every task not done, no
 // gongfa points and no 心法残页, 武功残卷 or fatigue drug.

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LoginTests;
 
-// Issues 10 and 17: the shop, camp and sign-in, logged in through the real first scene and the game
+// The shop, camp and sign-in, logged in through the real first scene and the game
 // server stand-in (LoginTests' harness), driven by clicks. The stand-in stocks the new player's shops
 // from the shop and loot tables (金疮药 for 20 and 大还丹 for 50 silver, 进货令 for 50 gold) and
 // keeps what each request costs and credits; the new player has no money, the first day's sign-in
