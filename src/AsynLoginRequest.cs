@@ -230,16 +230,16 @@ public class AsynLoginRequest
 		{
 			return;
 		}
-		int num = response.QueryInt("errType");
-		if (num != 0)
+		int errType = response.QueryInt("errType");
+		if (errType != 0)
 		{
 			string errDesc = response.QueryString("errDesc");
-			EndRequestWhenFail(num, errDesc, response);
+			EndRequestWhenFail(errType, errDesc, response);
 			return;
 		}
 		Account = response.QueryString("account");
-		string text = response.QueryString("ip");
-		int num2 = response.QueryInt("port");
+		string ip = response.QueryString("ip");
+		int port = response.QueryInt("port");
 		string logincookie = response.QueryString("logincookie");
 		string seed = response.QueryString("seed");
 		Ticket = response.QueryString("tkt");
@@ -252,11 +252,11 @@ public class AsynLoginRequest
 		CurState = 4;
 		LogManager.Instance.Debug("start connect game server {0}:{1}", new object[2]
 		{
-			text,
-			num2
+			ip,
+			port
 		});
 
-		CurClient.TryToConnect(text, num2, delegate(bool succ, RpcConnection conn, string errDesc)
+		CurClient.TryToConnect(ip, port, delegate(bool succ, RpcConnection conn, string errDesc)
 		{
 			if (CurState != 4)
 			{
@@ -307,11 +307,11 @@ public class AsynLoginRequest
 		{
 			return;
 		}
-		int num = response.QueryInt("errType");
-		if (num != 0)
+		int errType = response.QueryInt("errType");
+		if (errType != 0)
 		{
 			string errDesc = response.QueryString("errDesc");
-			EndRequestWhenFail(num, errDesc, response);
+			EndRequestWhenFail(errType, errDesc, response);
 			return;
 		}
 

@@ -171,12 +171,12 @@ public class DlgLogin : MonoBehaviour
         else
         {
             // 保存连接--->LS的连接信息;
-            Dbase dool = PlayerMgr.Instance.LoginData;
-            dool.Set("account", loginReq.Account);
-            dool.Set("ticket", loginReq.Ticket);
-            dool.Set("guid", loginReq.Guid);
-            dool.Set("lsIp", loginReq.LSIp);
-            dool.Set("lsPort", loginReq.LSPort);
+            Dbase loginData = PlayerMgr.Instance.LoginData;
+            loginData.Set("account", loginReq.Account);
+            loginData.Set("ticket", loginReq.Ticket);
+            loginData.Set("guid", loginReq.Guid);
+            loginData.Set("lsIp", loginReq.LSIp);
+            loginData.Set("lsPort", loginReq.LSPort);
 
             GameSession session = new GameSession(req.CurClient);
 

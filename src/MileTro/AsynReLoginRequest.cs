@@ -217,16 +217,16 @@ namespace MileTro
 			{
 				return;
 			}
-			int num = response.QueryInt("errType");
-			if (num != 0)
+			int errType = response.QueryInt("errType");
+			if (errType != 0)
 			{
 				string errDesc = response.QueryString("errDesc");
-				EndRequestWhenFail(num, errDesc);
+				EndRequestWhenFail(errType, errDesc);
 				return;
 			}
 			Account = response.QueryString("account");
-			string text = response.QueryString("ip");
-			int num2 = response.QueryInt("port");
+			string ip = response.QueryString("ip");
+			int port = response.QueryInt("port");
 			string logincookie = response.QueryString("logincookie");
 			string seed = response.QueryString("seed");
 			Ticket = response.QueryString("tkt");
@@ -237,8 +237,8 @@ namespace MileTro
 			CurClient = new RpcClient();
 			CurClient.OnConectionLost += _OnConnectionLost;
 			CurState = 3;
-			LogManager.Instance.Debug("start reconnect game server {0}:{1}", text, num2);
-			CurClient.TryToConnect(text, num2, delegate(bool succ, RpcConnection conn, string errDesc)
+			LogManager.Instance.Debug("start reconnect game server {0}:{1}", ip, port);
+			CurClient.TryToConnect(ip, port, delegate(bool succ, RpcConnection conn, string errDesc)
 			{
 				if (CurState != 3)
 				{
@@ -290,11 +290,11 @@ namespace MileTro
 			{
 				return;
 			}
-			int num = response.QueryInt("errType");
-			if (num != 0)
+			int errType = response.QueryInt("errType");
+			if (errType != 0)
 			{
 				string errDesc = response.QueryString("errDesc");
-				EndRequestWhenFail(num, errDesc);
+				EndRequestWhenFail(errType, errDesc);
 				return;
 			}
 			CommonLayer.SetServerTimeInfo(response.QueryLong("serTime"), response.QueryLong("timeZone"));
