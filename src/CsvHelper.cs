@@ -127,9 +127,9 @@ public static class CsvHelper {
 
                 // Fields are split on plain commas with no quote handling, so a value cannot
                 // contain a comma.
-                string[] rows = line.Split(',');
+                string[] fields = line.Split(',');
                 if (bIsFirst) {
-                    keys = rows;
+                    keys = fields;
 
                     bIsFirst = false;
 
@@ -138,7 +138,7 @@ public static class CsvHelper {
 
                 T item = new T();
 
-                for (int j = 0; j < rows.Length; j++) {
+                for (int j = 0; j < fields.Length; j++) {
                     // Header names are trimmed and matched to public properties by exact case, and
                     // columns with no matching property are ignored; a row with more fields than
                     // the header throws here and fails the table.
@@ -147,7 +147,7 @@ public static class CsvHelper {
                         continue;
 
                     Type type = prop.PropertyType;
-                    string str = rows[j];
+                    string str = fields[j];
 
                     if (type == typeof(string)) {
                         prop.SetValue(item, str, null);
@@ -204,7 +204,7 @@ public static class CsvHelper {
 
                 // The default key is the raw, untrimmed first field; a repeated key makes Add
                 // throw and fails the whole table.
-                string strKey = rows[0];
+                string strKey = fields[0];
                 if (null != keyGenFunc) {
                     strKey = keyGenFunc(item);
                 }

@@ -89,9 +89,9 @@ public class ItemComposeQuicklyDlg : MonoBehaviour
         //腰带
         dicToggle.Add(4, tg7);
 
-        foreach(var pair2 in dicToggle.Values)
+        foreach(var toggle in dicToggle.Values)
         {
-            pair2.onValueChanged.AddListener(OnTgChanged);
+            toggle.onValueChanged.AddListener(OnTgChanged);
         }
     }
 

@@ -26,17 +26,17 @@ public class MapInfoChecker
 			return;
 		}
 
-		int testID = 0;
+		int initialCellId = 0;
 		foreach (MapGridInfo item in infos)
 		{
 			if (item.initial == 1)
 			{
-				testID = item.id;
+				initialCellId = item.id;
 				break;
 			}
 		}
 		HashSet<int> set = new HashSet<int>();
-		CheckCheck(testID, set);
+		CollectReachableCells(initialCellId, set);
 
 		string t = string.Format(mapInfo.name + " 检查结果");
 		string msg = string.Format("本次应到格子{0}个\n本次实到格子{1}个", infos.Count, set.Count);
@@ -52,7 +52,7 @@ public class MapInfoChecker
         }
 	}
 
-	void CheckCheck(int cid, HashSet<int> set)
+	void CollectReachableCells(int cid, HashSet<int> set)
 	{
 		if (set.Contains(cid) || cid == 0)
 		{
@@ -62,7 +62,7 @@ public class MapInfoChecker
 		List<int> infos = ConfigHelper.GetUnlockGridCells(cid);
 		foreach (int item in infos)
 		{
-			CheckCheck(item, set);
+			CollectReachableCells(item, set);
 		}
 	}
 

@@ -128,39 +128,39 @@ public class StuffItemCtrl : MonoBehaviour
 
     void ShowInfo_Ins()
     {
-        var staff = PlayerMgr.Instance.Player.StuffMgr.Query(token) as DraroTia.Stuff;
-        if (staff == null)
+        var stuff = PlayerMgr.Instance.Player.StuffMgr.Query(token) as DraroTia.Stuff;
+        if (stuff == null)
         {
             return;
         }
-        id = staff.id;
+        id = stuff.id;
 
-        imgHead.sprite = IconMgr.GetItem(staff.stInfo.icon.ToString());
-        btnFrame.image.sprite = IconMgr.GetComFrame(staff.stInfo.rank.ToString());
+        imgHead.sprite = IconMgr.GetItem(stuff.stInfo.icon.ToString());
+        btnFrame.image.sprite = IconMgr.GetComFrame(stuff.stInfo.rank.ToString());
 
-        if (canShowCount && staff.Count > 1)
+        if (canShowCount && stuff.Count > 1)
         {
             goCount.SetActive(true);
-            txtCount.text = staff.Count.ToString();
+            txtCount.text = stuff.Count.ToString();
         }
         else
         {
             goCount.SetActive(false);
         }
-        if (canShowStars && staff.Level > 0)
+        if (canShowStars && stuff.Level > 0)
         {
             goEnhance.SetActive(true);
-            txtLevel.text = staff.Level.ToString();
+            txtLevel.text = stuff.Level.ToString();
         }
         else
         {
             goEnhance.SetActive(false);
         }
 
-        if (goRank != null && canShowRank && staff.stInfo.level_id > 0)
+        if (goRank != null && canShowRank && stuff.stInfo.level_id > 0)
         {
             goRank.SetActive(true);
-            txtRank.text = string.Format(LanguageMgr.Instance.GetText("todo", "{0}阶"), staff.stInfo.level_id);
+            txtRank.text = string.Format(LanguageMgr.Instance.GetText("todo", "{0}阶"), stuff.stInfo.level_id);
         }
         else if ((object)goRank != null)
         {
@@ -180,13 +180,13 @@ public class StuffItemCtrl : MonoBehaviour
 
     void ShowInfo_Tmp(int count)
     {
-        var staff = Game.Config.ConfigMgr.Instance.GetItemInfo(id);
-        if (staff == null)
+        var itemInfo = Game.Config.ConfigMgr.Instance.GetItemInfo(id);
+        if (itemInfo == null)
         {
             throw new Exception(string.Format(LanguageMgr.Instance.GetText("STUFFITEMCTRL_147", "找不到物品配置信息{0}"), id));
         }
-        imgHead.sprite = IconMgr.GetItem(staff.icon.ToString());
-        btnFrame.image.sprite = IconMgr.GetComFrame(staff.rank.ToString());
+        imgHead.sprite = IconMgr.GetItem(itemInfo.icon.ToString());
+        btnFrame.image.sprite = IconMgr.GetComFrame(itemInfo.rank.ToString());
 
         if (count > 1)
         {
@@ -201,10 +201,10 @@ public class StuffItemCtrl : MonoBehaviour
         goEnhance.SetActive(level > 0);
         txtLevel.text = level.ToString();
 
-        if (goRank != null && canShowRank && staff.level_id > 0)
+        if (goRank != null && canShowRank && itemInfo.level_id > 0)
         {
             goRank.SetActive(true);
-            txtRank.text = string.Format(LanguageMgr.Instance.GetText("todo", "{0}阶"), staff.level_id);
+            txtRank.text = string.Format(LanguageMgr.Instance.GetText("todo", "{0}阶"), itemInfo.level_id);
         }
         else if ((object)goRank != null)
         {

@@ -130,10 +130,10 @@ public class TentItemCtrl : MonoBehaviour{
             DlgHelper.ChangeColor(btnUpgrade.GetComponentInChildren<Text>(), "FFF773");
             txtLimitTip.gameObject.SetActive(false);
             txtCostNum.text = nextInfo.require_num.ToString();
-            string isEnoughMsg = CostMgr.Instance.Check(PlayerMgr.Instance.Player, nextInfo.require_type, nextInfo.require_num);
+            string shortfallMsg = CostMgr.Instance.Check(PlayerMgr.Instance.Player, nextInfo.require_type, nextInfo.require_num);
             // An empty message from CostMgr means the player can afford it; otherwise the cost
             // shows red.
-            if (string.IsNullOrEmpty(isEnoughMsg)) {
+            if (string.IsNullOrEmpty(shortfallMsg)) {
                 DlgHelper.ChangeColor(txtCostNum, "ffffff");
             } else {
                 DlgHelper.ChangeColor(txtCostNum, "ff696b");

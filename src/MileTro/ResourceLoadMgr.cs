@@ -232,11 +232,11 @@ namespace MileTro
             {
                 docs.Add(new ResourceUsageInfo(kvp.Value));
             }
-            docs.Sort(new Comparer0());
+            docs.Sort(new RefCountDescendingComparer());
             return docs;
         }
 
-        public class Comparer0 : IComparer<ResourceUsageInfo>
+        public class RefCountDescendingComparer : IComparer<ResourceUsageInfo>
         {
             public int Compare(ResourceUsageInfo tx, ResourceUsageInfo ty)
             {

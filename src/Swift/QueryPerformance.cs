@@ -40,7 +40,7 @@ namespace Swift
             stopwatch.Stop();
         }
 
-        public double TasteTime
+        public double ElapsedMilliseconds
         {
             get
             {

@@ -1,7 +1,7 @@
 /*
- * The timer of one TimeProfiler entry: Start restarts it from zero, TasteTime is the time in
- * milliseconds since then (also while it still runs), Stop halts it. QueryPerformance does exactly
- * this.
+ * The timer of one TimeProfiler entry: Start restarts it from zero, ElapsedMilliseconds is the
+ * time in milliseconds since then (also while it still runs), Stop halts it. QueryPerformance does
+ * exactly this.
  */
 namespace Swift
 {

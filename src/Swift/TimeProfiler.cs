@@ -46,12 +46,12 @@ namespace Swift
             // Throws KeyNotFoundException if no BeginProfile with this name ran while profiling
             // was active, for example when the flag was switched on between the two calls.
             var pd = tMap[name];
-            float tasteTime = (float)pd.timer.TasteTime;
+            float elapsedMilliseconds = (float)pd.timer.ElapsedMilliseconds;
             pd.timer.Stop();
-            pd.time += tasteTime;
+            pd.time += elapsedMilliseconds;
             pd.count += 1;
-            if (tasteTime > pd.worstTime)
-                pd.worstTime = (float)tasteTime;
+            if (elapsedMilliseconds > pd.worstTime)
+                pd.worstTime = (float)elapsedMilliseconds;
             tMap[name] = pd;
         }
         public static string LogProfileResult(string fileName)

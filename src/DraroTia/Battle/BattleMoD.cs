@@ -29,13 +29,13 @@ namespace DraroTia.Battle
             sb.Append(title);
 
             Dbase db;
-            string temp = ConfigHelper.GetReportModTemplate((int)ReportType.Neili);
+            string template = ConfigHelper.GetReportModTemplate((int)ReportType.Neili);
 
             for (int i = 0; i < lst.Count; i++)
             {
                 db = lst[i];
                 var name = ConfigHelper.GetHeroName(db.QueryInt("id"), db.QueryBoolean("isnpc"));
-                sb.Append(string.Format(temp, name, db.QueryFloat("ratio"), db.QueryInt("dmg")));
+                sb.Append(string.Format(template, name, db.QueryFloat("ratio"), db.QueryInt("dmg")));
             }
 
             return sb.ToString();
@@ -89,8 +89,8 @@ namespace DraroTia.Battle
         {
             int type = db.QueryInt("type");
             int camp = db.QueryInt("camp");
-            string temp = ConfigHelper.GetReportModTemplate(type, camp == actioncamp ? 1 : 2);
-            if (string.IsNullOrEmpty(temp)) { return string.Empty; }
+            string template = ConfigHelper.GetReportModTemplate(type, camp == actioncamp ? 1 : 2);
+            if (string.IsNullOrEmpty(template)) { return string.Empty; }
 
             //英雄名
             string name = string.Empty;
@@ -107,30 +107,30 @@ namespace DraroTia.Battle
 
             switch ((ReportType)type)
             {
-                case ReportType.Attack: { return string.Format(temp, name); }
+                case ReportType.Attack: { return string.Format(template, name); }
                 case ReportType.Skill:
                     {
                         //技能
                         int skillid = db.QueryInt("skill");
                         int sindex = db.QueryInt("sindex");
                         var skillname = ConfigHelper.GetColorfulSkillName(skillid);
-                        string colo = string.Empty;
+                        string combo = string.Empty;
                         switch (sindex)
                         {
                             case 1: break;
-                            case 2: colo = LanguageMgr.Instance.GetText("BATTLEMOD_117", "<color=#ffff00>二连击！！</color>"); break;
-                            case 3: colo = LanguageMgr.Instance.GetText("BATTLEMOD_120", "<color=#ff0000>三连击！！！</color>"); break;
+                            case 2: combo = LanguageMgr.Instance.GetText("BATTLEMOD_117", "<color=#ffff00>二连击！！</color>"); break;
+                            case 3: combo = LanguageMgr.Instance.GetText("BATTLEMOD_120", "<color=#ff0000>三连击！！！</color>"); break;
                             default: break;
                         }
-                        return string.Format(colo + temp, name, skillname);
+                        return string.Format(combo + template, name, skillname);
                     }
-                case ReportType.Buff: { int bid = db.QueryInt("buff"); var buff = ConfigMgr.Instance.GetBuffInfo(bid); return string.Format(temp, buff.name); }
-                case ReportType.Damage: { int dmg = db.QueryInt("dmg"); return string.Format(temp, dmg); }
-                case ReportType.Heal: { int heal = db.QueryInt("heal"); return string.Format(temp, heal); }
+                case ReportType.Buff: { int bid = db.QueryInt("buff"); var buff = ConfigMgr.Instance.GetBuffInfo(bid); return string.Format(template, buff.name); }
+                case ReportType.Damage: { int dmg = db.QueryInt("dmg"); return string.Format(template, dmg); }
+                case ReportType.Heal: { int heal = db.QueryInt("heal"); return string.Format(template, heal); }
                 case ReportType.Energy:
                     {
                         int auto = db.QueryInt("auto");
-                        if (auto == 0) { int d = db.QueryInt("delta"); return string.Format(temp, d); }//自然恢复不报
+                        if (auto == 0) { int d = db.QueryInt("delta"); return string.Format(template, d); }//自然恢复不报
                         break;
                     }
                 default: break;

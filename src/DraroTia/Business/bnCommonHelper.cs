@@ -723,20 +723,20 @@ namespace DraroTia.Business
 
         public static int GetCourseReward(PlayerData player, CourseInfo cInfo)
         {
-            int veg = 0;
+            int reward = 0;
             if (cInfo.category == 7)
             {
                 Skill skill = player.SkillMgr.GetSkill_gid(cInfo.para);
                 if (skill != null)
                 {
-                    veg = ConfigHelper.GetCourseReward(cInfo.id, skill.level);
+                    reward = ConfigHelper.GetCourseReward(cInfo.id, skill.level);
                 }
             }
             else
             {
-                veg = ConfigHelper.GetCourseReward(cInfo.id, 1);
+                reward = ConfigHelper.GetCourseReward(cInfo.id, 1);
             }
-            return veg;
+            return reward;
         }
 
         public static int CalcShopRefreshPrice(PlayerData player)
@@ -799,8 +799,8 @@ namespace DraroTia.Business
         /// <returns></returns>
         public static bool CanSkillLearned(PlayerData player, int gid)
         {
-            bool fok = player.GrowProfile.GetSkillFloor(ConfigHelper.GetSkillFloor(gid)) == 1;
-            if (!fok)
+            bool floorOpen = player.GrowProfile.GetSkillFloor(ConfigHelper.GetSkillFloor(gid)) == 1;
+            if (!floorOpen)
             {
                 return false;
             }
