@@ -57,7 +57,7 @@ public class DlgHeroInfo : MonoBehaviour {
         btnSign.onClick.AddListener(OnBtnSign);
         btnTest.onClick.AddListener(OnBtnTest);
 
-        IDirtyObject.RegisterSyncRoutine(0, GetInstanceID().ToString(), OnSyncPlayerData);
+        IDirtyObject.RegisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, GetInstanceID().ToString(), OnSyncPlayerData);
         sbPropChange = new StringBuilder();
 
         RedPointMgr.Instance.Register("Hero/DlgHeroInfo", transform);
@@ -65,7 +65,7 @@ public class DlgHeroInfo : MonoBehaviour {
     }
 
     void OnDestroy() {
-        IDirtyObject.UnregisterSyncRoutine(0, GetInstanceID().ToString());
+        IDirtyObject.UnregisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, GetInstanceID().ToString());
         RedPointMgr.Instance.UnRegister("Hero/DlgHeroInfo");
         DlgStateMgr.instance.RemoveListener(0, 1, OnHeroInfoSelected);
         OnHeroInfoSelected(false);

@@ -34,14 +34,14 @@ public class LotteryCampPanel : MonoBehaviour
 
     void OnEnable()
     {
-        IDirtyObject.RegisterSyncRoutine(0, this.GetInstanceID().ToString(), OnSyncPlayerData);
+        IDirtyObject.RegisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, this.GetInstanceID().ToString(), OnSyncPlayerData);
 
         this.ShowInfo();
     }
 
     void OnDisable()
     {
-        IDirtyObject.UnregisterSyncRoutine(0, this.GetInstanceID().ToString());
+        IDirtyObject.UnregisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, this.GetInstanceID().ToString());
     }
     void OnSyncPlayerData(IDirtyObject d, Swift.Lib.Dbase db, Swift.Lib.Dbase dirtyFields)
     {

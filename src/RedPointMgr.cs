@@ -88,7 +88,7 @@ public class RedPointMgr : IRedPointMgr
         PlayerMgr.Instance.Player.StatisticProfile.AddListener("33", OnChanged_Shop);
         PlayerMgr.Instance.Player.StatisticProfile.AddListener("44", OnChanged_Shop);
 
-        IDirtyObject.RegisterSyncRoutine(0, Guid.NewGuid().ToString(), OnSyncPlayerData); // 玩家投递数据
+        IDirtyObject.RegisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, Guid.NewGuid().ToString(), OnSyncPlayerData); // 玩家投递数据
     }
 
     public void Register(string prefabName, Transform ts)

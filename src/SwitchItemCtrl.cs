@@ -27,13 +27,13 @@ public class SwitchItemCtrl : MonoBehaviour
 
     private void OnEnable()
     {
-        IDirtyObject.RegisterSyncRoutine(0, GetInstanceID().ToString(), OnSyncPlayerData);
+        IDirtyObject.RegisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, GetInstanceID().ToString(), OnSyncPlayerData);
         ShowInfo();
     }
 
     private void OnDisable()
     {
-        IDirtyObject.UnregisterSyncRoutine(0, GetInstanceID().ToString());
+        IDirtyObject.UnregisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, GetInstanceID().ToString());
     }
 
     void OnSyncPlayerData(IDirtyObject d, Dbase db, Dbase dirtyFields)

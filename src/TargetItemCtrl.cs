@@ -77,14 +77,14 @@ public class TargetItemCtrl : MonoBehaviour
 
         // The key is this instance's id, so several panels can each register, and OnDestroy must
         // unregister with the same key.
-        IDirtyObject.RegisterSyncRoutine(0, this.GetInstanceID().ToString(), OnSyncPlayerData);
+        IDirtyObject.RegisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, this.GetInstanceID().ToString(), OnSyncPlayerData);
 
         RedPointMgr.Instance.Register("TargetBrief", transform);
     }
 
     private void OnDestroy()
     {
-        IDirtyObject.UnregisterSyncRoutine(0, this.GetInstanceID().ToString());
+        IDirtyObject.UnregisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, this.GetInstanceID().ToString());
         PlayerMgr.Instance.Player.GrowProfile.RemoveListener("eplist", OnExpectChanged);
         PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("45", OnExpectChanged);
         PlayerMgr.Instance.Player.StatisticProfile.RemoveListener("35", OnExpectChanged);
