@@ -123,14 +123,14 @@ public class AsynLoginRequest
 		LSIp = lsIp;
 		LSPort = lsPort;
 		NickName = nickname;
-		CurState = 0;
-		LoginResult = 1;
+		CurState = WAIT_STARTUP;
+		LoginResult = PROCESSING;
 		Callback = callback;
 	}
 
 	private void EndRequestWhenFail(int errType, string errDesc, Dbase response)
 	{
-		MessageDispatcher.UnregisterCallback(1005, OnBeKicked);
+		MessageDispatcher.UnregisterCallback(NetStatus.AccountOwnerReconnect, OnBeKicked);
 
 		if (CurClient != null)
 		{
@@ -139,7 +139,7 @@ public class AsynLoginRequest
 			CurClient = null;
 		}
 
-		LoginResult = 2;
+		LoginResult = FAILED;
 		CurErrType = errType;
 		CurErrDesc = errDesc;
 		CurErrResponse = response;
@@ -156,10 +156,10 @@ public class AsynLoginRequest
 
 	private void EndRequestWhenSucc()
 	{
-		MessageDispatcher.UnregisterCallback(1005, OnBeKicked);
+		MessageDispatcher.UnregisterCallback(NetStatus.AccountOwnerReconnect, OnBeKicked);
 
 		CurClient.OnConectionLost -= _OnConnectionLost;
-		LoginResult = 3;
+		LoginResult = SUCC;
 		CurErrDesc = string.Empty;
 		CurErrResponse = null;
 
@@ -176,15 +176,15 @@ public class AsynLoginRequest
 	{
 		CurClient = new RpcClient();
 		CurClient.OnConectionLost += _OnConnectionLost;
-		MessageDispatcher.RegisterCallback(1005, OnBeKicked);
-		CurState = 1;
+		MessageDispatcher.RegisterCallback(NetStatus.AccountOwnerReconnect, OnBeKicked);
+		CurState = WAIT_CONNECT_LS;
 		CurClient.TryToConnect(LSIp, LSPort, delegate(bool succ, RpcConnection conn, string errDesc)
 		{
-			if (CurState != 1)
+			if (CurState != WAIT_CONNECT_LS)
 			{
 				return;
 			}
-			if (LoginResult != 1)
+			if (LoginResult != PROCESSING)
 			{
 				return;
 			}
@@ -194,7 +194,7 @@ public class AsynLoginRequest
 			}
 			else
 			{
-				EndRequestWhenFail(2, "Login Fail", null);
+				EndRequestWhenFail(ErrorCode.NetException, "Login Fail", null);
 			}
 		});
 	}
@@ -212,7 +212,7 @@ public class AsynLoginRequest
 		dbase.Add("ltoken", Player.Instance.LTToken);
 		dbase.Add("client", Game.Statistics.MibelorSDKHelper.GetSDKInfo());
 
-		CurState = 3;
+		CurState = WAIT_LOGIN_LS_RESULT;
 
 		LogManager.Instance.Debug("start login loginserver...");
 		NetworkBehaviour.Instance.SendAsyn(this.CurClient, 1000, dbase, ReplyLoginLS, LoginTimeDelay * 1000);
@@ -222,11 +222,11 @@ public class AsynLoginRequest
 
 	private void ReplyLoginLS(Dbase response)
 	{
-		if (CurState != 3)
+		if (CurState != WAIT_LOGIN_LS_RESULT)
 		{
 			return;
 		}
-		if (LoginResult != 1)
+		if (LoginResult != PROCESSING)
 		{
 			return;
 		}
@@ -249,7 +249,7 @@ public class AsynLoginRequest
 		CurClient.Dispose();
 		CurClient = new RpcClient();
 		CurClient.OnConectionLost += _OnConnectionLost;
-		CurState = 4;
+		CurState = WAIT_CONNECT_GS;
 		LogManager.Instance.Debug("start connect game server {0}:{1}", new object[2]
 		{
 			ip,
@@ -258,11 +258,11 @@ public class AsynLoginRequest
 
 		CurClient.TryToConnect(ip, port, delegate(bool succ, RpcConnection conn, string errDesc)
 		{
-			if (CurState != 4)
+			if (CurState != WAIT_CONNECT_GS)
 			{
 				return;
 			}
-			if (LoginResult != 1)
+			if (LoginResult != PROCESSING)
 			{
 				return;
 			}
@@ -273,7 +273,7 @@ public class AsynLoginRequest
 			}
 			else
 			{
-				EndRequestWhenFail(2, "连接GS失败", null);
+				EndRequestWhenFail(ErrorCode.NetException, "连接GS失败", null);
 			}
 		});
 	}
@@ -292,18 +292,18 @@ public class AsynLoginRequest
 		dbase.Add("name", NickName);
 		dbase.Add("client", Game.Statistics.MibelorSDKHelper.GetSDKInfo());
 		dbase.Add("wlw", Dbwallow);
-		CurState = 5;
+		CurState = WAIT_LOGIN_GS_RESULT;
 		LogManager.Instance.Debug("start login game server {0}:{1}", new object[0]);
 		NetworkBehaviour.Instance.SendAsyn(CurClient, 1002, dbase, ReplyLoginGs, LoginTimeDelay * 1000);
 	}
 
 	private void ReplyLoginGs(Dbase response)
 	{
-		if (CurState != 5)
+		if (CurState != WAIT_LOGIN_GS_RESULT)
 		{
 			return;
 		}
-		if (LoginResult != 1)
+		if (LoginResult != PROCESSING)
 		{
 			return;
 		}
@@ -325,7 +325,7 @@ public class AsynLoginRequest
 
 	private void _OnConnectionLost()
 	{
-		EndRequestWhenFail(2, "连接丢失", null);
+		EndRequestWhenFail(ErrorCode.NetException, "连接丢失", null);
 	}
 
 	private void OnBeKicked(ushort msgId, Dbase args)

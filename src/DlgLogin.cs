@@ -163,7 +163,7 @@ public class DlgLogin : MonoBehaviour
             return;
         }
         int loginResult = loginReq.LoginResult;
-        if (loginResult == 2)
+        if (loginResult == AsynLoginRequest.FAILED)
         {
             loginReq = null;
             SingleInstance<MsgBoxMgr>.Instance.ShowTipMessage(req.CurErrDesc);

@@ -106,7 +106,7 @@ namespace MileTro
 
 		public AsynReLoginRequest(string account, string ticket, string lsIp, int lsPort, string guid, EndAsynReLoginRequest callback)
 		{
-			CurState = 0;
+			CurState = WAIT_STARTUP;
 			Account = account;
 			LSIp = lsIp;
 			LSPort = lsPort;
@@ -122,7 +122,7 @@ namespace MileTro
 			Global.DeleteRealTimer(ref reLoginTimerId);
 			CurClient.OnConectionLost -= _OnConnectionLost;
 			CurClient.Dispose();
-			LoginResult = 2;
+			LoginResult = FAILED;
 			CurErrType = errType;
 			CurErrDesc = errDesc;
 			Swift.SingleInstance<MsgBoxMgr>.Instance.ShowTipMessage("重连失败," + errDesc);
@@ -139,7 +139,7 @@ namespace MileTro
 			MessageDispatcher.UnregisterCallback(1009, OnSyncDataSuccess);
 			Global.DeleteRealTimer(ref reLoginTimerId);
 			CurClient.OnConectionLost -= _OnConnectionLost;
-			LoginResult = 3;
+			LoginResult = SUCCESSFULLY;
 			CurErrType = 0;
 			CurErrDesc = string.Empty;
 			if (Callback != null)
@@ -150,29 +150,29 @@ namespace MileTro
 
 		public void Start()
 		{
-			if (CurState != 0)
+			if (CurState != WAIT_STARTUP)
 			{
 				return;
 			}
 			reLoginTimerId = Global.SetRealTimer("ReloginTimer", ReLoginTimeDelay * 1000, delegate (object state)
 			{
-				if (LoginResult == 1)
+				if (LoginResult == PROCESSING)
 				{
-					EndRequestWhenFail(1, "重连超时");
+					EndRequestWhenFail(ErrorCode.Timeout, "重连超时");
 				}
 			});
 			CurClient = new RpcClient();
 			CurClient.OnConectionLost += _OnConnectionLost;
-			CurState = 1;
-			LoginResult = 1;
+			CurState = WAIT_CONNECT_LS;
+			LoginResult = PROCESSING;
 			LogManager.Instance.Debug("start reconnect login server {0}:{1}", LSIp, LSPort);
 			CurClient.TryToConnect(LSIp, LSPort, delegate(bool succ, RpcConnection conn, string errDesc)
 			{
-				if (CurState != 1)
+				if (CurState != WAIT_CONNECT_LS)
 				{
 					return;
 				}
-				if (LoginResult != 1)
+				if (LoginResult != PROCESSING)
 				{
 					return;
 				}
@@ -182,7 +182,7 @@ namespace MileTro
 				}
 				else
 				{
-					EndRequestWhenFail(2, "无法连接到服务器，请检查网络状况");
+					EndRequestWhenFail(ErrorCode.NetException, "无法连接到服务器，请检查网络状况");
 				}
 			});
 		}
@@ -202,18 +202,18 @@ namespace MileTro
 
 			dbase.Add("ltoken", Player.Instance.LTToken);
 
-			CurState = 2;
+			CurState = WAIT_LOGIN_LS_RESULT;
 			LogManager.Instance.Debug("start relogin login server");
 			NetworkBehaviour.Instance.SendAsyn(CurClient, 1001, dbase, ReplyReconnectLS, 4000);
 		}
 
 		private void ReplyReconnectLS(Dbase response)
 		{
-			if (CurState != 2)
+			if (CurState != WAIT_LOGIN_LS_RESULT)
 			{
 				return;
 			}
-			if (LoginResult != 1)
+			if (LoginResult != PROCESSING)
 			{
 				return;
 			}
@@ -236,15 +236,15 @@ namespace MileTro
 			CurClient.Dispose();
 			CurClient = new RpcClient();
 			CurClient.OnConectionLost += _OnConnectionLost;
-			CurState = 3;
+			CurState = WAIT_CONNECT_GS;
 			LogManager.Instance.Debug("start reconnect game server {0}:{1}", ip, port);
 			CurClient.TryToConnect(ip, port, delegate(bool succ, RpcConnection conn, string errDesc)
 			{
-				if (CurState != 3)
+				if (CurState != WAIT_CONNECT_GS)
 				{
 					return;
 				}
-				if (LoginResult != 1)
+				if (LoginResult != PROCESSING)
 				{
 					return;
 				}
@@ -255,7 +255,7 @@ namespace MileTro
 				}
 				else
 				{
-					EndRequestWhenFail(2, "无法连接到服务器，请检查网络状况");
+					EndRequestWhenFail(ErrorCode.NetException, "无法连接到服务器，请检查网络状况");
 				}
 			});
 		}
@@ -275,18 +275,18 @@ namespace MileTro
 			dbase.Add("custody", Custody);
 			dbase.Add("client", Game.Statistics.MibelorSDKHelper.GetSDKInfo());
 			dbase.Add("wlw", Dbwallow);
-			CurState = 4;
+			CurState = WAIT_LOGIN_GS_RESULT;
 			LogManager.Instance.Debug("start relogin game server");
 			NetworkBehaviour.Instance.SendAsyn(CurClient, 1003, dbase, ReplyReconnectGs, ReLoginTimeDelay * 1000);
 		}
 
 		private void ReplyReconnectGs(Dbase response)
 		{
-			if (CurState != 4)
+			if (CurState != WAIT_LOGIN_GS_RESULT)
 			{
 				return;
 			}
-			if (LoginResult != 1)
+			if (LoginResult != PROCESSING)
 			{
 				return;
 			}
@@ -300,21 +300,21 @@ namespace MileTro
 			CommonLayer.SetServerTimeInfo(response.QueryLong("serTime"), response.QueryLong("timeZone"));
 			PlayerMgr.Instance.ReBuildPlayerData(response);
 			Guid = response.QueryString("guid");
-			CurState = 5;
+			CurState = WAIT_SYNC_DATA_SUCCESS;
 		}
 
 		private void _OnConnectionLost()
 		{
-			EndRequestWhenFail(2, "网络异常断开，请检查网络状况");
+			EndRequestWhenFail(ErrorCode.NetException, "网络异常断开，请检查网络状况");
 		}
 
 		private void OnSyncDataSuccess(ushort msgId, Dbase args)
 		{
-			if (CurState != 5)
+			if (CurState != WAIT_SYNC_DATA_SUCCESS)
 			{
 				return;
 			}
-			if (LoginResult != 1)
+			if (LoginResult != PROCESSING)
 			{
 				return;
 			}
