@@ -115,7 +115,7 @@ public class DlgMgr
         GameObject prefab = Resources.Load<GameObject>(path + name);
         if (null == prefab)
             return null;
-        GameObject go = (GameObject)GameObject.Instantiate(prefab);
+        GameObject go = GameObject.Instantiate(prefab);
         go.name = name;
         go.SetActive(true);
         Normalize(go, parent);

@@ -7,8 +7,7 @@ public class Newton_JsonHelper
     {
         try
         {
-            JObject jo = JObject.Parse(str);
-            return jo;
+            return JObject.Parse(str);
         }
         catch
         {

@@ -106,9 +106,7 @@ public class NoticeHelper
         LogFileName = id.ToString();
 
         LogFileName = string.Format("/{0}.txt", LogFileName);
-        string logFilePath = LogFileDir + LogFileName;
-
-        return logFilePath;
+        return LogFileDir + LogFileName;
     }
 
     /// <summary>
@@ -169,8 +167,7 @@ public class NoticeHelper
     {
         try
         {
-            string dat = File.ReadAllText(path);
-            return dat;
+            return File.ReadAllText(path);
         }
         catch (System.Exception)
         {

@@ -19,8 +19,6 @@ public class RedPointChecker309 : RedPointChecker
 
         List<int> typelist = EquipSubtypeDefine.GetAllTypes();
 
-        bool ret = bnCommonHelper.CheckCanCompose(PlayerMgr.Instance.Player, typelist, 100, true);
-
-        return ret;
+        return bnCommonHelper.CheckCanCompose(PlayerMgr.Instance.Player, typelist, 100, true);
     }
 }

@@ -91,8 +91,7 @@ public class ShareScreenShotUtil : MonoBehaviour
     }
     private Texture2D GenShotTexture()
     {
-        var shotTexTure = ScreenCapture.CaptureScreenshotAsTexture();
-        return shotTexTure;
+        return ScreenCapture.CaptureScreenshotAsTexture();
     }
 
     private Texture2D GeneQRCode() //二维码方法1

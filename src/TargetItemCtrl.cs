@@ -278,7 +278,7 @@ public class TargetItemCtrl : MonoBehaviour
             return;
         }
 
-        TipDlg rTip = ((GameObject)DlgMgr.Instance.ShowDlg("TipDlg")).GetComponent<TipDlg>();
+        TipDlg rTip = DlgMgr.Instance.ShowDlg("TipDlg").GetComponent<TipDlg>();
         string name = rTargetInfo.name;
         string desc = string.Format(LanguageMgr.Instance.GetText("TargetBrief_2", ""), name);
         rTip.SetData(name, desc, btnTargetItem.transform, 1);

@@ -220,7 +220,7 @@ public class TrialDlg : MonoBehaviour
                 continue;
             BonusCtrl ctrl = goItem.GetComponent<BonusCtrl>();
 
-            var dbReward = BonusUtil.BuildBonus((int)configReward.reward_type, configReward.reward_count, configReward.reward_result_id);
+            var dbReward = BonusUtil.BuildBonus(configReward.reward_type, configReward.reward_count, configReward.reward_result_id);
             
             ctrl.SetData(dbReward);
         }

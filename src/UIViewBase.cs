@@ -107,8 +107,7 @@ public class UIViewBase : MonoBehaviour
     {
         // Unlike the name-based overload, this always adds a new component, even when one of type
         // T is already present.
-        T t = go.AddComponent<T>();
-        return t;
+        return go.AddComponent<T>();
     }
 
     public GameObject SwapChild(string name)

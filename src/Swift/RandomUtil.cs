@@ -76,8 +76,7 @@ namespace Swift
                 }
 
                 int result = RandomSelect();
-                int random = result % count;
-                return random;
+                return result % count;
             }
             // 如果start和end相等，返回start
             /// <summary>
@@ -103,8 +102,7 @@ namespace Swift
                     sta = end;
                     end2 = start;
                 }
-                int value = sta + Random(end2 - sta);
-                return value;
+                return sta + Random(end2 - sta);
             }
 
             public int RandomArr(int[] arr, int totalWeight = -1)
@@ -177,7 +175,7 @@ namespace Swift
                 int idx2 = 0;
                 foreach (T key in keyList)
                 {
-                    K k = (K)fromMap[key];
+                    K k = fromMap[key];
                     keys[idx2] = key;
                     // Only int, short, byte and char values become weights. Any other value type
                     // gets weight 0, so a map of such values returns default(T).

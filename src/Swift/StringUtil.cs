@@ -374,8 +374,7 @@ namespace Swift
             {
                 charMsg[i] = '*';
             }
-            string msgStr = new string(charMsg);
-            return msgStr;
+            return new string(charMsg);
         }
         //获取检测值,n是要生成的随机数的位数
         public static int GetCheckKey(int n)

@@ -51,7 +51,7 @@ namespace Swift
             pd.time += elapsedMilliseconds;
             pd.count += 1;
             if (elapsedMilliseconds > pd.worstTime)
-                pd.worstTime = (float)elapsedMilliseconds;
+                pd.worstTime = elapsedMilliseconds;
             tMap[name] = pd;
         }
         public static string LogProfileResult(string fileName)

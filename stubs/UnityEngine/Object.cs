@@ -74,8 +74,7 @@ namespace UnityEngine
         /// <summary>Copy for assets that are not part of a hierarchy (textures and the like).</summary>
         internal virtual Object CloneAsset()
         {
-            Object copy = (Object)MemberwiseClone();
-            return copy;
+            return (Object)MemberwiseClone();
         }
 
         public static Object Instantiate(Object original)

@@ -241,8 +241,7 @@ public class SkillFactory {
             {
                 constructorInfo = this.constructors[key];
             }
-            T t = constructorInfo.Invoke(new object[]{sid}) as T;
-            return t;
+            return constructorInfo.Invoke(new object[]{sid}) as T;
         }
 
         public BattleSkill CreateSkill(int classID, int sid)
@@ -271,8 +270,7 @@ public class SkillFactory {
             {
                 constructorInfo = this.constructors[key];
             }
-            var t = constructorInfo.Invoke(new object[] { sid }) as BattleSkill;
-            return t;
+            return constructorInfo.Invoke(new object[] { sid }) as BattleSkill;
         }
 
 	}

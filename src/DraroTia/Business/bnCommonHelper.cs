@@ -963,9 +963,7 @@ namespace DraroTia.Business
                 return null;
             }
             int nextlvl = list[list.IndexOf(lvl) + 1];
-            StageInfo sinfo = ConfigMgr.Instance.GetStageInfo(nextlvl);
-
-            return sinfo;
+            return ConfigMgr.Instance.GetStageInfo(nextlvl);
         }
         public static bool IsAFKBonus(int bonusType)
         {
