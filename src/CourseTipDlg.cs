@@ -69,7 +69,7 @@ public class CourseTipDlg : MonoBehaviour
         GameObject go1 = GameObjectUtil.CreateItem(this.goItem, this.tfList);
         if (go1 != null)
         {
-            go1.GetComponent<Text>().text = string.Format("{0} <color=red>+{1}</color>", BonusType.GetBonusName(100) ,course.add_fatigue);
+            go1.GetComponent<Text>().text = string.Format("{0} <color=red>+{1}</color>", BonusType.GetBonusName(BonusType.Fatigue) ,course.add_fatigue);
         }
     }
 }

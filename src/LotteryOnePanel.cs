@@ -41,7 +41,7 @@ public class LotteryOnePanel : MonoBehaviour
         var num = bonusDb.QueryInt("num");
         var para = bonusDb.QueryInt("para");
         var highlight = false;
-        if (type == 21)
+        if (type == BonusType.Hero)
         {
             var heroInfo = ConfigMgr.Instance.GetHeroInfo(para);
             highlight = heroInfo != null && heroInfo.rank == 5;

@@ -49,7 +49,7 @@ public class LotteryTenPanel : MonoBehaviour
             var num = bonusDb.QueryInt("num");
             var para = bonusDb.QueryInt("para");
             var highlight = false;
-            if (btype == 21)
+            if (btype == BonusType.Hero)
             {
                 var heroInfo = ConfigMgr.Instance.GetHeroInfo(para);
                 highlight = heroInfo != null && heroInfo.rank == 5;

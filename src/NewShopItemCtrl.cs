@@ -75,7 +75,7 @@ public class NewShopItemCtrl : MonoBehaviour
         itemTxt.text = BonusType.GetBonusName(type);
 
         // 带品质色
-        if (type == 22)
+        if (type == BonusType.Item)
         {
             int itemId = para;
             ItemInfo iInfo = ConfigMgr.Instance.GetItemInfo(itemId);

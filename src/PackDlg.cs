@@ -260,7 +260,7 @@ public class PackDlg : MonoBehaviour
             for (int i = 0; i < lst.Count; i++)
             {
                 int type = lst[i].QueryInt("type");
-                if (type == 22)
+                if (type == BonusType.Item)
                 {
                     isExcess = true;
                     break;

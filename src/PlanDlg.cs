@@ -357,7 +357,7 @@ public class PlanDlg : MonoBehaviour
             {
                 reward = rewards[i];
                 num = reward.reward_count;
-                if (reward.reward_type == 24)
+                if (reward.reward_type == BonusType.SkillExp)
                 {
                     num += PlayerMgr.Instance.Player.Profile.SkillExpAdd;
                 }
@@ -373,7 +373,7 @@ public class PlanDlg : MonoBehaviour
             GameObject go = GameObjectUtil.CreateItem(goPropItem, tfPropList);
             if (go != null)
             {
-                go.GetComponent<Text>().text = string.Format("{0} <color=red>+{1}</color>", BonusType.GetBonusName(100), ci.add_fatigue);
+                go.GetComponent<Text>().text = string.Format("{0} <color=red>+{1}</color>", BonusType.GetBonusName(BonusType.Fatigue), ci.add_fatigue);
             }
         }
     }

@@ -80,7 +80,7 @@ public class PlanEndTipDlg : MonoBehaviour
             {
                 rewardType = summaryRewards[j].reward_type;
                 int num = summaryRewards[j].reward_count;
-                if (rewardType == 24)
+                if (rewardType == BonusType.SkillExp)
                 {//技能经验值加成
                     num += PlayerMgr.Instance.Player.Profile.SkillExpAdd;
                 }
@@ -94,7 +94,7 @@ public class PlanEndTipDlg : MonoBehaviour
                 }
             }
         }
-        dict.Add(100, cfatigue);//添加体力消耗
+        dict.Add(BonusType.Fatigue, cfatigue);//添加体力消耗
         GameObjectUtil.ClearChildren(tfPropList);
         foreach (var each in dict)
         {
@@ -131,7 +131,7 @@ public class PlanEndTipDlg : MonoBehaviour
         if (go != null)
         {
             string format = string.Empty;
-            if (rewardType == 100)
+            if (rewardType == BonusType.Fatigue)
                 format = "{0} <color=red>+{1}</color>";
             else
                 format = "{0} <color=#cefbde>+{1}</color>";

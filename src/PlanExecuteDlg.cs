@@ -121,7 +121,7 @@ public class PlanExecuteDlg : UnityEngine.MonoBehaviour {
                 rewardInfo = rewardList[i];
                 int num = rewardInfo.reward_count;
                 UnityEngine.GameObject gameObject;
-                if (rewardInfo.reward_type == 24) {
+                if (rewardInfo.reward_type == BonusType.SkillExp) {
                     num += PlayerMgr.Instance.Player.Profile.SkillExpAdd;
                 }
                 gameObject = GameObjectUtil.CreateItem(this.goPropItem, this.tfPropList);
@@ -133,7 +133,7 @@ public class PlanExecuteDlg : UnityEngine.MonoBehaviour {
         if (cInfo.add_fatigue > 0) {
             UnityEngine.GameObject gameObject = GameObjectUtil.CreateItem(this.goPropItem, this.tfPropList);
             if (gameObject != null) {
-                gameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("{0} <color=red>+{1}</color>", BonusType.GetBonusName(100), cInfo.add_fatigue);
+                gameObject.GetComponent<UnityEngine.UI.Text>().text = string.Format("{0} <color=red>+{1}</color>", BonusType.GetBonusName(BonusType.Fatigue), cInfo.add_fatigue);
             }
         }
     }

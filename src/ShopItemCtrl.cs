@@ -85,7 +85,7 @@ public class ShopItemCtrl : MonoBehaviour
         }
 
         int bonusType = data.Item.QueryInt("type");
-        if (bonusType == 22)
+        if (bonusType == BonusType.Item)
         {
             int itemId = data.Item.QueryInt("para");
             ItemInfo itemInfo = ConfigMgr.Instance.GetItemInfo(itemId);

@@ -66,11 +66,11 @@ public class SummaryDlg : MonoBehaviour
             for (int i = 0; i < rewards.Count; i++)
             {
                 bonusType = rewards[i].QueryInt("type");
-                if (bonusType == 31)
+                if (bonusType == BonusType.AFK_Money)
                 {
                     s = string.Format("银币收益提升 <color=#43965e>{0}/分</color>\n", rewards[i].QueryInt("num") / 10000.0f) + s;
                 }
-                else if (bonusType == 32)
+                else if (bonusType == BonusType.AFK_Gem)
                 {
                     s += string.Format("金币收益提升 <color=#43965e>{0}/分</color>", rewards[i].QueryInt("num") / 10000.0f);
                 }
@@ -82,7 +82,7 @@ public class SummaryDlg : MonoBehaviour
             for (int i = 0; i < rewards.Count; i++)
             {
                 bonusType = rewards[i].QueryInt("type");
-                if (bonusType == 33)
+                if (bonusType == BonusType.AFK_DisbandCoin)
                 {
                     s = string.Format("声望收益提升 <color=#43965e>{0}/分</color>", rewards[i].QueryInt("num") / 10000.0f);
                     break;

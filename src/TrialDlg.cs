@@ -318,7 +318,7 @@ public class TrialDlg : MonoBehaviour
         for (int i = 0; i < rewards.Count; i++)
         {
             type = rewards[i].QueryInt("type");
-            if(type == 34)
+            if(type == BonusType.AFK_GongfaPoint)
             {
                 MsgBoxMgr.Instance.ShowTipMessage(string.Format(LanguageMgr.Instance.GetText("TRIALDLG_246", "心法点收益提升{0}/分"),rewards[i].QueryInt("num")/10000f));
                 break;

@@ -67,7 +67,7 @@ public class WinPanel : MonoBehaviour
                 var go = GameObjectUtil.CreateItem(this.bonusPrefab, this.bonusContent);
                 var bc = go.GetComponent<BonusCtrl>();
                 bc.SetData(type, num, para, string.Empty, HeroItemState.Normal);
-                if(type == 21)
+                if(type == BonusType.Hero)
                 {
                     heroLst.Add(b);
                 }
