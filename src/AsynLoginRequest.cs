@@ -2,6 +2,7 @@ using ProjectS;
 using ProjectS.Game;
 using Swift;
 using Swift.Lib;
+using Swift.Server;
 using System;
 using UnityEngine;
 
@@ -208,7 +209,7 @@ public class AsynLoginRequest
 		dbase.Add("deviceId", SystemInfo.deviceUniqueIdentifier);
 		dbase.Add("OS", SystemInfo.operatingSystem);
 		dbase.Add("DevModel", SystemInfo.deviceModel);
-		dbase.Add("Ver", 205);
+		dbase.Add("Ver", GlobalConst.Ver);
 		dbase.Add("ltoken", Player.Instance.LTToken);
 		dbase.Add("client", Game.Statistics.MibelorSDKHelper.GetSDKInfo());
 
@@ -231,7 +232,7 @@ public class AsynLoginRequest
 			return;
 		}
 		int errType = response.QueryInt("errType");
-		if (errType != 0)
+		if (errType != ErrType.SUCCESS)
 		{
 			string errDesc = response.QueryString("errDesc");
 			EndRequestWhenFail(errType, errDesc, response);
@@ -308,7 +309,7 @@ public class AsynLoginRequest
 			return;
 		}
 		int errType = response.QueryInt("errType");
-		if (errType != 0)
+		if (errType != ErrType.SUCCESS)
 		{
 			string errDesc = response.QueryString("errDesc");
 			EndRequestWhenFail(errType, errDesc, response);

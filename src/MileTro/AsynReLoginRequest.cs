@@ -1,6 +1,7 @@
 using ProjectS.Game;
 using Swift;
 using Swift.Lib;
+using Swift.Server;
 using System;
 using UnityEngine;
 
@@ -140,7 +141,7 @@ namespace MileTro
 			Global.DeleteRealTimer(ref reLoginTimerId);
 			CurClient.OnConectionLost -= _OnConnectionLost;
 			LoginResult = SUCCESSFULLY;
-			CurErrType = 0;
+			CurErrType = ErrType.SUCCESS;
 			CurErrDesc = string.Empty;
 			if (Callback != null)
 			{
@@ -198,7 +199,7 @@ namespace MileTro
 			{
 				dbase.Add("custody", true);
 			}
-			dbase.Add("Ver", 205);
+			dbase.Add("Ver", GlobalConst.Ver);
 
 			dbase.Add("ltoken", Player.Instance.LTToken);
 
@@ -218,7 +219,7 @@ namespace MileTro
 				return;
 			}
 			int errType = response.QueryInt("errType");
-			if (errType != 0)
+			if (errType != ErrType.SUCCESS)
 			{
 				string errDesc = response.QueryString("errDesc");
 				EndRequestWhenFail(errType, errDesc);
@@ -291,7 +292,7 @@ namespace MileTro
 				return;
 			}
 			int errType = response.QueryInt("errType");
-			if (errType != 0)
+			if (errType != ErrType.SUCCESS)
 			{
 				string errDesc = response.QueryString("errDesc");
 				EndRequestWhenFail(errType, errDesc);
