@@ -15,7 +15,7 @@ public class RedPointChecker202 : RedPointChecker
         if (!FuncActivateMgr.Instance.CheckFuncActive(2))
             return false;
 
-        Container container = PlayerMgr.Instance.Player.GetShop(1);
+        Container container = PlayerMgr.Instance.Player.GetShop((int)EmShopType.T_NORMAL_SHOP);
         foreach (Entity item in container.Values)
         {
             ShopData shop = item as ShopData;

@@ -16,7 +16,7 @@ public class RedPointChecker203 : RedPointChecker
         if (!FuncActivateMgr.Instance.CheckFuncActive(2))
             return false;
 
-        Container container = PlayerMgr.Instance.Player.GetShop(0);
+        Container container = PlayerMgr.Instance.Player.GetShop((int)EmShopType.T_BUY_GEM_SHOP);
         foreach (Entity item in container.Values)
         {
             ShopData shop = item as ShopData;

@@ -247,11 +247,11 @@ public class RedPointMgr : IRedPointMgr
 
                 if (sf.id != 7 && sf.id != 8 && sf.CanUse() == true)
                 {
-                    Perform(5, null);
+                    Perform(RedPointType.Stuff, null);
                 }
                 else if (sf.stInfo.type == 100)
                 {
-                    Perform(5, null);
+                    Perform(RedPointType.Stuff, null);
                 }
 
                 if (dirtyFields.ContainsKey("token"))

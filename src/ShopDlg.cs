@@ -29,7 +29,7 @@ public class ShopDlg : MonoBehaviour
     Toggle Tg0;
     Toggle Tg1;
     Toggle Tg2;
-    int type = 1;
+    int type = (int)EmShopType.T_NORMAL_SHOP;
     List<NewShopItemCtrl> lstItemCtrls;
     Coroutine loadCo;
 
@@ -160,7 +160,7 @@ public class ShopDlg : MonoBehaviour
     //请求商店刷新
     void OnBtnMoneyRefresh()
     {
-        if (type != 1)
+        if (type != (int)EmShopType.T_NORMAL_SHOP)
         {
             return;
         }
@@ -187,7 +187,7 @@ public class ShopDlg : MonoBehaviour
     //请求商店刷新(gem)
     void OnBtnGemRefresh()
     {
-        if (type != 0)
+        if (type != (int)EmShopType.T_BUY_GEM_SHOP)
         {
             return;
         }

@@ -89,7 +89,7 @@ public class TentDlg : MonoBehaviour{
     #region 界面跳转注册
 
     void JumpRegister() {
-        JumpMgr.Instance.Register(606, delegate () {
+        JumpMgr.Instance.Register(GlobalConst.JumpToOfflineWork, delegate () {
             OnBtnGet();
         });
     }
@@ -105,7 +105,7 @@ public class TentDlg : MonoBehaviour{
         DlgHelper.LockBtn(btnGet);
 
         //AFK收益
-        SystemUnlockMgr.Instance.RegisterFunc(606, OnAFKUnlock);
+        SystemUnlockMgr.Instance.RegisterFunc((int)eArtifactLevelMarkType.OfflineWork, OnAFKUnlock);
         //全维仙铺
         SystemUnlockMgr.Instance.RegisterFunc(601, OnMoneyTentUnlock);
         //一诺千元
@@ -181,14 +181,14 @@ public class TentDlg : MonoBehaviour{
     /// button.
     /// </summary>
     void OnBtnGet() {
-        if (!FuncActivateMgr.Instance.CheckFuncActive(606, true)) {
+        if (!FuncActivateMgr.Instance.CheckFuncActive((int)eArtifactLevelMarkType.OfflineWork, true)) {
             return;
         }
 
         // Opening the idle window counts as acknowledging the feature, which clears its arrow.
-        if (!SystemUnlockMgr.Instance.CheckKnown(606)) {
-            SystemUnlockMgr.Instance.SetKnown(606);
-            SystemUnlockMgr.Instance.ShowFuncArrow(606);
+        if (!SystemUnlockMgr.Instance.CheckKnown((int)eArtifactLevelMarkType.OfflineWork)) {
+            SystemUnlockMgr.Instance.SetKnown((int)eArtifactLevelMarkType.OfflineWork);
+            SystemUnlockMgr.Instance.ShowFuncArrow((int)eArtifactLevelMarkType.OfflineWork);
         }
 
         // A full bag stops the window from opening, since its rewards could not be received.
