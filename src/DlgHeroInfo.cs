@@ -263,14 +263,14 @@ public class DlgHeroInfo : MonoBehaviour {
     void OnBtnTest() {
         GameObject dlg = DlgMgr.Instance.ShowDlg("RuleDlg", DlgGroup.Middle, null);
         RuleDlg ctrl = dlg.GetComponent<RuleDlg>();
-        ctrl.SetData(9);
+        ctrl.SetData(RuleType.TestDesc);
     }
 
     void OnBtnSkillInfo() {
         RedPointHelper.Instance.SetKnown("SkillRuleKnown");
         GameObject dlg = DlgMgr.Instance.ShowDlg("RuleDlg", DlgGroup.Middle, null);
         RuleDlg ctrl = dlg.GetComponent<RuleDlg>();
-        ctrl.SetData(7);
+        ctrl.SetData(RuleType.Skill);
     }
 
     void OnExpChanged(object oldval, object newval) {

@@ -264,7 +264,7 @@ public class DlgLogin : MonoBehaviour
     {
         GameObject go = DlgMgr.Instance.ShowDlg("RuleDlg", DlgGroup.Middle);
         var script = go.GetComponent<RuleDlg>();
-        script.SetData(16);
+        script.SetData(RuleType.AgeTip);
     }
 
     private void LockDlg()

@@ -85,7 +85,7 @@ public class ItemRankUpDlg : MonoBehaviour
         {
             GameObject go = DlgMgr.Instance.ShowDlg("RuleDlg", DlgGroup.Middle, null);
             RuleDlg dlg = go.GetComponent<RuleDlg>();
-            dlg.SetData(8);
+            dlg.SetData(RuleType.RankUp);
         });
 
         tgAll.onValueChanged.AddListener((bool isOn) =>

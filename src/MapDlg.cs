@@ -444,7 +444,7 @@ public class MapDlg : MonoBehaviour
     {
         GameObject go = DlgMgr.Instance.ShowDlg("RuleDlg");
         RuleDlg dlg = go.GetComponent<RuleDlg>();
-        dlg.SetData(11);
+        dlg.SetData(RuleType.Challenge);
     }
 
     private void CheckMapRedPoint(Swift.Lib.Dbase oldval, Swift.Lib.Dbase newval)

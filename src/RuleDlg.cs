@@ -52,22 +52,22 @@ public class RuleDlg : UnityEngine.MonoBehaviour {
     }
 
     public void SetData(int ruleType, params int[] args) {
-        this.towerOb.SetActive(ruleType == 1);
-        this.bonusOb.SetActive(ruleType == 2);
-        this.arenaOb.SetActive(ruleType == 3);
-        this.resetOb.SetActive(ruleType == 4);
-        this.lotteryNormOb.SetActive(ruleType == 5);
-        this.lotteryCampOb.SetActive(ruleType == 6);
-        this.skillOb.SetActive(ruleType == 7);
-        this.RankUpOb.SetActive(ruleType == 8);
-        this.TestDescOb.SetActive(ruleType == 9);
-        this.CourseOb.SetActive(ruleType == 10);
-        this.ChallengeOb.SetActive(ruleType == 11);
-        this.TrialOb.SetActive(ruleType == 12);
-        this.NeiliOb.SetActive(ruleType == 13);
-        this.GongfaOb.SetActive(ruleType == 14);
-        this.SkillTreeOb.SetActive(ruleType == 15);
-        this.AgeTipOb.SetActive(ruleType == 16);
+        this.towerOb.SetActive(ruleType == RuleType.Tower);
+        this.bonusOb.SetActive(ruleType == RuleType.Bonus);
+        this.arenaOb.SetActive(ruleType == RuleType.Arena);
+        this.resetOb.SetActive(ruleType == RuleType.Reset);
+        this.lotteryNormOb.SetActive(ruleType == RuleType.LotteryNorm);
+        this.lotteryCampOb.SetActive(ruleType == RuleType.LotteryCamp);
+        this.skillOb.SetActive(ruleType == RuleType.Skill);
+        this.RankUpOb.SetActive(ruleType == RuleType.RankUp);
+        this.TestDescOb.SetActive(ruleType == RuleType.TestDesc);
+        this.CourseOb.SetActive(ruleType == RuleType.Course);
+        this.ChallengeOb.SetActive(ruleType == RuleType.Challenge);
+        this.TrialOb.SetActive(ruleType == RuleType.Trial);
+        this.NeiliOb.SetActive(ruleType == RuleType.Neili);
+        this.GongfaOb.SetActive(ruleType == RuleType.Gongfa);
+        this.SkillTreeOb.SetActive(ruleType == RuleType.Skilltree);
+        this.AgeTipOb.SetActive(ruleType == RuleType.AgeTip);
     }
 
     private void OnResetBtn() {

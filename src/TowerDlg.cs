@@ -47,7 +47,7 @@ public class TowerDlg : UnityEngine.MonoBehaviour
 
             var go = DlgMgr.Instance.ShowDlg("RuleDlg");
             var dlg = go.GetComponent<RuleDlg>();
-            dlg.SetData(1);
+            dlg.SetData(RuleType.Tower);
         });
         btnGift = ctrlPair.GetCtrlComponent<Button>("btnGift");
         btnGift.onClick.AddListener(OnBtnGift);
