@@ -227,46 +227,35 @@ public class UIViewBase : MonoBehaviour
     /// </summary>
     private HashSet<EventTriggerListener> Listeners = new HashSet<EventTriggerListener> { };
 
-    private Dictionary<EventTriggerListener, List<KeyValuePair<Action, object>>> clickWrappers = new Dictionary<EventTriggerListener, List<KeyValuePair<Action, object>>>();
-
-    private static object AddWrapped<T>(UnityEvent<T> evt, Action action)
-    {
-        UnityAction<T> h = a => { action(); };
-        evt.AddListener(h);
-        return h;
-    }
-
-    private static void RemoveWrapped<T>(UnityEvent<T> evt, object h)
-    {
-        evt.RemoveListener((UnityAction<T>)h);
-    }
+    private Dictionary<EventTriggerListener, List<KeyValuePair<Action, UnityAction<PointerEventData>>>> clickWrappers = new Dictionary<EventTriggerListener, List<KeyValuePair<Action, UnityAction<PointerEventData>>>>();
 
     public virtual void AddClickListener(GameObject btn,Action action)
     {
         EventTriggerListener e = EventTriggerListener.Get(btn);
         // The Action is wrapped in a new lambda that drops the event data, so each call adds
         // another handler, even for the same action.
-        object wrapper = AddWrapped(e.onPointerClick, action);
-        List<KeyValuePair<Action, object>> list;
+        UnityAction<PointerEventData> wrapper = a => { action(); };
+        e.onPointerClick.AddListener(wrapper);
+        List<KeyValuePair<Action, UnityAction<PointerEventData>>> list;
         if (!clickWrappers.TryGetValue(e, out list))
         {
-            list = new List<KeyValuePair<Action, object>>();
+            list = new List<KeyValuePair<Action, UnityAction<PointerEventData>>>();
             clickWrappers[e] = list;
         }
-        list.Add(new KeyValuePair<Action, object>(action, wrapper));
+        list.Add(new KeyValuePair<Action, UnityAction<PointerEventData>>(action, wrapper));
         Listeners.Add(e);
     }
 
     public void RemoveClickListener(GameObject btn, Action action)
     {
         EventTriggerListener e = EventTriggerListener.Get(btn);
-        List<KeyValuePair<Action, object>> list;
+        List<KeyValuePair<Action, UnityAction<PointerEventData>>> list;
         if (!clickWrappers.TryGetValue(e, out list)) return;
         for (int i = list.Count - 1; i >= 0; i--)
         {
             if (list[i].Key == action)
             {
-                RemoveWrapped(e.onPointerClick, list[i].Value);
+                e.onPointerClick.RemoveListener(list[i].Value);
                 list.RemoveAt(i);
             }
         }
