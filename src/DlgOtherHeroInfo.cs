@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Swift;
 using Swift.Lib;
+using Swift.Server;
 using DraroTia;
 using Game.Config;
 using DraroTia.Battle;
@@ -237,7 +238,8 @@ public class DlgOtherHeroInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Type 1 is sent with the target guid, and the reply is used as the opponent's battle data.
+    /// Type 1 is sent with the target guid, and a successful reply is used as the opponent's battle
+    /// data.
     /// </summary>
     private void OnBtnFight()
     {
@@ -246,6 +248,11 @@ public class DlgOtherHeroInfo : MonoBehaviour
         param.Add("guid", guid);
         param.Add("type", 1);
         GameSession.Instance.SendAsyn(3751, param, delegate (Dbase res) {
+            if (!RpcResponseUtil.IsSuccessAll(res))
+            {
+                MsgBoxMgr.Instance.ShowTipMessage(RpcResponseUtil.Desc(res));
+                return;
+            }
             var data = bnCommonHelper.GetBattleDbase(PlayerMgr.Instance.Player);
             Dbase data1 = res;
 
