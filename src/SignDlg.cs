@@ -1,5 +1,6 @@
 using DraroTia;
 using Swift;
+using Swift.Lib;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,10 +10,17 @@ public class SignDlg : MonoBehaviour
 
     void Awake()
     {
-        EventSystemManager.Instance.AddListener("RefreshSign", (d) =>
-        {
-            SetData();
-        });
+        EventSystemManager.Instance.AddListener("RefreshSign", OnRefreshSign);
+    }
+
+    void OnDestroy()
+    {
+        EventSystemManager.Instance.RemoveListener("RefreshSign", OnRefreshSign);
+    }
+
+    void OnRefreshSign(Dbase d)
+    {
+        SetData();
     }
 
     #region public
