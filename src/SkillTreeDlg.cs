@@ -42,6 +42,12 @@ public class SkillTreeDlg : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        IDirtyObject.UnregisterSyncRoutine(EmDBSyncType.T_PLAYER_DATA, this.GetInstanceID().ToString());
+        PlayerMgr.Instance.Player.GrowProfile.RemoveListener("skf", OnSkillFloorChanged);
+    }
+
     void LoadSkillTree(bool doScroll = true)
     {
         GameObjectUtil.ClearChildren(tfContainer);
