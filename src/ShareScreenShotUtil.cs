@@ -23,7 +23,7 @@ public class ShareScreenShotUtil : MonoBehaviour
 
     /// <summary>
     /// Stays non-null for the whole share, so repeated ShareScreenshot calls are ignored until the
-    /// coroutine clears it on its last step.
+    /// coroutine clears it on its last step, or when the chooser fails to start.
     /// </summary>
     Coroutine co;
 
@@ -64,28 +64,37 @@ public class ShareScreenShotUtil : MonoBehaviour
 
         // 等待文件写入完成，否则可能会造成黑图或者截图不是刚截的。
         yield return new WaitForSeconds(0.3f);
-        AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
-        AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
-        intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+        try
+        {
+            AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+            AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+            intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 
-        AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-        AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + screenshotPath);
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
+            AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+            AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + screenshotPath);
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 
-        // 当文件内容较多时，可以带一段文字，提示分享额外的信息
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty);
-        intentObject.Call<AndroidJavaObject>("setType", "image/png");
-        AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, LanguageMgr.Instance.GetText("SHARESCREENSHOTUTIL_49", "分享到"));
+            // 当文件内容较多时，可以带一段文字，提示分享额外的信息
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty);
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
+            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, LanguageMgr.Instance.GetText("SHARESCREENSHOTUTIL_49", "分享到"));
 
-        currentActivity.Call("startActivity", jChooser);
+            currentActivity.Call("startActivity", jChooser);
+        }
+        catch
+        {
+            // A chooser that fails to start ends the share, so a later ShareScreenshot can start again.
+            co = null;
+            throw;
+        }
 
         // 分享界面几乎无GC，因此其返回不会OnApplicationPause()回调，不会像IOS那样，原因不悉，只能如下折中兼容处理
         // UnityEngine.Application.isFocused 最终会回调Application.focusChanged事件，但是 Application.isFocused 并不会立即更改状态值
         yield return new WaitForSeconds(1); // 等待 分享界面弹出，不然下面这句会马上变false
-        // `co` is cleared only here, so while focus has not returned, further ShareScreenshot
-        // calls do nothing.
+        // Once the chooser is up, `co` is cleared only here, so while focus has not returned,
+        // further ShareScreenshot calls do nothing.
         yield return new WaitUntil(() => { return Application.isFocused; }); // 肯定无法保证Android每种设备都百分百正确回调，只是一种兼容方式。
         co = null;
     }
